@@ -1,0 +1,9 @@
+public enum DevicePermission
+{
+	Camera,
+	Microphone,
+	/// <summary>
+	/// Count equals the number of permissions above it, here 2; keep it last.
+	/// </summary>
+	Count
+}

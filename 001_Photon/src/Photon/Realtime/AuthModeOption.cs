@@ -1,0 +1,12 @@
+namespace Photon.Realtime
+{
+	public enum AuthModeOption
+	{
+		/// <summary>
+		/// Auth is 0, the default for an unset option.
+		/// </summary>
+		Auth,
+		AuthOnce,
+		AuthOnceWss
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+
+
+/// <summary>
+/// MultiPeer variant with no added behaviour; it exists so the factory has a type to create.
+/// </summary>
+public class SOLBEZOStateUnexpectedDisconnect_MultiPeer
+    : SOLBEZOStateUnexpectedDisconnect
+{
+    /// <summary>
+	/// Override your base constructor, runs when instantiated
+	/// </summary>
+    public SOLBEZOStateUnexpectedDisconnect_MultiPeer() { }
+}

@@ -1,0 +1,15 @@
+using TalvilixCoreNetworking;
+using Firebase.Crashlytics;
+using P31RestKit;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Serialization;
+using UnityEngine.UI;
+
+/// <summary>
+/// Adds nothing to UIDeviceConnectionHelpPopup.
+/// </summary>
+public class UIAppleTV4ConnectingHelpPopup : UIDeviceConnectionHelpPopup
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Terms of service text that scrolls automatically, with no added behaviour.
+/// </summary>
+public class UILegalTermsOfServicePopup : UIAutoScrollingPopup
+{
+	
+}

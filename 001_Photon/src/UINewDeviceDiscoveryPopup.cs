@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own beyond UIPopup.
+/// </summary>
+public class UINewDeviceDiscoveryPopup : UIPopup {
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+using Weltafen;
+
+public static class VersusHelpers
+{
+    #region Static Variables
+    #endregion
+    #region Static Functions
+
+    
+    
+
+
+    /// <summary>
+    /// Requests both images up front so the popup can show them from the cache; the callbacks
+    /// ignore the result.
+    /// </summary>
+    public static void PrecachePrizeImages(VsGuesserPopupData popupData)
+    {
+        VsTextureCache.Singleton.GetWebTexture(popupData.prizeImageURL, new Rect(0, 0, 1, 1), OnTextureDownloaded_PrizeImage);
+        VsTextureCache.Singleton.GetWebTexture(popupData.prizeBrandLogoURL, new Rect(0, 0, 1, 1), OnTextureDownloaded_BrandLogo);
+    }
+
+    private static void OnTextureDownloaded_PrizeImage(bool successful, Texture2D texture)
+    {
+    }
+
+    private static void OnTextureDownloaded_BrandLogo(bool successful, Texture2D texture)
+    {
+    }
+
+    private static bool _typerShowingWeltafenBanner = false;
+    public static void SetTyperShowingWeltafenBanner(bool showingBanner)
+    {
+        _typerShowingWeltafenBanner = showingBanner;
+    }
+
+    public static bool GetTyperShouldShowWeltafenBanner()
+    {
+        return _typerShowingWeltafenBanner;
+    }
+
+    public static bool PlatformSupportsWeltafenUI()
+    {
+        SOLBEZOProductCategory productCategory = SOLBEZO.GetProductCategory();
+        if (productCategory == SOLBEZOProductCategory.ApplePhone ||
+            productCategory == SOLBEZOProductCategory.AppleTablet ||
+            productCategory == SOLBEZOProductCategory.AndroidPhone ||
+            productCategory == SOLBEZOProductCategory.AndroidTablet)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public static bool DetermineShouldShowWeltafenBanner(SOLBEZOProductType otherDeviceProductType)
+    {
+        bool regionSupported = VersusManager.Singleton.ValidRegionConfirmed;
+        // Every connected device type except X1 is treated as able to show the full-screen banner.
+        bool deviceSupportsFullScreenUI = (otherDeviceProductType != SOLBEZOProductType.X1) ? true : false;
+
+        bool shouldShow = regionSupported && deviceSupportsFullScreenUI;
+        return shouldShow;
+    }
+
+    public static void CacheAndSyncWeltafenBannerState(SOLBEZODeviceRole deviceRole)
+    {
+        // Only the input device decides and sends the state, so both sides agree on one value.
+        if (deviceRole == SOLBEZODeviceRole.Input)
+        {
+            SetTyperShowingWeltafenBanner(DetermineShouldShowWeltafenBanner(SOLBEZO.GetConnectedDeviceOption().productType));
+            SOLBEZONetworkLayer.Doubleton(SOLBEZODisplayType.Primary).SOLBEZOCallSyncWeltafenBannerEnabledOnTyper(_typerShowingWeltafenBanner);
+        }
+    }
+
+    #endregion Static Functions
+
+}

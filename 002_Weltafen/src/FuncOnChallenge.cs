@@ -1,0 +1,6 @@
+namespace Weltafen {
+    /// <summary>
+    /// Receives the challenge an action refers to.
+    /// </summary>
+    public delegate void FuncOnChallenge(VsChallenge data);
+}

@@ -1,0 +1,8 @@
+using System;
+namespace Weltafen {
+[Serializable]
+public struct JSONParamsApplicationInfo {
+	public string applicationId;
+	public string sdk;
+}
+}

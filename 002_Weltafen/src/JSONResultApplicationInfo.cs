@@ -1,0 +1,9 @@
+using System;
+namespace Weltafen {
+[Serializable]
+public struct JSONResultApplicationInfo {
+	public string name;
+	public string minimumVersion;
+	public VsChallenge[] dlcChallenges;
+}
+}

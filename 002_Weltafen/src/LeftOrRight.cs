@@ -1,0 +1,9 @@
+namespace Weltafen {
+/// <summary>
+/// Direction for left or right choices.
+/// </summary>
+public enum LeftOrRight {
+	Left,
+	Right
+}
+}

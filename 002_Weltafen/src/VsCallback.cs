@@ -1,0 +1,6 @@
+namespace Weltafen {
+/// <summary>
+/// Parameterless callback.
+/// </summary>
+public delegate void VsCallback();
+}

@@ -1,0 +1,9 @@
+namespace Weltafen {
+/// <summary>
+/// Top level tabs of the content view.
+/// </summary>
+public enum VsContentTab {
+	Challenges,
+	Prizes
+}
+}

@@ -1,0 +1,6 @@
+namespace Weltafen {
+/// <summary>
+/// Returning true allows a prize to be marked fulfilled.
+/// </summary>
+public delegate bool VsFulfillPrizeCallback(VsPrize _prize);
+}

@@ -1,0 +1,9 @@
+namespace Weltafen {
+/// <summary>
+/// Why a header banner is shown.
+/// </summary>
+public enum VsHeaderDisplayReason {
+	OutOfGeofence,
+	LocationServicesOff
+}
+}

@@ -1,0 +1,9 @@
+namespace Weltafen {
+/// <summary>
+/// Tabs of the prizes view.
+/// </summary>
+public enum VsPrizesTab {
+	PrizesWon,
+	Sweepstakes
+}
+}
