@@ -596,7 +596,7 @@ public class AnalyticsManager : MonoBehaviour
 
 			// Room status = Host-only data
 			SOLBEZODeviceRole roleUsingNetworking = GCNPUNManager.Singleton().TargetRole;
-			if (roleUsingNetworking == SOLBEZODeviceRole.Host)
+			if (roleUsingNetworking == SOLBEZODeviceRole.Display)
 			{
 				gameEvent.AddParam(SERVER_REGION, GCNPUNManager.Singleton().ServerRegionStr);
 			}
@@ -996,7 +996,7 @@ public class AnalyticsManager : MonoBehaviour
 		
 		// Cohort progress counts only rounds that finished on an external display without a manual
 		// quit. Other rounds still send roundFinished, carrying the unchanged totals.
-		if (displayType == SOLBEZODisplayType.External && !manualRoundQuit)
+		if (displayType == SOLBEZODisplayType.Secondary && !manualRoundQuit)
 		{
 			_playerCohortManager.RoundFinished(out playerCohortChanged);
 

@@ -70,7 +70,7 @@ public class Balloon : RectTransformBehaviour
             // The guesser device plays sounds; every other role only gets haptics.
             switch(ScreenFlowStateMachine.Doubleton(_displayType).deviceRole)
             {
-                case SOLBEZODeviceRole.Guesser:
+                case SOLBEZODeviceRole.Display:
                     if (_hasEmoji)
                     {
                         AudioManager.Singleton().nonGameplay.PopBalloonWithEmoji(_emojiSoundIndex);
@@ -104,7 +104,7 @@ public class Balloon : RectTransformBehaviour
             {
                 switch(ScreenFlowStateMachine.Doubleton(_displayType).deviceRole)
                 {
-                    case SOLBEZODeviceRole.Guesser:
+                    case SOLBEZODeviceRole.Display:
                         AudioManager.Singleton().emoji.PlayGuesserEmojiSoundFromIndex(_emojiSoundIndex);
                         break;
                 }

@@ -64,7 +64,7 @@ public static class CameraHelper
     {
         Camera camera = null;
 
-        if (displayType == SOLBEZODisplayType.Main)
+        if (displayType == SOLBEZODisplayType.Primary)
         {
             camera = GetMainCamera();
         }

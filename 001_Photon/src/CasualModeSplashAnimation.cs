@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Sequences;
 
 /// <summary>
 /// Splash for casual mode: slides logo, two emoji and banner in from off-screen Y values, holds,

@@ -1,5 +1,4 @@
 using Google.Cast.RemoteDisplay;
-using Google.Cast.RemoteDisplay.Internal;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Stores.Playlists;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Sequences;
 
 /// <summary>
 /// Splash for competitive mode: logo and emoji slide in, the banner scales in from a set size, then

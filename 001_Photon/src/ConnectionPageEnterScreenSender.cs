@@ -1,4 +1,3 @@
-using UnityCommon;
 using UnityEngine;
 
 public class ConnectionPageEnterScreenSender : RectTransformBehaviour

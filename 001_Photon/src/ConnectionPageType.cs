@@ -3,6 +3,7 @@
 /// </summary>
 public enum ConnectionPageType
 {
+	None = -1,
 	Opening = 0,
 	Instructions = 1,
 	DeviceHome = 20,

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Versus;
 
 // This script is for any helper methods that are relevant to our customer support / feedback channel, eg. anything relating to popups
 

@@ -1,4 +1,3 @@
-using SOLBEZOGames;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using TMPro;
-using UnityCommon;
 using UnityEngine;
 
 public class DeviceAirplayPage : ConnectionPage

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityCommon;
 using UnityEngine;
 
 public class DeviceChromecastPage : ConnectionPage

@@ -89,7 +89,7 @@ public class DeviceIcon : RectTransformBehaviour
     {
         if ( !_useDeviceConnectedIcon && SOLBEZOConfig.Singleton().IsProductTypePhoneOrTablet(productType) )
         {
-            if ( (_showConnectedDevice && ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.Input) || (!_showConnectedDevice && ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.None))
+            if ( (_showConnectedDevice && ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.Input) || (!_showConnectedDevice && ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.Display))
             {
                 image.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
             }

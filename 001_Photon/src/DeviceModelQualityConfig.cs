@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using SOLBEZOLocalization;
 
 /// <summary>
 /// Maps each quality tier to its render settings.

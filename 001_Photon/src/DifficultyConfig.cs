@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SOLBEZOLocalization;
 
 /// <summary>
 /// Difficulty tuning values read through the static singleton. The last instance to wake replaces

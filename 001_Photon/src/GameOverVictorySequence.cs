@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Versus;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
@@ -157,7 +156,7 @@ public class GameOverVictorySequence : RectTransformBehaviour
 		// middle of it.
 		CenterTheSky();
 
-		CameraShaker.ShakeCamera(_displayType, _shakeSettings, addToPreviousOffset: true);
+		CameraShaker.ShakeCamera(_displayType, _shakeSettings, takeCurrentPosAsCenter: true);
         
 		// Extra chunks are spawned so the column stays unbroken while it travels up to
 		// _moveColumnToPosY.
@@ -224,7 +223,7 @@ public class GameOverVictorySequence : RectTransformBehaviour
 		AudioManager.Singleton().competitiveMode.ArriveInTheSky();
 		
 		SetCameraFollowActive( false );
-		CameraShaker.ShakeCamera(_displayType, _shakeSettings, addToPreviousOffset: true);
+		CameraShaker.ShakeCamera(_displayType, _shakeSettings, takeCurrentPosAsCenter: true);
 	}
 
 	/// <summary>
@@ -304,7 +303,7 @@ public class GameOverVictorySequence : RectTransformBehaviour
 			cloudEmojiDisplay.SetEmoji( _roundOverScale.team.teamEmoji );
 		}
 		
-		CameraShaker.ShakeCamera(_displayType, _replaceCloudEmojiShakeSettings, addToPreviousOffset: true);
+		CameraShaker.ShakeCamera(_displayType, _replaceCloudEmojiShakeSettings, takeCurrentPosAsCenter: true);
 	}
 
 	protected void ReplaceSkyEmoji()
@@ -313,7 +312,7 @@ public class GameOverVictorySequence : RectTransformBehaviour
 		
 		_bigSkyEmoji.sprite = _roundOverScale.team.teamEmoji;
 		
-		CameraShaker.ShakeCamera(_displayType, _replaceSkyEmojiShakeSettings, addToPreviousOffset: true);
+		CameraShaker.ShakeCamera(_displayType, _replaceSkyEmojiShakeSettings, takeCurrentPosAsCenter: true);
 
 		DOTweenInvoke( CompleteSequence, _delayAtEndOfSequence );
 	}

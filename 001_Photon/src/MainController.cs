@@ -362,10 +362,10 @@ public class MainController : MonoBehaviour
         {
             // The first launch shows the tutorial video; afterwards the app goes straight to the
             // connection screen.
-            var hasWatchedTutorial = GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.DralevoX1HasWatchedTutorial).LoadValue();
+            var hasWatchedTutorial = GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.ComcastX1HasWatchedTutorial).LoadValue();
             if (!hasWatchedTutorial)
             {
-                _stateMachinePrimaryDisplay.SetState(new ScreenFlowStateVideoPlayerPopup(isTutorial: true));
+                _stateMachinePrimaryDisplay.SetState(new ScreenFlowStateVideoPlayerPopup(goToConnectionScreenWhenFinished: true));
             }
             else
             {
@@ -523,14 +523,14 @@ public class MainController : MonoBehaviour
 
         // Callbacks are registered after VersusManager.Init so they attach to the initialized
         // manager.
-        VsCallbackManager.Singleton.Set(VsChallengeCallbacks.ActiveChallengeStarted, _weltafenCallbackManager.HandleActivatedChallenge);
-        VsCallbackManager.Singleton.Set(VsChallengeCallbacks.CompletedChallengeStarted, _weltafenCallbackManager.HandleChallengeCompleted);
+        VsCallbackManager.Singleton.Set(VsChallengeCallbacks.StartChallenge, _weltafenCallbackManager.HandleActivatedChallenge);
+        VsCallbackManager.Singleton.Set(VsChallengeCallbacks.OnWonChallenges, _weltafenCallbackManager.HandleChallengeCompleted);
         VsCallbackManager.Singleton.SetFulfillPrizeCallback(_weltafenCallbackManager.HandleFulfillPrize);
-        VsCallbackManager.Singleton.Set(VsDataLayerAction.SignIn, TrySucceedFail.Success, _weltafenCallbackManager.HandleFullySignedIn);
-        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeWonPage, EnterOrExit.Enter, _weltafenCallbackManager.HandleEnteredChallengeWonPage);
-        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeWonPage, EnterOrExit.Exit, _weltafenCallbackManager.HandleExitedChallengeWonPage);
-        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeDetailsPage, EnterOrExit.Enter, _weltafenCallbackManager.HandleEnteredChallengeDetailsPage);
-        VsCallbackManager.Singleton.Set(VsChallengeCallbacks.ActiveChallengeExited, _weltafenCallbackManager.HandleExitedChallengeStartedPage);
+        VsCallbackManager.Singleton.Set(VsDataLayerAction.Login, TrySucceedFail.Succeed, _weltafenCallbackManager.HandleFullySignedIn);
+        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeWon, EnterOrExit.Enter, _weltafenCallbackManager.HandleEnteredChallengeWonPage);
+        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeWon, EnterOrExit.Exit, _weltafenCallbackManager.HandleExitedChallengeWonPage);
+        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeDetails, EnterOrExit.Enter, _weltafenCallbackManager.HandleEnteredChallengeDetailsPage);
+        VsCallbackManager.Singleton.Set(VsUIPage.ChallengeStarted, EnterOrExit.Exit, _weltafenCallbackManager.HandleExitedChallengeStartedPage);
     }
 
     #endregion Services & Notifications

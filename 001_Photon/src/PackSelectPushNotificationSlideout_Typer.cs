@@ -131,7 +131,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         AnimateToOpen();
 
         //Notify analytics of slideout opened
-        AnalyticsManager.Singleton().OpenedPackSelectPushNotificationSlideout();
+        AnalyticsManager.Singleton().OpenedPackSelectPushNotificationSlideout(false);
     }
 
     //Settings Menu Hook

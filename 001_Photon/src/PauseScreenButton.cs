@@ -253,7 +253,7 @@ public class PauseScreenButton : PauseScreenWidget
 		{
 			ReconstructionAbstractionHelper.SetReconstructionDataForEndOfGameplay(ModeManager.Singleton().currentMode);
 			ReconstructionAbstractionHelper.SaveDataToDiskIfPossible(ModeManager.Singleton().currentMode);
-			if (ScreenFlowStateMachine.Doubleton().deviceRole == SOLBEZODeviceRole.Input)
+			if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Input)
 			{
 				DifficultyManager.Singleton().RoundComplete(true);
 				UITyperGameplayScreen.Doubleton(SOLBEZODisplayType.Primary).SendRoundFinishedAnalyticsData(true);
@@ -280,7 +280,7 @@ public class PauseScreenButton : PauseScreenWidget
 		if (ModeManager.Singleton().IsCompetitiveMode())
 		{
 			// This should only be called from SOLBEZODeviceRole.Input
-			if (ScreenFlowStateMachine.Doubleton().deviceRole == SOLBEZODeviceRole.Input)
+			if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Input)
 			{
 				UITyperGameplayScreen.Doubleton(SOLBEZODisplayType.Primary).CompetitiveModeForfeitRound();
 			}
@@ -320,7 +320,7 @@ public class PauseScreenButton : PauseScreenWidget
 	/// </summary>
 	public void DisconnectOKSelected()
 	{
-		SOLBEZO.ManualDisconnect(ScreenFlowStateMachine.Doubleton().deviceRole);
+		SOLBEZO.ManualDisconnect(ScreenFlowStateMachine.Doubleton(_displayType).deviceRole, false);
 		_stateMachine.SetState(new ScreenFlowStateConnection());
 	}
 

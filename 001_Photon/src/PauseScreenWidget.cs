@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MoreMountains.NiceVibrations;
 using DG.Tweening;
 using UnityEngine.Events;
 using DG.Tweening.Core;

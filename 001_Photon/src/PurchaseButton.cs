@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Versus.UI;
 
 /// <summary>
 /// A button that knows which pass it sells and shows that pass's store price.

@@ -18,7 +18,7 @@ public class ReconstructionState_AppVersionCheck: ReconstructionState
 	public override void Enter()
 	{
 		//Send my app version
-		SOLBEZONetworkLayer.Doubleton(displayType: SOLBEZODisplayType.Primary).SOLBEZOCallSendAppVersion(_reconstructionPopup.myCompatibilityVersion);
+		SOLBEZONetworkLayer.Doubleton(myDisplayType: SOLBEZODisplayType.Primary).SOLBEZOCallSendAppVersion(_reconstructionPopup.myCompatibilityVersion);
         
 		//Check if we have the other device's app version already
 		if(_reconstructionPopup.otherDeviceCompatibilityVersion != null && _reconstructionPopup.otherDeviceCompatibilityVersion != string.Empty)

@@ -99,7 +99,7 @@ public class ReconstructionState_Finalize : ReconstructionState
 		}
 		
 		GameIDManager.Singleton().LogGameIDInfo("Choosing this Game ID: "+gameIDToUse);
-		GameIDManager.Singleton().SetGameID(gameIDToUse, usingIDFromNetwork: true, isFresh: usingCachedFreshGameID);
+		GameIDManager.Singleton().SetGameID(gameIDToUse, sendToAnalytics: true, chosenGameIDIsFresh: usingCachedFreshGameID);
 		
 		//Adopt incoming Connection ID for remote devices only
 		if (!_processingBothScreensLocally)
@@ -172,7 +172,7 @@ public class ReconstructionState_Finalize : ReconstructionState
 
 		if (UnityEngine.Application.platform == RuntimePlatform.LinuxPlayer && LorriNorBuildSettings.Singleton().linuxBuildIsForX1)
 		{
-			GeneralConfig.Singleton ().GetBoolPrefInfo (GeneralConfig.EmojiCharadesBoolPref.DralevoX1HasWatchedTutorial).SetValue (true);
+			GeneralConfig.Singleton ().GetBoolPrefInfo (GeneralConfig.EmojiCharadesBoolPref.ComcastX1HasWatchedTutorial).SetValue (true);
 		}
 
 		base.Exit();

@@ -140,7 +140,7 @@ public abstract class ReconstructionState_SyncPlayerData : ReconstructionState
 	protected void DeleteLocalPlayerData()
 	{
 		// Keeps the data list and does not make future players interstitial.
-		PlayerDataManager.Singleton().ClearAllPlayers(_gameMode, clearDataList: false, makeFuturePlayersInterstitial: false);
+		PlayerDataManager.Singleton().ClearAllPlayers(_gameMode, manualResetWhileConnected: false, syncOverNetwork: false);
 	}
 	
 	protected void SendPlayerData()

@@ -2,10 +2,7 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using VersusMediaLibrary;
 using DG.Tweening;
-using Versus.Analytics;
-using Versus.UI;
 
 /// <summary>
 /// Slide-in code entry panel with three resting points (hidden, half, full). The room code either
@@ -289,7 +286,7 @@ public class RoomCodeEntryWidget:RectTransformBehaviour {
                 if (!PackAvailabilityManager.PackIsUnlocked(bonusPackForCode.packID)) {
                     PackAvailabilityManager.Singleton().UnlockBonusPacks(bonusPackForCode.packID);
                     PackAvailabilityManager.SavePackUnlock(bonusPackForCode.packID);
-                    ScreenFlowStateMachine.Doubleton().PushState(new ScreenFlowStatePackCodeUnlockPopup(bonusPackForCode));
+                    ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).PushState(new ScreenFlowStatePackCodeUnlockPopup(bonusPackForCode));
                 }
                 _codeInputField.text = string.Empty;
             } else {

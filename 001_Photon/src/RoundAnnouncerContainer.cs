@@ -81,7 +81,7 @@ public class RoundAnnouncerContainer : RectTransformBehaviour
    {
       AudioManager.Singleton().competitiveMode.AnnouncerCard();
 
-      CameraShaker.ShakeCamera(_displayType, _cameraShakeSettings, addToPreviousOffset: true );
+      CameraShaker.ShakeCamera(_displayType, _cameraShakeSettings, takeCurrentPosAsCenter: true );
       
       _card1Off.gameObject.SetActive( false );
       _card1On.gameObject.SetActive( true );
@@ -93,7 +93,7 @@ public class RoundAnnouncerContainer : RectTransformBehaviour
    {
       AudioManager.Singleton().competitiveMode.AnnouncerCard();
 
-      CameraShaker.ShakeCamera(_displayType, _cameraShakeSettings, addToPreviousOffset: true );
+      CameraShaker.ShakeCamera(_displayType, _cameraShakeSettings, takeCurrentPosAsCenter: true );
       
       _card2Off.gameObject.SetActive( false );
       _card2On.gameObject.SetActive( true );

@@ -558,7 +558,7 @@ public static class SOLBEZO {
 	private static void HandleEnoughPlayersInLobby(SOLBEZODiscoveredDeviceOption deviceOption, string roomCode, SOLBEZOConnectionType connectionType) {
 		// Connect to the other player synced with you in the game lobby
 		SetSelectedManager(_managerDictionary[connectionType]);
-		if(_selectedManager.reconnecting || GCNPUNManager.Singleton().TargetRole == GCNPUNManager.Role.Server) {
+		if(_selectedManager.reconnecting || GCNPUNManager.Singleton().TargetRole == SOLBEZODeviceRole.Display) {
 			BeginConnecting(connectionType, deviceOption, true);
 		}
 	}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Google.Cast;
 using Google.Cast.RemoteDisplay;
 
 public class SOLBEZOCastRemoteDisplayManager : CastRemoteDisplayManager, IGCNHelperMonoBehaviour

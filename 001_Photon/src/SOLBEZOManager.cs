@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Google.Cast;
 using UnityEngine.Events;
 
 /// <summary>

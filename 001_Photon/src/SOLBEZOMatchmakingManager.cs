@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Collections.ObjectModel;
-using Prime31;
 
 /// <summary>
 /// Merges device options from all managers into one SOLBEZODiscoveredDevice per physical device, using

@@ -1161,7 +1161,7 @@ public abstract class SOLBEZONetworkLayer : MonoBehaviour
   public virtual void SOLBEZOCallSetShowUnlockedPacksPopupOnEnterPackSelectScreen()
   {
     // NOTE: passing it through via SOLBEZO and via reconstruction due to the popup vs. the loading screen, which does overlap on this screen.
-    PassManager.Singleton().SetShowUnlockedPacksPopupOnEnterPackSelectScreen(true);
+    PassManager.Singleton().SetShowUnlockedPacksPopupOnEnterPackSelectScreen(true, false);
     ReconstructionAbstractionHelper.SetShouldShowAllPacksUnlockedPopup(ModeManager.Singleton().currentMode, true);
   }
 

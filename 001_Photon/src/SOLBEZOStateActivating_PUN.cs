@@ -45,7 +45,7 @@ public class SOLBEZOStateActivating_PUN
     public override bool CreateGameLobby()
     {
         // Queue the initiatingLobby state for the transition out of activation
-        OnSetQueuedState(_manager.initializingLobbyState);
+        OnSetQueuedState.Invoke(_manager.initializingLobbyState);
 
         return true;
     }
@@ -57,10 +57,10 @@ public class SOLBEZOStateActivating_PUN
     {
         // The room code must be stored before the queued state runs, because that state reads it
         // on entry.
-        OnSetRoomCode(roomCode);
+        OnSetRoomCode.Invoke(roomCode);
 
         // Queue the connectingToLobby state for the transition out of activation
-        OnSetQueuedState(_manager.connectingToLobbyState);
+        OnSetQueuedState.Invoke(_manager.connectingToLobbyState);
 
         return true;
     }

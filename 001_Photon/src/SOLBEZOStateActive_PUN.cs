@@ -33,7 +33,7 @@ public class SOLBEZOStateActive_PUN
     public override bool CreateGameLobby()
     {
         // Transition to the initiatingLobby state -- requires no extra logic
-        OnChangeState(_manager.initializingLobbyState);
+        OnChangeState.Invoke(_manager.initializingLobbyState);
 
         return true;
     }
@@ -44,10 +44,10 @@ public class SOLBEZOStateActive_PUN
     public override bool JoinGameLobby(string roomCode)
     {
         // Stored before the change because the lobby state reads the room code on entry.
-        OnSetRoomCode(roomCode);
+        OnSetRoomCode.Invoke(roomCode);
 
         // Transition to the connectingToLobby state -- uses roomCode
-        OnChangeState(_manager.connectingToLobbyState);
+        OnChangeState.Invoke(_manager.connectingToLobbyState);
 
         return true;
     }

@@ -50,7 +50,7 @@ public abstract class SOLBEZOStateConnected : SOLBEZOState
     public override void Enter()
     {
     	// Tell anything that wanted to know we are no longer in the midst of reconnecting anymore
-    	OnSetReconnecting(false);
+    	OnSetReconnecting.Invoke(false);
     	
     	if (_manager.selectedDeviceOption != null)
         {
@@ -65,7 +65,7 @@ public abstract class SOLBEZOStateConnected : SOLBEZOState
 			// fires only on a first connection, not a return.
 			if (_manager.pendingDisconnect)
 			{
-				OnSetPendingDisconnect(false);
+				OnSetPendingDisconnect.Invoke(false);
 			}
 			else
 			{
@@ -97,10 +97,10 @@ public abstract class SOLBEZOStateConnected : SOLBEZOState
     
     public override bool BeginPendingDisconnect()
     {
-    	OnSetPendingDisconnect(true);
+    	OnSetPendingDisconnect.Invoke(true);
     	
     	// The pending-disconnect flag is set before the state change so the next state sees it.
-    	OnChangeState(_manager.pendingDisconnectState);
+    	OnChangeState.Invoke(_manager.pendingDisconnectState);
 		
 		return true;
 	}
@@ -110,9 +110,9 @@ public abstract class SOLBEZOStateConnected : SOLBEZOState
     {
     	// Clears the device role before handing off so the unexpected-disconnect state starts
     	// without one.
-    	OnSetDeviceRole(null);
+    	OnSetDeviceRole.Invoke(null);
     	
-    	OnChangeState(_manager.unexpectedDisconnectState);
+    	OnChangeState.Invoke(_manager.unexpectedDisconnectState);
     }
     
     

@@ -82,7 +82,7 @@ public class SOLBEZOStateConnected_PUN
     {
         // Unlike the base classes, a failure here goes to unexpected disconnect, so a reconnect is
         // attempted.
-        OnChangeState(_manager.unexpectedDisconnectState);
+        OnChangeState.Invoke(_manager.unexpectedDisconnectState);
     }
 
 

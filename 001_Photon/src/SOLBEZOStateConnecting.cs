@@ -62,7 +62,7 @@ public abstract class SOLBEZOStateConnecting : SOLBEZOState
     
     public void ConfigureConnection (SOLBEZODiscoveredDeviceOption deviceOption, bool beServer, bool remoteConnectionRequest)
     {
-    	OnSetSelectedDeviceOption(deviceOption);
+    	OnSetSelectedDeviceOption.Invoke(deviceOption);
     	_beServer = beServer;
     	_remoteConnectionRequest = remoteConnectionRequest;
     }
@@ -163,9 +163,9 @@ public abstract class SOLBEZOStateConnecting : SOLBEZOState
 		
 		// Records which side started the connection: true only when this device did not answer a
 		// remote request.
-		OnSetInitiatedConnection(!_remoteConnectionRequest);
+		OnSetInitiatedConnection.Invoke(!_remoteConnectionRequest);
 		
-    	OnChangeState(_manager.reconstructingState);
+    	OnChangeState.Invoke(_manager.reconstructingState);
     }
 
 
@@ -227,13 +227,13 @@ public abstract class SOLBEZOStateConnecting : SOLBEZOState
     	// device again.
     	if (!_manager.reconnecting)
     	{
-			OnSetSelectedDeviceOption(null);
+			OnSetSelectedDeviceOption.Invoke(null);
     	}
 		// Matchmaking is queued so that after deactivation and the inactive state the manager goes
 		// back to searching.
-		OnSetQueuedState(_manager.matchmakingState);
+		OnSetQueuedState.Invoke(_manager.matchmakingState);
 		
-		OnChangeState(_manager.deactivatingState);
+		OnChangeState.Invoke(_manager.deactivatingState);
     }
     
     

@@ -27,9 +27,9 @@ public class SOLBEZOStateConnectingToLobby : SOLBEZOState
     {
     	// The device role is cleared so a later session starts without a stale role before
     	// deactivating.
-    	OnSetDeviceRole(null);
+    	OnSetDeviceRole.Invoke(null);
     	
-    	OnChangeState(_manager.deactivatingState);
+    	OnChangeState.Invoke(_manager.deactivatingState);
     }
     
     

@@ -158,7 +158,7 @@ public class SOLBEZOStateConnectingToLobby_PUN
         UnsubscribeToJoinRoomEvents();
 
         // The state changes before OnLobbyJoined so listeners already see the lobby state.
-        OnChangeState(_manager.inLobbyState);
+        OnChangeState.Invoke(_manager.inLobbyState);
 
         OnLobbyJoined(_manager.roomCode, _manager.connectionType);
     }
@@ -205,6 +205,6 @@ public class SOLBEZOStateConnectingToLobby_PUN
     /// </summary>
     protected override void FailOut()
     {
-        OnChangeState(_manager.deactivatingState);
+        OnChangeState.Invoke(_manager.deactivatingState);
     }
 }

@@ -118,7 +118,7 @@ public class SOLBEZOStateDeactivating : SOLBEZOState
 				
 				OnDeactivationComplete();
         	
-				OnChangeState(_manager.inactiveState);
+				OnChangeState.Invoke(_manager.inactiveState);
         	}
         }
     }
@@ -128,7 +128,7 @@ public class SOLBEZOStateDeactivating : SOLBEZOState
 	{
 		// Requests made during deactivation are only queued; the inactive state acts on them when
 		// entered.
-		OnSetQueuedState(_manager.matchmakingState);
+		OnSetQueuedState.Invoke(_manager.matchmakingState);
 		return true;
 	}
 	
@@ -137,7 +137,7 @@ public class SOLBEZOStateDeactivating : SOLBEZOState
 	{
 		if (_manager.queuedState == _manager.matchmakingState)
 		{
-			OnSetQueuedState(null);
+			OnSetQueuedState.Invoke(null);
 			DoStopMatchmakingInternal();
 			return true;
 		}
@@ -151,7 +151,7 @@ public class SOLBEZOStateDeactivating : SOLBEZOState
 	
 	public override bool Activate()
 	{
-		OnSetQueuedState(_manager.activeState);
+		OnSetQueuedState.Invoke(_manager.activeState);
 		return true;
 	}
     

@@ -24,7 +24,7 @@ public class SOLBEZOStateDeactivating_PUN
         Debug.Log("[SOLBEZODeactivating|PUN] Disconnecting from server!");
 
         // Reset the device role
-        OnSetDeviceRole(null);
+        OnSetDeviceRole.Invoke(null);
 
         // Disconnect from Photon
         GCNPUNManager.Singleton().Disconnect();
@@ -53,7 +53,7 @@ public class SOLBEZOStateDeactivating_PUN
     /// </summary>
     public override bool CreateGameLobby()
     {
-        OnSetQueuedState(_manager.initializingLobbyState);
+        OnSetQueuedState.Invoke(_manager.initializingLobbyState);
 
         return true;
     }
@@ -63,9 +63,9 @@ public class SOLBEZOStateDeactivating_PUN
     /// </summary>
     public override bool JoinGameLobby(string roomCode)
     {
-        OnSetRoomCode(roomCode);
+        OnSetRoomCode.Invoke(roomCode);
 
-        OnSetQueuedState(_manager.connectingToLobbyState);
+        OnSetQueuedState.Invoke(_manager.connectingToLobbyState);
 
         return true;
     }

@@ -121,7 +121,7 @@ public class SOLBEZOStateInLobby_PUN : SOLBEZOStateInLobby
 			SOLBEZODiscoveredDeviceOption serverOption = new SOLBEZODiscoveredDeviceOption(deviceID, playerName, string.Empty, -1, SOLBEZOConnectionType.PUN, productType, SOLBEZOWifiBroadcastCmd.None, string.Empty, false);
 			OnEnoughPlayersInLobby(serverOption, _manager.roomCode, SOLBEZOConnectionType.PUN);
 			_manager.connectingState.ConfigureConnection(serverOption, true, GCNPUNManager.Singleton().TargetRole == SOLBEZODeviceRole.Display);
-			OnChangeState(_manager.connectingState);
+			OnChangeState.Invoke(_manager.connectingState);
 		}
 		else
 		{
@@ -136,7 +136,7 @@ public class SOLBEZOStateInLobby_PUN : SOLBEZOStateInLobby
 		// path.
 		if (_manager.reconnecting)
 		{
-			OnChangeState(_manager.deactivatingState);
+			OnChangeState.Invoke(_manager.deactivatingState);
 		}
 		else
 		{

@@ -47,11 +47,11 @@ public abstract class SOLBEZOStateInactive : SOLBEZOState
 				_manager.queuedState == _manager.inactiveState)
 			{
 				UnityEngine.Debug.LogError(_manager.queuedState.GetType() + " should not be queued when you enter SOLBEZOStateInactive!");
-				OnSetQueuedState(null);
+				OnSetQueuedState.Invoke(null);
 			}
 			else
 			{
-				OnChangeState(_manager.activatingState);
+				OnChangeState.Invoke(_manager.activatingState);
 			}
 		}
     }
@@ -60,7 +60,7 @@ public abstract class SOLBEZOStateInactive : SOLBEZOState
     public override bool StartMatchmaking()
 	{
 		// Queued before activating so that activation can continue into matchmaking.
-		OnSetQueuedState(_manager.matchmakingState);
+		OnSetQueuedState.Invoke(_manager.matchmakingState);
 		Activate();
 		return true;
 	}
@@ -70,7 +70,7 @@ public abstract class SOLBEZOStateInactive : SOLBEZOState
 	{
 		if (_manager.queuedState == _manager.matchmakingState)
 		{
-			OnSetQueuedState(null);
+			OnSetQueuedState.Invoke(null);
 			DoStopMatchmakingInternal();
 			return true;
 		}
@@ -92,7 +92,7 @@ public abstract class SOLBEZOStateInactive : SOLBEZOState
     
     public override bool Activate()
     {
-		OnChangeState(_manager.activatingState);
+		OnChangeState.Invoke(_manager.activatingState);
 		
 		return true;
 	}

@@ -36,7 +36,7 @@ public class SOLBEZOStateInactive_PUN
     {
         // The state is queued before Activate so activation moves to the lobby state when it
         // finishes.
-        OnSetQueuedState(_manager.initializingLobbyState);
+        OnSetQueuedState.Invoke(_manager.initializingLobbyState);
 
         Activate();
 
@@ -46,9 +46,9 @@ public class SOLBEZOStateInactive_PUN
     public override bool JoinGameLobby(string roomCode)
     {
         // The room code is stored first, because the queued lobby state reads it when it runs.
-        OnSetRoomCode(roomCode);
+        OnSetRoomCode.Invoke(roomCode);
 
-        OnSetQueuedState(_manager.connectingToLobbyState);
+        OnSetQueuedState.Invoke(_manager.connectingToLobbyState);
 
         Activate();
 
@@ -80,7 +80,7 @@ public class SOLBEZOStateInactive_PUN
         // Super-class functionality
         ClearSharedManagerVariables();
 
-        OnSetDeviceRole(null);
+        OnSetDeviceRole.Invoke(null);
 
         OnNeedDisconnectCleanup(_manager);
     }

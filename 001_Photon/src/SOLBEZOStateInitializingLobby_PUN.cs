@@ -118,8 +118,8 @@ public class SOLBEZOStateInitializingLobby_PUN : SOLBEZOStateInitializingLobby
 		AnalyticsManager.Singleton().RoomCodeGenerated(_pendingRoomCode, PhotonNetwork.CloudRegion);
 		// The room code must be stored before changing state, since OnLobbyCreated reads it back
 		// from the manager.
-		OnSetRoomCode(_pendingRoomCode);
-		OnChangeState(_manager.inLobbyState);
+		OnSetRoomCode.Invoke(_pendingRoomCode);
+		OnChangeState.Invoke(_manager.inLobbyState);
 		OnLobbyCreated(_manager.roomCode, _manager.connectionType);
 	}
 
@@ -157,6 +157,6 @@ public class SOLBEZOStateInitializingLobby_PUN : SOLBEZOStateInitializingLobby
 
 	protected override void FailOut()
 	{
-		OnChangeState(_manager.deactivatingState);
+		OnChangeState.Invoke(_manager.deactivatingState);
 	}
 }

@@ -131,7 +131,7 @@ public abstract class SOLBEZOStateMatchmaking : SOLBEZOState
 			// and role.
 			_manager.connectingState.ConfigureConnection(deviceOption, beServer, remoteConnectionRequest);
 			
-			OnChangeState(_manager.connectingState);
+			OnChangeState.Invoke(_manager.connectingState);
 			
 			return true;
 		}
@@ -157,16 +157,16 @@ public abstract class SOLBEZOStateMatchmaking : SOLBEZOState
 		DoStopMatchmakingInternal();
 		// Queues the active state so that after deactivating the manager reactivates without
 		// matchmaking.
-		OnSetQueuedState(_manager.activeState);
-		OnChangeState(_manager.deactivatingState);
+		OnSetQueuedState.Invoke(_manager.activeState);
+		OnChangeState.Invoke(_manager.deactivatingState);
 		return true;
 	}
 	
 	
     protected override void FailOut()
     {
-    	OnSetQueuedState(_manager.matchmakingState);
-    	OnChangeState(_manager.deactivatingState);
+    	OnSetQueuedState.Invoke(_manager.matchmakingState);
+    	OnChangeState.Invoke(_manager.deactivatingState);
     }
     
     

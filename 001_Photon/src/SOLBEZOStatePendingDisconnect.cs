@@ -114,7 +114,7 @@ public class SOLBEZOStatePendingDisconnect
     protected override void FailOut()
     {
         SOLBEZODeviceRole tmpDeviceRole = _manager.deviceRole ?? SOLBEZODeviceRole.Input;
-        SOLBEZO.ManualDisconnect(tmpDeviceRole);
+        SOLBEZO.ManualDisconnect(tmpDeviceRole, false);
     }
 
 
@@ -136,7 +136,7 @@ public class SOLBEZOStatePendingDisconnect
     {
         // The pending flag is cleared before the shared teardown so the manager never ends up both
         // disconnected and still pending.
-        OnSetPendingDisconnect(false);
+        OnSetPendingDisconnect.Invoke(false);
         base.DoManualDisconnectInternal();
     }
 
@@ -151,7 +151,7 @@ public class SOLBEZOStatePendingDisconnect
     public override bool CancelPendingDisconnect()
     {
         // Cancelling always returns to the connected state, whatever led here.
-        OnChangeState(_manager.connectedState);
+        OnChangeState.Invoke(_manager.connectedState);
         return true;
     }
 

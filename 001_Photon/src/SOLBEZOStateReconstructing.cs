@@ -115,7 +115,7 @@ public abstract class SOLBEZOStateReconstructing
         if (!_reconstructionNeeded)
         {
             Debug.LogWarning("No immediate response stating that game logic wishes to perform reconstruction. Proceeding to Connected State with recommended device role!");
-            OnSetDeviceRole(null); // leaving this param null on purpose, so whatever device configuration was made at an earlier state will be used
+            OnSetDeviceRole.Invoke(null); // leaving this param null on purpose, so whatever device configuration was made at an earlier state will be used
             EnterConnectedState();
             return true;
         }
@@ -167,7 +167,7 @@ public abstract class SOLBEZOStateReconstructing
     /// </summary>
     public override bool ReconstructionComplete(SOLBEZODeviceRole selectedDeviceRole)
     {
-        OnSetDeviceRole(selectedDeviceRole);
+        OnSetDeviceRole.Invoke(selectedDeviceRole);
 
         EnterConnectedState();
 
@@ -176,7 +176,7 @@ public abstract class SOLBEZOStateReconstructing
 
     protected void EnterConnectedState()
     {
-        OnChangeState(_manager.connectedState);
+        OnChangeState.Invoke(_manager.connectedState);
     }
 
 
@@ -198,12 +198,12 @@ public abstract class SOLBEZOStateReconstructing
         // look for the same device again.
         if (_manager.reconnecting == false)
         {
-            OnSetSelectedDeviceOption(null);
-            OnSetInitiatedConnection(null);
+            OnSetSelectedDeviceOption.Invoke(null);
+            OnSetInitiatedConnection.Invoke(null);
         }
 
-        OnSetQueuedState(_manager.matchmakingState);
-        OnChangeState(_manager.deactivatingState);
+        OnSetQueuedState.Invoke(_manager.matchmakingState);
+        OnChangeState.Invoke(_manager.deactivatingState);
     }
 
 

@@ -119,9 +119,9 @@ public abstract class SOLBEZOStateUnexpectedDisconnect
     protected virtual void StartReconnecting()
     {
         // The reconnecting flag must be set before matchmaking runs, because matchmaking reads it.
-        OnSetReconnecting(true);
-        OnSetQueuedState(_manager.matchmakingState);
-        OnChangeState(_manager.deactivatingState);
+        OnSetReconnecting.Invoke(true);
+        OnSetQueuedState.Invoke(_manager.matchmakingState);
+        OnChangeState.Invoke(_manager.deactivatingState);
     }
 
 

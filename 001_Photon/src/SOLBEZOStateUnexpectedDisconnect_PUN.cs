@@ -20,12 +20,12 @@ public class SOLBEZOStateUnexpectedDisconnect_PUN : SOLBEZOStateUnexpectedDiscon
 			GCNPUNManager.Singleton().ConnectionPopup.AnimateToConnectingToServicesState();
 			GCNPUNManager.Singleton().ConnectionPopup.SetCodeDisplayText(_manager.roomCode);
 		}
-		OnSetReconnecting(true);
+		OnSetReconnecting.Invoke(true);
 		// Still being in the room means the lobby state can resume waiting for the peer; otherwise
 		// the room is rejoined by its stored code.
 		if (PhotonNetwork.InRoom)
 		{
-			OnChangeState(_manager.inLobbyState);
+			OnChangeState.Invoke(_manager.inLobbyState);
 		}
 		else
 		{
@@ -36,8 +36,8 @@ public class SOLBEZOStateUnexpectedDisconnect_PUN : SOLBEZOStateUnexpectedDiscon
 	public override bool JoinGameLobby(string roomCode)
 	{
 		// Joining is deferred: the connecting-to-lobby state is queued to run after deactivation.
-		OnSetQueuedState(_manager.connectingToLobbyState);
-		OnChangeState(_manager.deactivatingState);
+		OnSetQueuedState.Invoke(_manager.connectingToLobbyState);
+		OnChangeState.Invoke(_manager.deactivatingState);
 		return true;
 	}
 }

@@ -69,7 +69,7 @@ public class ScreenFlowStateReconnecting : ScreenFlowStatePopup {
 
     protected void HandleDeviceButtonSelected( SOLBEZODiscoveredDevice discoveredDevice ) {
         // The device's best connection type is chosen, not the type that was lost.
-        SOLBEZO.ConnectTo( SOLBEZOMatchmakingManager.SelectOptimalConnectionType( discoveredDevice ), true );
+        SOLBEZO.ConnectTo( SOLBEZOMatchmakingManager.SelectOptimalConnectionType( discoveredDevice ), true, false );
     }
 
     protected void HandleConnectionRequest( SOLBEZOConnectionType connectionType, SOLBEZODiscoveredDeviceOption deviceOption, bool remoteConnectionRequest ) {

@@ -2,7 +2,6 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using EasyInput.Core;
-using Stores;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

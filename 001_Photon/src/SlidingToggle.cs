@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
-using Versus;
 
 /// <summary>
 /// A Slider used as an on/off switch, where a value above 0.5 means on. A tap flips it, and a drag

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using TMPro;
-using UnityCommon;
 using UnityEngine;
 
 /// <summary>
@@ -35,7 +34,7 @@ public class TeamSetupWheelSequence : RectTransformBehaviour
 
     [Header("Settings")]
     [SerializeField]
-    protected CameraShaker.CameraShakeSettings _cameraShakeSettings = null;
+    protected CameraShaker.CameraShakeSettings _cameraShakeSettings;
 
     [Header("Wheel Animate In")]
     [SerializeField]
@@ -75,7 +74,7 @@ public class TeamSetupWheelSequence : RectTransformBehaviour
 
     protected TeamDefinition _teamA = null;
     protected TeamDefinition _teamB = null;
-    protected TeamIndex _winningTeamIndex = TeamIndex.A;
+    protected TeamIndex _winningTeamIndex = TeamIndex.TeamA;
     protected UnityEngine.Vector2 _wheelCenteredPos = UnityEngine.Vector2.zero;
     protected UnityEngine.Vector2 _whoFirstCenteredPos = UnityEngine.Vector2.zero;
     protected float _winningTextCenteredPosY = 0.0f;
@@ -204,7 +203,7 @@ public class TeamSetupWheelSequence : RectTransformBehaviour
 
         switch (_winningTeamIndex)
         {
-            case TeamIndex.A:
+            case TeamIndex.TeamA:
                 winningTeam = _teamA;
                 losingTeam = _teamB;
                 break;

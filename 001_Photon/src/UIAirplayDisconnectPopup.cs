@@ -1,7 +1,4 @@
 using System;
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,8 +1,5 @@
 using DG.Tweening;
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
 using HelperAttributes;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

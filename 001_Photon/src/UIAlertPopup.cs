@@ -1,13 +1,9 @@
 using System;
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using TalvilixCoreNetworkingMessages;
 
 /// <summary>
 /// Yes/no alert. The yes action runs through YesButtonPressed; the no action runs on every exit,

@@ -1,6 +1,3 @@
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Android;

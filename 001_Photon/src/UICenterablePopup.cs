@@ -1,6 +1,3 @@
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -45,7 +42,7 @@ public abstract class UICenterablePopup : UIPopup
 
     protected void CenteringAndCloseButtonSettings()
     {
-        if (_screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.DisplayDevice)
+        if (_screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Display)
         {
             // Centres vertically and keeps x.
             _popupWindow.anchoredPosition = new Vector2(_popupWindow.anchoredPosition.x, 0);

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using Versus.Mobile;
 
 /// <summary>
 /// Mobile connection screen; device discovery is ignored here, and it can push the native

@@ -179,7 +179,7 @@ public class UIDebugMenuPopup : UIPopup
 
         // A step change only needs a cache rebuild when test mode is on, and only needs
         // verification when playable working content is on.
-        if (DebugConfig.Singleton().GetGameplayTestMode() != GameplayTestMode.Disabled)
+        if (DebugConfig.Singleton().GetGameplayTestMode() != GameplayTestMode.None)
         {
             _regenerateContentTestCaches = true;
         }

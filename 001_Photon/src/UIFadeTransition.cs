@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using Versus;
-using Versus.Mobile;
 
 /// <summary>
 /// Fades a scrim from invisible to opaque when it starts, and back to invisible for the ending

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Base gameplay screen; one instance is registered per display type (primary or secondary) and can

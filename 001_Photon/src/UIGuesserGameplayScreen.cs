@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using DG.Tweening;
 using TMPro;
 
@@ -250,7 +249,7 @@ public class UIGuesserGameplayScreen : UIGameplayScreen
 		{
 			// Only the UsePackArt mode checks for pack-art layers; any other mode leaves the
 			// background as it is.
-			if (currArt.altGameplayBGType == AltGameplayBGType.UsePackArt)
+			if (currArt.altGameplayBGType == AltGameplayBGType.None)
 			{
 				// Use background color
 				if (currArt.backLayerIsBackgroundColor)
@@ -411,7 +410,7 @@ public class UIGuesserGameplayScreen : UIGameplayScreen
 		}
 		else
 		{
-			_emojiDisplayContainer.DestroyEmojiWithID(displayID);
+			_emojiDisplayContainer.DestroyEmojiWithID(displayID, false);
 		}
 
 		// For non 1 device play, remove the emoji from the reconstruction data

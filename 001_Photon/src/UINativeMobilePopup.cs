@@ -31,7 +31,7 @@ public abstract class UINativeMobilePopup : UIPopup
         if (NativeAlertsSupportedOnThisPlatform())
         {
             // On a local connection there is no other screen to notify.
-            if (SOLBEZO.GetActiveConnectionType() == GC_ConnectionType.Local)
+            if (SOLBEZO.GetActiveConnectionType() == SOLBEZOConnectionType.None)
             {
                 _waitingToShowOtherScreenNativeFeedback = false;
 

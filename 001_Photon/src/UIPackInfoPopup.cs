@@ -68,7 +68,7 @@ public class UIPackInfoPopup : UISlidingPopup
         AudioManager.Singleton().nonGameplay.EnterPackInfoPopup(_displayType);
         _syncingManager = PackSelectSyncingManager.Doubleton(_displayType);
 
-        if (screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Host)
+        if (screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Display)
         {
             // Only the host listens for sync-driven closes, so a remote close request is handled
             // on one device only.
@@ -111,7 +111,7 @@ public class UIPackInfoPopup : UISlidingPopup
         {
             PackSelectSyncEvents.Singleton().OnDeselectPackInfoPopupButton.RemoveListener(HandleDeselectPackInfoPopupButton);
 
-            if (_screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Host)
+            if (_screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Display)
             {
                 // This removes every OnPackClosed listener, including ones added by other objects,
                 // and not only this popup's handler.
@@ -300,7 +300,7 @@ public class UIPackInfoPopup : UISlidingPopup
 
 		// Debug-only gate: when working content is playable and no mock test mode is on, a pack
 		// without a phrase in every difficulty cannot be played.
-		if(DebugConfig.Singleton().GetPlayableWorkingContent() == true && DebugConfig.Singleton().GetGameplayTestMode() == GameplayMockQuestionsTestModes.None 
+		if(DebugConfig.Singleton().GetPlayableWorkingContent() == true && DebugConfig.Singleton().GetGameplayTestMode() == GameplayTestMode.None 
         && TriviaCacheManager.Singleton().TriviaPackIsPlayable(_triviaPack) == false)
 		{
 			_playButton.interactable = false;

@@ -159,7 +159,7 @@ public class UIPackSelectScreen : UIScreen
 
 			// Setting up listeners for top box input
 			if(screenFlowState.screenFlowStateMachine.productCategory != SOLBEZOProductCategory.VideoStreamReceiver &&
-				screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Output)
+				screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Display)
 			{
 				EasyInputHelper.On_TouchStart += HandleSetTopBoxInputTouchBegin;
 				EasyInputHelper.On_Touch += HandleSetTopBoxInputTouchMoved;
@@ -257,7 +257,7 @@ public class UIPackSelectScreen : UIScreen
 					// This check runs whether or not the prize request failed, so prizes that are
 					// already known but not yet viewed still get their popups.
 					Debug.Log("Weltafen - checking for new prizes to show popups for! " + Time.time);
-					bool haveAnyPrizesNotBeenViewed = VersusManager.Singleton.HaveAnyPrizesNotBeenViewed();
+					bool haveAnyPrizesNotBeenViewed = VersusManager.Singleton.HaveAnyPrizesNotBeenViewed(VsMeansOfViewingPrize.PopUp);
 					
 					if (haveAnyPrizesNotBeenViewed)
 					{
@@ -270,7 +270,7 @@ public class UIPackSelectScreen : UIScreen
 				VersusManager.Singleton.GetPrizes(currentPage, onPrizesReceived);
 				
 				int currentPage2 = 0;
-				VersusManager.Singleton.GetActiveChallenges(currentPage2);
+				VersusManager.Singleton.GetActiveChallenges(currentPage2, delegate { });
 			}
 
 			if (_deviceRole == SOLBEZODeviceRole.Input)
@@ -295,7 +295,7 @@ public class UIPackSelectScreen : UIScreen
 			PassType activePass = PassManager.Singleton().GetActivePassType();
 			// The flag is cleared before the popup is pushed, so the unlocked-packs popup is not
 			// shown again on a later entry.
-			PassManager.Singleton().SetShowUnlockedPacksPopupOnEnterPackSelectScreen(false);
+			PassManager.Singleton().SetShowUnlockedPacksPopupOnEnterPackSelectScreen(false, false);
 			
 			ReconstructionAbstractionHelper.SetShouldShowAllPacksUnlockedPopup(ModeManager.Singleton().currentMode, false);
 
@@ -442,7 +442,7 @@ public class UIPackSelectScreen : UIScreen
 
 		// Only the Output device follows open and scroll events coming from the other side. Both
 		// roles follow pack notifications.
-		if ( _deviceRole == SOLBEZODeviceRole.Output )
+		if ( _deviceRole == SOLBEZODeviceRole.Display )
 		{
 			PackSelectSyncEvents.Singleton().OnPackOpened.AddListener( HandleSyncStateOpenPack );
 			PackSelectSyncEvents.Singleton().OnScrollValueSet.AddListener( HandleSyncStateSetScrollValue );
@@ -456,7 +456,7 @@ public class UIPackSelectScreen : UIScreen
 	{
 		if ( PackSelectSyncEvents.Singleton() != null )
 		{
-			if ( _deviceRole == SOLBEZODeviceRole.Output )
+			if ( _deviceRole == SOLBEZODeviceRole.Display )
 			{
 				PackSelectSyncEvents.Singleton().OnPackOpened.RemoveListener( HandleSyncStateOpenPack );
 				PackSelectSyncEvents.Singleton().OnScrollValueSet.RemoveListener( HandleSyncStateSetScrollValue );

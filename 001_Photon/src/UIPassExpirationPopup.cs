@@ -16,7 +16,7 @@ public class UIPassExpirationPopup : UISlidingPopup
         AudioManager.Singleton().music.EnableLowPassFilter();
 
         // Only the host plays the entry sound.
-        if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == GameplayDeviceRole.Host)
+        if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Display)
         {
             DOTweenInvoke(PlaySfx, _enterPopupSfxDelay);
         }

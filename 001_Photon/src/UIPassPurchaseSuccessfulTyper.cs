@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Firebase.Crashlytics;
-using TalvilixCoreNetworking;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +22,7 @@ public class UIPassPurchaseSuccessfulTyper : UIPopup
     [SerializeField] protected string _passNameReplacementText = null;
 
     [Header("Settings")]
-    [SerializeField] protected DOTweenValues _fadeInAnimationCompleteValues = null;
+    [SerializeField] protected DOTweenValues _fadeInAnimationCompleteValues;
 
     [Header("Intro Animation References")]
     [SerializeField] protected RectTransform _envelopeObject = null;
@@ -33,7 +30,7 @@ public class UIPassPurchaseSuccessfulTyper : UIPopup
 
     [Header("Intro Animation Settings")]
     [SerializeField] protected float _delayBeforeAnimateEnvelope = 0;
-    [SerializeField] protected DOTweenValues _animateEnvelopeValues = null;
+    [SerializeField] protected DOTweenValues _animateEnvelopeValues;
 
     [SerializeField] protected List<InteractableLauncherButton> _interactableLauncherButtons = new List<InteractableLauncherButton>();
 

@@ -119,7 +119,7 @@ public class UIPlayerSelectFeedbackScreen : UIScreen
          ScaleCircles();
 
          // Accent lines appear only on the guesser device, and only for a new player.
-         if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Output)
+         if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Display)
          {
             _guesserNewPlayerAccentLines.gameObject.SetActive(true);
             _guesserNewPlayerAccentLines.DOFade(0, _guesserAnimateOutAccentLinesTime).SetEase(_guesserFadeAccentLinesEase);

@@ -90,7 +90,7 @@ public abstract class UIPushNotificationRequestPopup : UIScalingPopup
             if (_displayType == SOLBEZODisplayType.Primary && userHadAlreadySetThis == false)
             {
                 AnalyticsManager.Singleton().ResolvedNativeNotificationDialogue(GetNotificationType(), true);
-                VersusManager.Singleton.PostEvent("Allow Push Notifications", EventAction.PRESS, null);
+                VersusManager.Singleton.PostEvent("Allow Push Notifications", 1, null);
             }
             // Listeners run before the outro starts, so they still see the popup as active.
             _onAccepted.Invoke();

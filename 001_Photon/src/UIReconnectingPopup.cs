@@ -83,7 +83,7 @@ public class UIReconnectingPopup : UIScalingPopup
         if (_disabledBody)
             _disabledBody.gameObject.SetActive(true);
 
-        if(_reliantNetworkingType == NetworkingType.Wifi)
+        if(_reliantNetworkingType == NetworkingType.WifiConnection)
         {
             _disabledHeaderText.text = _wifiDisabledHeaderString;
             _disabledPromptText.text = _wifiDisabledPromptString;

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TalvilixCoreNetworking;
-using Firebase.Crashlytics;
-using P31RestKit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,7 +33,7 @@ public class UIUnlockedPackSelectPopup : UISlidingPopup
         AudioManager.Singleton().music.EnableLowPassFilter();
 
         // The entry sound plays only on the device in the display role.
-        if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.DisplayDevice)
+        if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Display)
         {
             DOTweenInvoke(PlaySfx, _enterPopupSfxDelay);
         }

@@ -10,7 +10,7 @@ public class VersusGuesserFeedbackChallengeCard : RectTransformBehaviour
     [SerializeField] protected RawImage _prizeImage = null;
     [SerializeField] protected RawImage _brandLogo = null;
 
-    protected VsGuesserPopupData _popupData = null;
+    protected VsGuesserPopupData _popupData;
 
     /// <summary>
     /// Each texture is assigned straight away, and the download callback then sets the final

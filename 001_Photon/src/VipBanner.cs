@@ -58,7 +58,7 @@ public class VipBanner : RectTransformBehaviour {
         if (ScreenFlowStateMachine.Doubleton(_displayType).deviceRole == SOLBEZODeviceRole.Input) {
 			// Guesser displays on phones and tablets use the alternate banner with owner details;
 			// all others show the default one.
-			bool showGuesserBanner = _displayType == SOLBEZODisplayType.Guesser && SOLBEZO.IsPhoneOrTablet();
+			bool showGuesserBanner = _displayType == SOLBEZODisplayType.Secondary && SOLBEZO.IsPhoneOrTablet();
 			_mobileGuesserPassObject.SetActive(showGuesserBanner);
 			_defaultPassObject.SetActive(!showGuesserBanner);
 

@@ -64,7 +64,7 @@ public class PackSelectSyncingManager
 
 		// Track timing since an action request was sent outside of being synced.
 		// If too much time has passed we force ourselves into a reSync state.
-		if (_deviceRole == SOLBEZODeviceRole.Typer &&
+		if (_deviceRole == SOLBEZODeviceRole.Input &&
 		!(_localPackSelectState.GetType() == typeof(PackSelectState_ReSyncing) ||
 		_localPackSelectState.GetType() == typeof(PackSelectState_Synced)))
 		{
@@ -84,7 +84,7 @@ public class PackSelectSyncingManager
 	// Guessers send the action to their typer.
 	public void ProcessLocalPackSelectAction(PackSelectAction action, PackSelectTrackedValues trackedValues)
 	{
-		if(_deviceRole == SOLBEZODeviceRole.Typer)
+		if(_deviceRole == SOLBEZODeviceRole.Input)
 		{
 			// Local input restarts the countdown to the forced resync.
 			_timeSinceOutOfSyncActionTaken = 0f;
@@ -101,7 +101,7 @@ public class PackSelectSyncingManager
 	// Guessers should only apply remote states in iOS type games.
 	public void ProcessRemotePackSelectAction(PackSelectAction action, PackSelectTrackedValues trackedValues)
 	{
-		if(_deviceRole == SOLBEZODeviceRole.Typer)
+		if(_deviceRole == SOLBEZODeviceRole.Input)
 		{
 			// Invert the scroll value.
 			_remoteTrackedValues = new PackSelectTrackedValues(trackedValues.triviaPackID, 1 - trackedValues.scrollValue);
@@ -126,7 +126,7 @@ public class PackSelectSyncingManager
 
 	protected void HandleSetLocalPackSelectState(PackSelectState state)
 	{
-		if(_deviceRole == SOLBEZODeviceRole.Typer)
+		if(_deviceRole == SOLBEZODeviceRole.Input)
 		{
 			if (_localPackSelectState != null)
 				_localPackSelectState.ExitState();

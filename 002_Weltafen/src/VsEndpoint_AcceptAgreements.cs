@@ -77,7 +77,7 @@ namespace Weltafen
 
             // acceptGame picks the endpoint, agreement id, token kind and response handler; all
             // four must agree.
-            VsEndpointIdentity endpointIdentity = (acceptGame ? VsEndpointIdentity.AcceptAgreementsForGame : VsEndpointIdentity.AcceptAgreementsForWeltafen);
+            VsEndpointIdentity endpointIdentity = (acceptGame ? VsEndpointIdentity.AcceptGameAgreements : VsEndpointIdentity.AcceptWeltafenAgreements);
             string agreement_id = (acceptGame ? gameAgreement.agreementId : weltafenAgreement.agreementId);
 
             JSONRequest<JSONParamsAgreements> request_obj = BuildJSONRequest<JSONParamsAgreements>(endpointIdentity);

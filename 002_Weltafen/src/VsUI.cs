@@ -293,7 +293,7 @@ namespace Weltafen
                             VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ERROR_LOGIN_EMAIL_NOT_CONFIRMED);
                             Singleton.QueuePage(VsUIPage.AlmostThere, false);
                         }
-                        else if (errorCode == VsServerErrorCode.AUTHENTICATION_INVALID_PASSWORD)
+                        else if (errorCode == VsServerErrorCode.AUTHENTICATION_FAILED)
                         {
                             VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ERROR_LOGIN_PASSWORD_FAIL);
                             VsLogger.Log("Authentication failed");

@@ -74,14 +74,14 @@ namespace Weltafen
 
 			// The challenge picture shown is the prize's image.
 			m_rawImage_challenge.texture = VsTextureCache.Singleton.GetWebTexture(
-					_url: m_challenge.prize.imageUrl,
-					_uvRect: new Rect(0f, 0f, 1f, 1f),
-					_downloadCompleted: OnTextureDownloaded_Challenge);
+					url: m_challenge.prize.imageUrl,
+					rect_dimensions: new Rect(0f, 0f, 1f, 1f),
+					callback: OnTextureDownloaded_Challenge);
 
 			m_rawImage_logo.texture = VsTextureCache.Singleton.GetWebTexture(
-					_url: m_challenge.prize.logoUrl,
-					_uvRect: new Rect(0f, 0f, 1f, 1f),
-					_downloadCompleted: OnTextureDownloaded_Logo);
+					url: m_challenge.prize.logoUrl,
+					rect_dimensions: new Rect(0f, 0f, 1f, 1f),
+					callback: OnTextureDownloaded_Logo);
 
 			m_text_title.text = m_challenge.prize.displayName;
 			m_text_description.text = m_challenge.displayShortDescription;

@@ -41,7 +41,7 @@ using UnityEngine;
  
              m_text_explanation.text = "Complete a challenge to win " + _a_challenges[0].prize.displayName + ".";
              // The rect covers the whole texture in normalised 0..1 units.
-             m_rawImage_splash.texture = VsTextureCache.Singleton.GetWebTexture(_a_challenges[0].prize.imageUrl, new Rect(0, 0, 1, 1) );
+             m_rawImage_splash.texture = VsTextureCache.Singleton.GetWebTexture(_a_challenges[0].prize.imageUrl, new Rect(0, 0, 1, 1), delegate { } );
          }
  
  

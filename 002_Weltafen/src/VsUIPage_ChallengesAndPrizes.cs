@@ -6,10 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace Weltafen {
-	public enum VsChallengeTab { NewChallenges, MyProgress }
-	public enum VsPrizesTab { PrizesWon, Sweepstakes }
-	public enum VsContentPage { NewChallenges, MyProgress, PrizesWon, Sweepstakes }
-	public enum VsContentTab { Challenges, Prizes }
 	public class VsUIPage_ChallengesAndPrizes : VsUIPage_Base, iVsUIPage {
 		// local variables
 		Image m_image_dimmedForeground;
@@ -436,7 +432,7 @@ namespace Weltafen {
 			m_go_header.SetActive(true);
 			if (_reason == VsHeaderDisplayReason.LocationServicesOff) {
 				m_text_header.text = "Please allow Weltafen to access your location in your phone's settings to view all challenges available in your current location.";
-			} else if (_reason == VsHeaderDisplayReason.LocationProhibited) {
+			} else if (_reason == VsHeaderDisplayReason.OutOfGeofence) {
 				m_text_header.text = "Contests and/or Sweepstakes are prohibited in your current location. Your progress will not be applied toward your active Challenges while you remain in this location.";
 			}
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using SimpleJSON;
 using Newtonsoft.Json.Linq;
 
 namespace Weltafen
@@ -194,7 +193,7 @@ namespace Weltafen
                     // error is logged and shows nothing on the form.
                     switch (e)
                     {
-                        case VsServerErrorCode.Login_IncorrectPassword:
+                        case VsServerErrorCode.AUTHENTICATION_FAILED:
                             m_text_errorOldPassword.text = "Incorrect password";
                             break;
                     }

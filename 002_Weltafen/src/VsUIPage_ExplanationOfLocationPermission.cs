@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using SimpleJSON;
 
 namespace Weltafen
 {
@@ -97,7 +96,7 @@ namespace Weltafen
            
            VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ENTERPAGE_EXPLANATION_OF_LOCATION_PERMISSION);
 
-            if (from == VsUIPage.EnterChallenge)
+            if (from == VsUIPage.AboutWeltafen)
             {
                 // The slide-in is used only when coming from EnterChallenge. Other entries appear
                 // in place.
@@ -109,7 +108,7 @@ namespace Weltafen
 
 
             // The target is set after Show, but before any tap can read it.
-            if (from == VsUIPage.EnterChallenge)
+            if (from == VsUIPage.AboutWeltafen)
             {
                 m_ToPage = VsUIPage.SignUpForm;
             }
@@ -123,7 +122,7 @@ namespace Weltafen
         public void ExitTo(VsUIPage to)
         {
 
-            if (to == VsUIPage.EnterChallenge)
+            if (to == VsUIPage.AboutWeltafen)
             {
                 // Hide runs when the slide-out ends. Going to ChallengesAndPrizes hides at once,
                 // and any other target leaves the page visible.

@@ -66,7 +66,7 @@ namespace Weltafen
                 // When only button A is shown, it moves to the midpoint between the A and B slots:
                 // along x in horizontal layouts, along y in portrait. For example, A at x=-100 and
                 // B at x=100 puts A at x=0.
-                if (!layout.IncludeButtonB && VsUI.Singleton.GetOrientation() == VsUI.Orientation.HORIZONTAL)
+                if (!layout.IncludeButtonB && VsUI.Singleton.GetOrientation() == VsUI.Orientation.LANDSCAPE)
                     m_button_a.transform.localPosition = new Vector3((m_button_a.transform.localPosition.x + m_button_b.transform.localPosition.x) / 2f, m_button_a.transform.localPosition.y, m_button_a.transform.localPosition.z);
                 else if (!layout.IncludeButtonB && VsUI.Singleton.GetOrientation() == VsUI.Orientation.PORTRAIT)
                     m_button_a.transform.localPosition = new Vector3(m_button_a.transform.localPosition.x, (m_button_a.transform.localPosition.y + m_button_b.transform.localPosition.y) / 2f, m_button_a.transform.localPosition.z);
@@ -81,7 +81,7 @@ namespace Weltafen
                     m_button_b.onClick.AddListener(() => layout.OnButtonB());
 
                 // This mirrors the single-button centering above for when only button B is shown.
-                if (!layout.IncludeButtonA && VsUI.Singleton.GetOrientation() == VsUI.Orientation.HORIZONTAL)
+                if (!layout.IncludeButtonA && VsUI.Singleton.GetOrientation() == VsUI.Orientation.LANDSCAPE)
                     m_button_b.transform.localPosition = new Vector3((m_button_a.transform.localPosition.x + m_button_b.transform.localPosition.x) / 2f, m_button_b.transform.localPosition.y, m_button_b.transform.localPosition.z);
                 else if (!layout.IncludeButtonA && VsUI.Singleton.GetOrientation() == VsUI.Orientation.PORTRAIT)
                     m_button_b.transform.localPosition = new Vector3(m_button_b.transform.localPosition.x, (m_button_a.transform.localPosition.y + m_button_b.transform.localPosition.y) / 2f, m_button_b.transform.localPosition.z);

@@ -173,7 +173,7 @@ namespace Weltafen
                         VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ERROR_LOGIN_EMAIL_NOT_CONFIRMED);
                         VsUI.Singleton.QueuePage(VsUIPage.AlmostThere, false);
                     }
-                    if (_errorCode == VsServerErrorCode.AUTHENTICATION_ACCOUNT_OR_PASSWORD_IS_INVALID)
+                    if (_errorCode == VsServerErrorCode.AUTHENTICATION_FAILED)
                     {
                         m_text_emailAddressError.text = "The combination of email and password does not match";
                     }
@@ -232,7 +232,7 @@ namespace Weltafen
             VsAnalyticsManager.Singleton.StartSDKEventTimer(VsAnalyticsEvent.DURATION_LOGIN_POPUP);
             // The slide-in plays only when the popup opens from no page. The single
             // CustomFixedUpdate call moves it on the first frame.
-            if (from == VsUIPage.None)
+            if (from == (VsUIPage)(-1))
             {
                 m_animator_slide.StartTween(m_v2_right_of_screen_position, m_v2_onscreen_position, 0.15f);
                 m_animator_slide.CustomFixedUpdate();

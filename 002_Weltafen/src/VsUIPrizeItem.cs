@@ -69,14 +69,14 @@ namespace Weltafen
 			m_prize = _prize;
 
 			m_rawImage_challenge.texture = VsTextureCache.Singleton.GetWebTexture(
-					_url: m_prize.imageUrl,
-					_uvRect: new Rect(0f, 0f, 1f, 1f),
-					_downloadCompleted: OnTextureDownloaded_Challenge);
+					url: m_prize.imageUrl,
+					rect_dimensions: new Rect(0f, 0f, 1f, 1f),
+					callback: OnTextureDownloaded_Challenge);
 
 			m_rawImage_logo.texture = VsTextureCache.Singleton.GetWebTexture(
-					_url: m_prize.logoUrl,
-					_uvRect: new Rect(0f, 0f, 1f, 1f),
-					_downloadCompleted: OnTextureDownloaded_Logo);
+					url: m_prize.logoUrl,
+					rect_dimensions: new Rect(0f, 0f, 1f, 1f),
+					callback: OnTextureDownloaded_Logo);
 
 			// The status line shows when the prize was won.
 			m_text_status.text = m_prize.GetDateWonAtString();

@@ -1,14 +1,18 @@
-// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity engine).
+// Stand-in for UnityEngine.Component, Behaviour, MonoBehaviour and ScriptableObject (Unity engine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using StandIn;
 
 namespace UnityEngine
 {
     public class Component : Object
     {
-        public GameObject gameObject { get { throw new NotImplementedException(); } }
-        public Transform transform { get { throw new NotImplementedException(); } }
+        internal GameObject m_gameObject;
+        internal bool m_awake, m_enabledCalled, m_started;
+
+        public GameObject gameObject { get { return m_gameObject; } }
+        public Transform transform { get { return m_gameObject?.m_transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -20,59 +24,153 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObject.GetComponentsInChildren<T>(includeInactive, result); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+
+        // A component shares its GameObject's name.
+        internal override string GetName() { return m_gameObject is null ? base.GetName() : m_gameObject.name; }
+
+        internal override void SetName(string value)
+        {
+            if (m_gameObject is null)
+            {
+                base.SetName(value);
+            }
+            else
+            {
+                m_gameObject.name = value;
+            }
+        }
+
+        internal virtual bool EnabledFlag { get { return true; } }
     }
 
     public class Behaviour : Component
     {
-        public bool enabled { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-        public bool isActiveAndEnabled { get { throw new NotImplementedException(); } }
+        internal bool m_enabled = true;
+
+        internal override bool EnabledFlag { get { return m_enabled; } }
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value)
+                {
+                    return;
+                }
+                m_enabled = value;
+                if (value)
+                {
+                    Engine.Wake(this);
+                }
+                else
+                {
+                    Engine.Disable(this);
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_enabled && !m_destroyed && m_gameObject is not null && m_gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { throw new NotImplementedException(); }
-        public void StopCoroutine(IEnumerator routine) { throw new NotImplementedException(); }
-        public void StopCoroutine(Coroutine routine) { throw new NotImplementedException(); }
-        public void StopAllCoroutines() { throw new NotImplementedException(); }
-        public void Invoke(string methodName, float time) { throw new NotImplementedException(); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { throw new NotImplementedException(); }
-        public void CancelInvoke() { throw new NotImplementedException(); }
-        public void CancelInvoke(string methodName) { throw new NotImplementedException(); }
-        public bool IsInvoking(string methodName) { throw new NotImplementedException(); }
+        // Runs the routine at once up to its first yield; null when the object is inactive, as in Unity.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null)
+            {
+                Debug.LogError("StartCoroutine: the routine is null.");
+                return null;
+            }
+            if (m_destroyed || !gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine(this, routine);
+            Engine.Coroutines.Add(co);
+            co.Advance();
+            return co;
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in Engine.Coroutines)
+            {
+                if (ReferenceEquals(co.m_owner, this) && co.m_routine == routine)
+                {
+                    co.Stop();
+                }
+            }
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && ReferenceEquals(routine.m_owner, this))
+            {
+                routine.Stop();
+            }
+        }
+
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
+        public void Invoke(string methodName, float time) { Engine.Invokes.Add(new Invocation(this, methodName, time, -1f)); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invokes.Add(new Invocation(this, methodName, time, repeatRate)); }
+        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
+        public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
+
+        public bool IsInvoking(string methodName)
+        {
+            foreach (Invocation inv in Engine.Invokes)
+            {
+                if (!inv.Dead && ReferenceEquals(inv.Owner, this) && inv.Method == methodName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { throw new NotImplementedException(); }
-        public static ScriptableObject CreateInstance(Type type) { throw new NotImplementedException(); }
-    }
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) { } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction { public bool isDone { get { throw new NotImplementedException(); } } }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            if (type.IsAbstract || !typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                Debug.LogError("Instance of " + type.Name + " couldn't be created.");
+                return null;
+            }
+            ScriptableObject so = (ScriptableObject)Serial.NewInstance(type);
+            Serial.CreateNulls(so, 0);
+            Engine.WakeAsset(so);
+            return so;
+        }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+}
+
+namespace StandIn
+{
+    // A pending Invoke/InvokeRepeating; Rate < 0 = once.
+    internal sealed class Invocation
     {
-        public WaitForSecondsRealtime(float time) { }
-        public override bool keepWaiting { get { throw new NotImplementedException(); } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        public WaitUntil(Func<bool> predicate) { }
-        public override bool keepWaiting { get { throw new NotImplementedException(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        public WaitWhile(Func<bool> predicate) { }
-        public override bool keepWaiting { get { throw new NotImplementedException(); } }
+        internal readonly UnityEngine.MonoBehaviour Owner;
+        internal readonly string Method;
+        internal float Due;
+        internal readonly float Rate;
+        internal bool Dead;
+
+        internal Invocation(UnityEngine.MonoBehaviour owner, string method, float delay, float rate)
+        {
+            Owner = owner;
+            Method = method;
+            Due = UnityEngine.Time.time + delay;
+            Rate = rate;
+        }
     }
 }
