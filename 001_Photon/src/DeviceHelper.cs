@@ -6,7 +6,20 @@ public static class DeviceHelper
 
 	public static SOLBEZOProductType SOLBEZODecideProductType()
 	{
-		return SOLBEZOProductType.AndroidPhone;
+		// The editor plays the device DebugConfig simulates; a build is the device its platform and build settings name.
+		if (Application.isEditor)
+		{
+			return DebugConfig.Singleton().GetEditorSimulatedProductType();
+		}
+		switch (Application.platform)
+		{
+			case RuntimePlatform.IPhonePlayer: return SOLBEZOProductType.iPhone;
+			case RuntimePlatform.tvOS: return SOLBEZOProductType.AppleTV;
+			case RuntimePlatform.OSXPlayer: return LorriNorBuildSettings.Singleton().isSteamBuild ? SOLBEZOProductType.MacSteam : SOLBEZOProductType.MacApple;
+			case RuntimePlatform.WindowsPlayer: return SOLBEZOProductType.WindowsSteam;
+			case RuntimePlatform.LinuxPlayer: return LorriNorBuildSettings.Singleton().linuxBuildIsForX1 ? SOLBEZOProductType.X1 : SOLBEZOProductType.AndroidPhone;
+			default: return SOLBEZOProductType.AndroidPhone;
+		}
 	}
 
 	public static SOLBEZODisplayType GetOtherDisplayType(this SOLBEZODisplayType thisDisplayType)

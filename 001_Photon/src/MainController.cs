@@ -362,7 +362,7 @@ public class MainController : MonoBehaviour
         {
             // The first launch shows the tutorial video; afterwards the app goes straight to the
             // connection screen.
-            var hasWatchedTutorial = GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.ComcastX1HasWatchedTutorial).LoadValue();
+            var hasWatchedTutorial = GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.ComcastX1HasWatchedTutorial).LoadValue() || GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.TutorialVideoWatched).LoadValue();
             if (!hasWatchedTutorial)
             {
                 _stateMachinePrimaryDisplay.SetState(new ScreenFlowStateVideoPlayerPopup(goToConnectionScreenWhenFinished: true));

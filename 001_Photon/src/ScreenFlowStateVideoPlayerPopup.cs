@@ -64,6 +64,7 @@ public class ScreenFlowStateVideoPlayerPopup : ScreenFlowStatePopup
 		// active, the game state is popped.
 		if (_goToConnectionScreenWhenFinished)
 		{
+			GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.TutorialVideoWatched).SetValue(true);
 			ScreenFlowStateMachine.Doubleton(_displayType).SetState(new ScreenFlowStateConnection());
 		}
 		else if (SOLBEZO.IsNetworkLayerActive())

@@ -87,6 +87,7 @@ public class UIVideoPlayerPopup : UIVideoPopup
         // popping the prompt and the video.
         if (_goToConnectionScreenWhenSkipped)
         {
+            GeneralConfig.Singleton().GetBoolPrefInfo(GeneralConfig.EmojiCharadesBoolPref.TutorialVideoWatched).SetValue(true);
             ScreenFlowStateMachine.Doubleton(_displayType).SetState(new ScreenFlowStateConnection());
         }
         else

@@ -110,6 +110,21 @@ namespace StandIn
             Invokes.RemoveAll(inv => inv.Dead);
         }
 
+        // Quits as Unity does: OnApplicationQuit (unless Application.Quit sent it), then every object is destroyed
+        // (OnDisable, OnDestroy), DontDestroyOnLoad ones too, the latest first.
+        public static void Shutdown()
+        {
+            if (!QuitRequested)
+            {
+                Quit();
+            }
+            GameObject[] roots = Roots.ToArray();
+            for (int i = roots.Length - 1; i >= 0; i--)
+            {
+                DestroyNow(roots[i]);
+            }
+        }
+
         // Input.GetKeyDown(key) is true during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
 

@@ -614,7 +614,9 @@ namespace StandIn
             return t != null && !t.IsAbstract && baseType.IsAssignableFrom(t) && (asked.IsAssignableFrom(t) || asked == typeof(GameObject)) ? t : null;
         }
 
-        // Each empty GameObject/component field gets a child object of that name holding the component.
+        // Each empty GameObject/component field gets a child object of that name holding the component; a field of a
+        // component type the object has (its RectTransform, a required Canvas) takes that one, as a prefab wires it, and a
+        // field named ...Prefab (an object to instantiate, not a part) stays empty.
         static void BlankChildren(GameObject go, Component comp)
         {
             if (comp is null)
@@ -625,8 +627,15 @@ namespace StandIn
             {
                 Type t = f.FieldType;
                 bool isGo = t == typeof(GameObject);
-                if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) || !Object.IsNull(f.GetValue(comp) as Object))
+                if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) || !Object.IsNull(f.GetValue(comp) as Object)
+                    || f.Name.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase))
                 {
+                    continue;
+                }
+                Component own = isGo ? null : go.GetComponent(t);
+                if (own != null)
+                {
+                    f.SetValue(comp, own);
                     continue;
                 }
                 GameObject child = new GameObject(f.Name, false, true);

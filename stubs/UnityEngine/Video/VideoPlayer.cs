@@ -53,6 +53,15 @@ namespace UnityEngine.Video
 
         public void Pause() { isPlaying = false; }
 
+        // As in Unity, a player with playOnAwake starts when it is enabled.
+        void OnEnable()
+        {
+            if (playOnAwake)
+            {
+                Play();
+            }
+        }
+
         public void Stop()
         {
             isPlaying = false;

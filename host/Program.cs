@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using StandIn;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    // dotnet run --project host -- [--save DIR] [--platform NAME]: runs scene "Game" at 60 frames a second and reads the
+    // player's commands on stdin: tap NAME[#N], type NAME TEXT, key KEYCODE, wait SECONDS, screen, quit.
+    public static class Program
+    {
+        const float FrameTime = 1f / 60f;
+        static int s_waitFrames;
+
+        public static int Main(string[] args)
+        {
+            string save = "save";
+            RuntimePlatform platform = RuntimePlatform.Android;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--save")
+                {
+                    save = args[i + 1];
+                }
+                else if (args[i] != "--platform" || !Enum.TryParse(args[i + 1], true, out platform))
+                {
+                    Console.Error.WriteLine("usage: Host [--save DIR] [--platform NAME]");
+                    return 2;
+                }
+            }
+            GameScene.Start(Path.GetFullPath(save), platform);
+
+            // A device keeps running when its input ends; only quit (or the game's own Application.Quit) ends it.
+            ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    commands.Enqueue(line);
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            Stopwatch clock = Stopwatch.StartNew();
+            double due = 0;
+            while (!Engine.QuitRequested)
+            {
+                while (s_waitFrames == 0 && !Engine.QuitRequested && commands.TryDequeue(out string line))
+                {
+                    Run(line.Trim());
+                }
+                if (Engine.QuitRequested)
+                {
+                    break;
+                }
+                Engine.Step(FrameTime);
+                if (s_waitFrames > 0)
+                {
+                    s_waitFrames--;
+                }
+                due = Math.Max(due + FrameTime, clock.Elapsed.TotalSeconds - 0.25);
+                double ahead = due - clock.Elapsed.TotalSeconds;
+                if (ahead > 0)
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                }
+            }
+            GameScene.Stop();
+            return 0;
+        }
+
+        static void Run(string line)
+        {
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                return;
+            }
+            string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            try
+            {
+                switch (parts[0])
+                {
+                    case "tap":
+                        GameObject target = Find(arg);
+                        if (target != null && !Pointer.Tap(target))
+                        {
+                            Console.WriteLine("> " + arg + " can't be touched");
+                        }
+                        break;
+                    case "type":
+                        string[] field = arg.Split(' ', 2);
+                        GameObject input = Find(field[0]);
+                        if (input != null && !Pointer.Type(input, field.Length > 1 ? field[1] : ""))
+                        {
+                            Console.WriteLine("> " + field[0] + " takes no text");
+                        }
+                        break;
+                    case "key":
+                        Engine.PressKey(Enum.Parse<KeyCode>(arg, true));
+                        break;
+                    case "wait":
+                        s_waitFrames = (int)Math.Round(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / FrameTime);
+                        break;
+                    case "screen":
+                        Screen();
+                        break;
+                    case "quit":
+                        Application.Quit();
+                        break;
+                    default:
+                        Console.WriteLine("> unknown command: " + line);
+                        break;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
+            {
+                Console.WriteLine("> " + e.Message);
+            }
+            catch (Exception e)
+            {
+                // As in Unity, an exception in an event handler is logged and the game goes on.
+                UnityEngine.Debug.LogException(e);
+            }
+        }
+
+        // The active object NAME (NAME#2 = the second one), in hierarchy order.
+        static GameObject Find(string name)
+        {
+            int n = 1;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+            {
+                name = name.Substring(0, hash);
+            }
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in Engine.GetRootObjects())
+            {
+                Collect(root.transform, name, found);
+            }
+            if (n < 1 || n > found.Count)
+            {
+                Console.WriteLine("> no active object " + name + (n > 1 ? "#" + n : ""));
+                return null;
+            }
+            return found[n - 1];
+        }
+
+        static void Collect(Transform t, string name, List<GameObject> found)
+        {
+            if (!t.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            if (t.name == name)
+            {
+                found.Add(t.gameObject);
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Collect(t.GetChild(i), name, found);
+            }
+        }
+
+        // Each active canvas (not inside another) as a tree of its active objects.
+        static void Screen()
+        {
+            foreach (GameObject root in Engine.GetRootObjects())
+            {
+                PrintCanvases(root.transform);
+            }
+            Console.WriteLine("--");
+        }
+
+        static void PrintCanvases(Transform t)
+        {
+            if (!t.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            Canvas canvas = t.GetComponent<Canvas>();
+            if (canvas != null && canvas.enabled)
+            {
+                List<string> lines = new List<string>();
+                Print(t, 0, lines);
+                lines.ForEach(Console.WriteLine);
+                return;
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                PrintCanvases(t.GetChild(i));
+            }
+        }
+
+        // One line per active object: name, "text", [on]/[off] for toggles, <sprite>; objects faded out by a CanvasGroup
+        // show as (faded); objects with nothing to show (no text, toggle, sprite or button, none below) are left out.
+        static bool Print(Transform t, int depth, List<string> lines)
+        {
+            string line = new string(' ', depth * 2) + t.name;
+            Graphic label = (Graphic)t.GetComponent<Text>() ?? t.GetComponent<TMP_Text>();
+            string s = label is Text text ? text.text : label is TMP_Text tmp ? tmp.text : null;
+            bool content = t.GetComponent<Selectable>() != null;
+            if (!string.IsNullOrEmpty(s) && label.color.a > 0f)
+            {
+                s = s.Replace("\n", " ");
+                line += " \"" + (s.Length > 60 ? s.Substring(0, 57) + "..." : s) + "\"";
+                content = true;
+            }
+            Toggle toggle = t.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                line += toggle.isOn ? " [on]" : " [off]";
+            }
+            Image image = t.GetComponent<Image>();
+            if (image != null && image.sprite != null)
+            {
+                line += " <" + image.sprite.name + ">";
+                content = true;
+            }
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0f)
+            {
+                lines.Add(line + " (faded)");
+                return true;
+            }
+            int at = lines.Count;
+            for (int i = 0; i < t.childCount; i++)
+            {
+                if (t.GetChild(i).gameObject.activeSelf)
+                {
+                    content |= Print(t.GetChild(i), depth + 1, lines);
+                }
+            }
+            if (content)
+            {
+                lines.Insert(at, line);
+            }
+            return content;
+        }
+    }
+}
