@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using Photon.Pun;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -11,8 +12,10 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    // dotnet run --project host -- [--save DIR] [--platform NAME]: runs scene "Game" at 60 frames a second and reads the
-    // player's commands on stdin: tap NAME[#N], type NAME TEXT, key KEYCODE, wait SECONDS, screen, quit.
+    // dotnet run --project host -- [--save DIR] [--platform NAME] [--photon-port N] [--compatibility-version V] [--debug]
+    // [--debug-tool NAME]... [--scene NAME]: runs scene "Game" (--debug: the game's debug build; a debug tool or another
+    // scene implies it, see GameScene) at 60 frames a second and reads the player's commands on stdin: tap NAME[#N],
+    // type NAME TEXT, key KEYCODE, wait SECONDS, screen, airplay on|off (the phone's screen mirroring), network on|off, quit.
     public static class Program
     {
         const float FrameTime = 1f / 60f;
@@ -22,19 +25,63 @@ namespace Host
         {
             string save = "save";
             RuntimePlatform platform = RuntimePlatform.Android;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            int photonPort = 0;
+            string version = null;
+            bool debug = false;
+            string scene = "Game";
+            List<string> tools = new List<string>();
+            for (int i = 0; i < args.Length; i += 2)
             {
-                if (args[i] == "--save")
+                string value = i + 1 < args.Length ? args[i + 1] : "";
+                if (args[i] == "--debug")
                 {
-                    save = args[i + 1];
+                    debug = true;
+                    i--;
                 }
-                else if (args[i] != "--platform" || !Enum.TryParse(args[i + 1], true, out platform))
+                else if (args[i] == "--save" && value != "")
                 {
-                    Console.Error.WriteLine("usage: Host [--save DIR] [--platform NAME]");
+                    save = value;
+                }
+                else if (args[i] == "--compatibility-version" && value != "")
+                {
+                    version = value;
+                }
+                else if (args[i] == "--debug-tool" && value != "")
+                {
+                    tools.Add(value);
+                    debug = true;
+                }
+                else if (args[i] == "--scene" && value != "")
+                {
+                    scene = value;
+                    debug = true;
+                }
+                else if (!(args[i] == "--platform" && Enum.TryParse(value, true, out platform))
+                    && !(args[i] == "--photon-port" && int.TryParse(value, out photonPort)))
+                {
+                    Console.Error.WriteLine("usage: Host [--save DIR] [--platform NAME] [--photon-port N] [--compatibility-version V] [--debug]"
+                        + " [--debug-tool NAME]... [--scene NAME]");
                     return 2;
                 }
             }
-            GameScene.Start(Path.GetFullPath(save), platform);
+            try
+            {
+                GameScene.Start(Path.GetFullPath(save), platform, debug, scene, tools.ToArray());
+            }
+            catch (ArgumentException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 2;
+            }
+            // The relay's port on this machine, and a build of another compatibility version (as another app release).
+            if (photonPort > 0)
+            {
+                PhotonNetwork.PhotonServerSettings.AppSettings.Port = photonPort;
+            }
+            if (version != null)
+            {
+                JsonUtility.FromJsonOverwrite("{\"_compatibilityVersion\":\"" + version + "\"}", LorriNorBuildSettings.Singleton());
+            }
 
             // A device keeps running when its input ends; only quit (or the game's own Application.Quit) ends it.
             ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
@@ -112,6 +159,12 @@ namespace Host
                         break;
                     case "screen":
                         Screen();
+                        break;
+                    case "airplay":
+                        AirPlay.SetMirroring(arg == "on");
+                        break;
+                    case "network":
+                        Engine.InternetReachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
                         break;
                     case "quit":
                         Application.Quit();

@@ -48,7 +48,7 @@ public class BalloonFiller : RectTransformBehaviour
             int spriteIndex = Random.Range(0, _balloonSprites.Count);
             int emojiIndex = GetRandomSecretEmojiSpriteIndex();
             SpawnBalloon(randomBalloonPos, spriteIndex, emojiIndex);
-            SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSpawnBalloon(_index, randomBalloonPos, spriteIndex, emojiIndex);
+            if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSpawnBalloon(_index, randomBalloonPos, spriteIndex, emojiIndex);
         }
     }
 

@@ -4,11 +4,11 @@ public static class InteractivityHelper
 	{
 		bool shouldBeInteractable = true;
 
-		// Interaction is turned off only when the primary is the input role while the network
-		// layer is active, except for the pause button or while a guesser-interactable popup is
-		// showing.
+		// Interaction is turned off only when the primary is the guesser (display role) while the
+		// network layer is active, except for the pause button or while a guesser-interactable popup
+		// is showing.
 		if (ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary) != null) {
-			if (ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.Input) {
+			if (ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).deviceRole == SOLBEZODeviceRole.Display) {
 				//when the primary is remote and connected to display, elements should not be interactable
 				if (SOLBEZO.IsNetworkLayerActive()) {
 					PauseMenuOpenButton btn = element.GetComponent<PauseMenuOpenButton>();

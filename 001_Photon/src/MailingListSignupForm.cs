@@ -22,7 +22,6 @@ public class MailingListSignupForm : RectTransformBehaviour
     protected string _apiKey;
 
     //Private constants that can't be modified outside of this class.
-    private const string UrlFormat = "https://{0}.api.mailchimp.com/3.0/lists/{1}/members/";
     private const string DataFormat = "{{\"email_address\":\"{0}\", \"status\":\"subscribed\", \"interests\":{{\"{1}\":true}} }}";
 
     //Events
@@ -159,7 +158,7 @@ public class MailingListSignupForm : RectTransformBehaviour
         string server = splitKey[1];
 
         // Build the URL from the settings
-        string url = string.Format(UrlFormat, server, MainController.Singleton().mailingListConfig.listId);
+        string url = string.Format(MainController.Singleton().mailingListConfig.urlFormat, server, MainController.Singleton().mailingListConfig.listId);
 
         // Make the WWW request to mailchimp with our data... Basic name-value pairs wont work here. Need to encode as JSON data and manually post it...
         WWW www = new WWW(url, bdata, headers);

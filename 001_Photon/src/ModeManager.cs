@@ -19,6 +19,7 @@ public class ModeManager
 
     public void SetCurrentMode(GameMode mode)
     {
+        PlayerDataManager.Singleton().HandleChangeModeTextureLoading(_currentMode, mode);
         _currentMode = mode;
     }
 

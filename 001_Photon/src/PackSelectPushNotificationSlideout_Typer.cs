@@ -178,7 +178,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         StartButtonBounceSequence();
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, false);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, false);
     }
     public override void SnapToClosed()
     {
@@ -190,7 +190,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, false);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, false);
     }
 
     public override void SnapToDisabled()
@@ -203,7 +203,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, false);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, false);
     }
 
     protected override void SetDisabledAndClosedSharedSnapValues()
@@ -220,7 +220,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         _animation.Insert(0, _openButton.transform.DOScale(BUTTON_HIDDEN_SCALE, _buttonHideAnimValues));
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, true);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, true);
     }
     public override void AnimateToClosed()
     {
@@ -234,7 +234,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, true);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, true);
     }
 
     public override void AnimateToDisabled()
@@ -244,7 +244,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, true);
+        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, true);
     }
 
     protected override void HandleOpenAnimationFinished()

@@ -100,6 +100,7 @@ public class PlayerData
         if(!_fullyLoaded)
         {
             _stickers = new List<StickerData>();
+            _stickerDictionary = new Dictionary<int, StickerData>();
             if(_playerPhotoByteArray != null)
             {
                 int squareDimension = GetSquareDimensionsFromJPGByteArray(_playerPhotoByteArray);

@@ -151,8 +151,7 @@ public class ReconstructionState_Finalize : ReconstructionState
 				// The input device takes the banner decision made by the other device from this
 				// device's product type.
 				VersusHelpers.SetTyperShowingWeltafenBanner(_reconstructionPopup.otherDeviceShouldShowWeltafenBannerAsTyper);
-				// The input device confirms ready here and again in HandleOtherDeviceReady, so the
-				// other side may get two confirmations.
+				// The input device confirms ready here; the display answers in HandleOtherDeviceReady.
 				SOLBEZONetworkLayer.Doubleton(_reconstructionPopup.displayType).SOLBEZOCallSendFinalReconstructionReadyConfirmation();
 			}
 		}
@@ -203,7 +202,7 @@ public class ReconstructionState_Finalize : ReconstructionState
 	protected void HandleOtherDeviceReady()
 	{
 		//Notify other device of local device's ready state
-		if (_deviceRole == SOLBEZODeviceRole.Input && !_processingBothScreensLocally)
+		if (_deviceRole == SOLBEZODeviceRole.Display && !_processingBothScreensLocally)
 		{
 			SOLBEZONetworkLayer.Doubleton(_reconstructionPopup.displayType).SOLBEZOCallSendFinalReconstructionReadyConfirmation();
 		}

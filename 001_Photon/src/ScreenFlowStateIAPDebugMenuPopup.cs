@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /*
-    Debug menu to see if in app purchasing is working. Non-Dev players can access
-    this by selecting the background of the game 12 times without selecting a game mode.
+    Debug menu to see if in app purchasing is working. It opens from the debug menu
+    (UIDebugMenuPopup) where DebugConfig enables the monetization debug menu.
  */
 public class ScreenFlowStateIAPDebugMenuPopup : ScreenFlowStatePopup
 {

@@ -55,8 +55,8 @@ public class ScreenFlowStateTyperGameplay : ScreenFlowState
    }
 
    /// <summary>
-   /// Counts the round and sends analytics for both outcomes. Casual returns straight to player
-   /// select and competitive hands off to the mode's flow helper.
+   /// Counts the round and sends analytics for both outcomes. Casual goes on to the round's
+   /// results and competitive hands off to the mode's flow helper.
    /// </summary>
    protected void HandleGameplayFinished()
    {
@@ -65,9 +65,15 @@ public class ScreenFlowStateTyperGameplay : ScreenFlowState
 
       if(ModeManager.Singleton().currentMode == GameMode.Casual)
       {
-         SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallGameplayFinished();
+         SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSetGameStateResultsScreen();
 
-         ScreenFlowStateMachine.Doubleton(_displayType).SetState(ScreenFlowStateHelper.GetPlayerSelectState(ScreenFlowStateMachine.Doubleton(_displayType).deviceRole));
+         ScreenFlowStateMachine.Doubleton(_displayType).SetState(new ScreenFlowStateResults());
+
+         // Enough rounds this session bring up the feedback request over the results.
+         if(FeedbackRequestChecker.NeedsFeedbackRequestPopup(_displayType))
+         {
+            ScreenFlowStateMachine.Doubleton(_displayType).PushState(new ScreenFlowStateFeedbackRequestPopup(true));
+         }
       }
       else
       {

@@ -20,7 +20,7 @@ public class ScreenFlowStateUnlockedPackSelectPopup : ScreenFlowStatePopup
    {
       base.HandlePopupClosed();
 
-      SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallPopGameStateUnlockedPackSelect();
+      if (SOLBEZO.IsNetworkLayerActive()) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallPopGameStateUnlockedPackSelect();
    }
 
 }

@@ -18,6 +18,16 @@ public class UIConnectionScreenMobile : UIConnectionScreen
 
 		_connectionPageManager.Init();
 	}
+
+	/// <summary>
+	/// The proactive push prompts are offered at the same moment as the pass popup, once per visit.
+	/// </summary>
+	protected override void AttemptToShowPassExpiredPopup()
+	{
+		base.AttemptToShowPassExpiredPopup();
+		TryToShowPushNotificationSignup();
+	}
+
 	/// <summary>
 	/// Shows at most one of two opt-in prompts per call, and only when push is off and the current
 	/// game ID has expired.

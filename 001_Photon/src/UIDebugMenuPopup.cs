@@ -38,6 +38,8 @@ public class UIDebugMenuPopup : UIPopup
     protected Button _deleteActivePass = null;
     [SerializeField]
     protected Button _crashGameButton = null;
+    [SerializeField]
+    protected Button _iapDebugMenuButton = null;
 
     protected List<ProcessStepToggle> _processStepToggles;
     /// <summary>
@@ -87,6 +89,9 @@ public class UIDebugMenuPopup : UIPopup
         _testPhraseCacheButton.onClick.AddListener(HandleTestPhraseCacheButtonPressed);
         _deleteActivePass.onClick.AddListener(HandleDeleteActivePassButtonPressed);
         _crashGameButton.onClick.AddListener(HandleCrashGameButtonPressed);
+        // The IAP debug menu opens from here, and only where the monetization debug menu is enabled.
+        _iapDebugMenuButton.gameObject.SetActive(DebugConfig.Singleton().GetEnableMonetizationDebugMenu());
+        _iapDebugMenuButton.onClick.AddListener(HandleIAPDebugMenuButtonPressed);
 
         // Setting values during setup can fire the handlers, so the flags are cleared only after
         // all setup is done.
@@ -110,6 +115,7 @@ public class UIDebugMenuPopup : UIPopup
         _testPhraseCacheButton.onClick.RemoveListener(HandleTestPhraseCacheButtonPressed);
         _deleteActivePass.onClick.RemoveListener(HandleDeleteActivePassButtonPressed);
         _crashGameButton.onClick.RemoveListener(HandleCrashGameButtonPressed);
+        _iapDebugMenuButton.onClick.RemoveListener(HandleIAPDebugMenuButtonPressed);
 
         // Rebuild and verification run once here on close, and each sends the new settings to the
         // other display afterwards.
@@ -118,16 +124,23 @@ public class UIDebugMenuPopup : UIPopup
             ContentTestCacheManager.Singleton().GenerateFreshCache();
             _regenerateContentTestCaches = false;
 
-            SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSyncSyncGameplayTestModeSettings(DebugConfig.Singleton().GetGameplayTestMode(),
+            // Unconnected (the store's pack select) there is no other device to tell.
+            if (SOLBEZO.IsNetworkLayerActive())
+            {
+                SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSyncSyncGameplayTestModeSettings(DebugConfig.Singleton().GetGameplayTestMode(),
                                                                                                 DebugConfig.Singleton().GetIncludedProcessStepsArray());
+            }
         }
         if (_verifyTriviaContentCaches)
         {
             TriviaCacheManager.Singleton().VerifyAllCacheContent();
             _verifyTriviaContentCaches = false;
 
-            SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSyncPlayableWorkingContentSettings(DebugConfig.Singleton().GetPlayableWorkingContent(),
+            if (SOLBEZO.IsNetworkLayerActive())
+            {
+                SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSyncPlayableWorkingContentSettings(DebugConfig.Singleton().GetPlayableWorkingContent(),
                                                                                                 DebugConfig.Singleton().GetIncludedProcessStepsArray());
+            }
         }
 
         base.HandleCloseButtonPressed();
@@ -250,6 +263,11 @@ public class UIDebugMenuPopup : UIPopup
     protected void HandleDeleteActivePassButtonPressed()
     {
 
+    }
+
+    protected void HandleIAPDebugMenuButtonPressed()
+    {
+        ScreenFlowStateMachine.Doubleton(_displayType).PushState(new ScreenFlowStateIAPDebugMenuPopup());
     }
 
     protected void HandleCrashGameButtonPressed()

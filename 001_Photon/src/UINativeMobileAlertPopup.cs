@@ -41,11 +41,17 @@ public class UINativeMobileAlertPopup : UINativeMobilePopup
     }
     
     /// <summary>
-    /// Empty here, so on its own this class shows nothing and only subclasses display a native
-    /// alert.
+    /// Shows the system alert; its last button is the yes of the dialog, its first the no.
     /// </summary>
     protected override void DeployNativePopup()
     {
+        string yes = _buttonOptions[_buttonOptions.Length - 1], no = _buttonOptions[0];
+        velridex.NativeDialog.OpenDialog(_titleText, _bodyText, yes, no, () => HandleAlertButtonPressed(yes), () => HandleAlertButtonPressed(no));
+    }
+
+    protected override bool NativeAlertsSupportedOnThisPlatform()
+    {
+        return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android;
     }
 
     #endregion

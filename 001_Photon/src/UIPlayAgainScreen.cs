@@ -24,6 +24,22 @@ public class UIPlayAgainScreen : UIScreen
 		_backToCasualModeButton.onClick.AddListener(HandleBackToCasualModeButtonPressed);
 	}
 
+	/// <summary>
+	/// After _timeBeforeAutoDisplayFeedbackRequestPopup seconds here the feedback request shows, once.
+	/// </summary>
+	public override void UpdateScreen(float deltaTime)
+	{
+		base.UpdateScreen(deltaTime);
+		if (_counter <= _timeBeforeAutoDisplayFeedbackRequestPopup)
+		{
+			_counter += deltaTime;
+			if (_counter > _timeBeforeAutoDisplayFeedbackRequestPopup && FeedbackRequestChecker.NeedsFeedbackRequestPopupCompetitiveMode())
+			{
+				_screenFlowState.screenFlowStateMachine.PushState(new ScreenFlowStateFeedbackRequestPopup(true));
+			}
+		}
+	}
+
 	protected void HandlePlayAgainButtonPressed()
 	{
 		CompetitiveModeScreenFlowHelper.GoToModeSplashScreen(_displayType);

@@ -168,8 +168,8 @@ public class UnityIAPController : IIAPController, IStoreListener
     }
 
     /// <summary>
-    /// Reports only the not-initialized failure; when the store is ready the callback is never
-    /// invoked.
+    /// Reports the not-initialized failure at once; a ready store restores through Apple's
+    /// extension, whose restored purchases go through ProcessPurchase before the callback.
     /// </summary>
     public void Restore(Action<IAPResult> result)
     {
@@ -181,6 +181,15 @@ public class UnityIAPController : IIAPController, IStoreListener
 			restoreResult.isSuccess = false;
 			restoreResult.failureReason = GetStoreInitError( _storeInitState );
 			result.SafeInvoke( restoreResult );
+		}
+		else
+		{
+			_extensionProvider.GetExtension<IAppleExtensions>().RestoreTransactions( success =>
+			{
+				restoreResult.isSuccess = success;
+				restoreResult.failureReason = success ? IAPPurchaseFailureReason.None : IAPPurchaseFailureReason.Unknown;
+				result.SafeInvoke( restoreResult );
+			} );
 		}
     }
 

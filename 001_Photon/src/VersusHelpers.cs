@@ -68,8 +68,13 @@ public static class VersusHelpers
         // Only the input device decides and sends the state, so both sides agree on one value.
         if (deviceRole == SOLBEZODeviceRole.Input)
         {
-            SetTyperShowingWeltafenBanner(DetermineShouldShowWeltafenBanner(SOLBEZO.GetConnectedDeviceOption().productType));
-            SOLBEZONetworkLayer.Doubleton(SOLBEZODisplayType.Primary).SOLBEZOCallSyncWeltafenBannerEnabledOnTyper(_typerShowingWeltafenBanner);
+            // Unconnected (the store from the pause menu) this device is the only one to judge, and nobody is told.
+            SOLBEZODiscoveredDeviceOption otherDevice = SOLBEZO.GetConnectedDeviceOption();
+            SetTyperShowingWeltafenBanner(DetermineShouldShowWeltafenBanner(otherDevice != null ? otherDevice.productType : SOLBEZO.GetIntendedProductType()));
+            if (SOLBEZO.IsNetworkLayerActive())
+            {
+                SOLBEZONetworkLayer.Doubleton(SOLBEZODisplayType.Primary).SOLBEZOCallSyncWeltafenBannerEnabledOnTyper(_typerShowingWeltafenBanner);
+            }
         }
     }
 

@@ -68,6 +68,22 @@ namespace Weltafen
 			802,	// challenge instance id is missing or it has an incorrect value
 			803		// event name is not included in the available list
 		};
+
+		// The VsServerErrorCode of each entry of VS_SERVER_ERROR_CODES, at the same index.
+		static readonly VsServerErrorCode[] VS_SERVER_ERROR_ENUMS = new VsServerErrorCode[]
+		{
+			VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.GENERAL_VALIDATION_FIELD_IS_INVALID, VsServerErrorCode.LOOKUP_RECORD_NOT_FOUND, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.AUTHENTICATION_FAILED, VsServerErrorCode.LOOKUP_RECORD_NOT_FOUND, VsServerErrorCode.ACCOUNT_EMAIL_ALREADY_IN_USE_ON_ANOTHER_ACCOUNT, VsServerErrorCode.AUTHENTICATION_ACCOUNT_IS_NOT_VERIFIED,
+			VsServerErrorCode.INVALID_APPLICATION_ID, VsServerErrorCode.INVALID_APPLICATION_ID, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.LOOKUP_RECORD_NOT_FOUND,
+			VsServerErrorCode.GENERAL_VALIDATION_FIELD_IS_INVALID,
+			VsServerErrorCode.AUTHENTICATION_COULD_NOT_FIND_LINKED_PLAYER_INFORMATION, VsServerErrorCode.LOOKUP_RECORD_NOT_FOUND, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.CHALLENGE_ELIGIBILITY_LATEST_AGREEMENT_HASNT_BEEN_ACCEPTED, VsServerErrorCode.PLAYER_EXTERNALPLAYERID_ALREADY_TIED_TO_ANOTHER_ACCOUNT, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.SESSION_NO_ACTIVE_SESSION, VsServerErrorCode.SESSION_SESSION_NOT_FOUND, VsServerErrorCode.SESSION_INVALID_SESSION, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE,
+			VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE, VsServerErrorCode.UNKNOWN_ERROR_CODE
+		};
 		
 		public VsLogger ()
 		{
@@ -104,8 +120,7 @@ namespace Weltafen
 		{
 			VsLogger.Error("Weltafen Auto-Login Failed! Error: " + netStatus.ToString());
 
-			// The server code is mapped through the table position, so codes in
-			// VS_SERVER_ERROR_CODES must stay in the same order as VsServerErrorCode.
+			// The server code is mapped through its position in VS_SERVER_ERROR_CODES.
 			VsServerErrorCode errorCode = GetServerErrorCodeEnum(netStatus.error.code);
 			
 			if(errorCode == VsServerErrorCode.AUTHENTICATION_ACCOUNT_IS_NOT_VERIFIED)
@@ -129,12 +144,12 @@ namespace Weltafen
 			if (n_server_error_code == 0)
 				return VsServerErrorCode.NO_ERROR;
 			
-			// Linear search returns the enum whose ordinal equals the table index, e.g. 101 sits
-			// at index 4 and yields the fifth enum value.
+			// Linear search returns the enum listed at the code's table index, e.g. 101 sits at
+			// index 4 and yields AUTHENTICATION_FAILED.
 			for (int i = 0; i < VS_SERVER_ERROR_CODES.Length; i++)
 			{
 				if (VS_SERVER_ERROR_CODES[i] == n_server_error_code)
-					return (VsServerErrorCode) i;
+					return VS_SERVER_ERROR_ENUMS[i];
 			}
 			
 			// no matching enum for this value found - returning as unknown error enum

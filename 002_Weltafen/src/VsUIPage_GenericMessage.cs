@@ -59,7 +59,7 @@ namespace Weltafen
             // A button that is left out is deactivated rather than left blank.
             if (layout.IncludeButtonA)
             {
-                m_button_a.GetComponentInChildren<TextMeshProUGUI>().text = layout.ButtonAText;
+                m_button_a.GetComponentInChildren<TextMeshProUGUI>(true).text = layout.ButtonAText;
                 if (layout.OnButtonA != null)
                     m_button_a.onClick.AddListener(() => layout.OnButtonA());
 
@@ -76,7 +76,7 @@ namespace Weltafen
 
             if (layout.IncludeButtonB)
             {
-                m_button_b.GetComponentInChildren<TextMeshProUGUI>().text = layout.ButtonBText;
+                m_button_b.GetComponentInChildren<TextMeshProUGUI>(true).text = layout.ButtonBText;
                 if (layout.OnButtonB != null)
                     m_button_b.onClick.AddListener(() => layout.OnButtonB());
 

@@ -85,7 +85,7 @@ namespace Weltafen
 			m_images_Pips[2].color = m_color_DefaultPipColor;
 
 			m_n_ImageCount = secondaryImageUrls.Length + 1;
-			var scroll_transform = GetChildComponent<ScrollRect>("Scroll View");
+			var scroll_transform = GetChildComponent<ScrollRect>("Scroll View", true);
             m_scrollbar_Prizes.value = 0;
             scroll_transform.content.offsetMin = new Vector2(0, scroll_transform.content.offsetMin.y);
             // The content grows 262 units per extra picture. For example, three pictures give

@@ -27,20 +27,21 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        // A tween inside a sequence is driven by it and can't be controlled on its own, as in DOTween.
+        // A tween inside a sequence is driven by it and can't be controlled on its own, as in DOTween; a null
+        // tween is ignored (DOTween's safe mode).
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (!t.active || t.parent != null) return;
+            if (t == null || !t.active || t.parent != null) return;
             if (complete) t.Complete();
             t.active = false;
         }
 
-        public static T Pause<T>(this T t) where T : Tween { if (t.parent == null) t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t.parent == null) t.playing = true; return t; }
+        public static T Pause<T>(this T t) where T : Tween { if (t != null && t.parent == null) t.playing = false; return t; }
+        public static T Play<T>(this T t) where T : Tween { if (t != null && t.parent == null) t.playing = true; return t; }
 
         public static void Restart(this Tween t, bool includeDelay = true)
         {
-            if (!t.active || t.parent != null) return;
+            if (t == null || !t.active || t.parent != null) return;
             t.Rewind();
             if (includeDelay) t.elapsedDelay = 0f;
             t.playing = true;
@@ -48,7 +49,7 @@ namespace DG.Tweening
 
         public static void Goto(this Tween t, float to, bool andPlay = false)
         {
-            if (!t.active || t.parent != null) return;
+            if (t == null || !t.active || t.parent != null) return;
             t.elapsedDelay = t.delay;
             t.Goto(to);
             t.playing = andPlay;

@@ -41,9 +41,9 @@ namespace DeltaDNA
         public Settings Settings { get { return _settings; } }
         public AndroidNotifications AndroidNotifications { get { return _androidNotifications; } }
         public string UserID { get { return _userId; } }
-        // No push service here, so no token and no registration id.
+        // No iOS push here, so no token; the Android registration id comes from the last registration.
         public string PushNotificationToken { get; }
-        public string AndroidRegistrationID { get; }
+        public string AndroidRegistrationID { get; internal set; }
 
         // A given id is used and kept; without one the id kept in the save folder is reused, or a new one made.
         public void StartSDK(string userID)
@@ -122,7 +122,9 @@ namespace DeltaDNA
         public event Action<string> OnDidRegisterForPushNotifications;
         public event Action<string> OnDidFailToRegisterForPushNotifications;
 
-        // Only Android registers; there is no push service here, so registration fails on a later frame.
+        // Only Android registers, answered on a later frame: if the user allows notifications (StandIn.Push.Allowed)
+        // the device gets a registration id, else it fails.
+        // A launch from a notification (StandIn.Push.LaunchPayload) is heard once, after the first registration.
         public void RegisterForPushNotifications()
         {
             if (Application.platform != RuntimePlatform.Android)
@@ -131,9 +133,20 @@ namespace DeltaDNA
             }
             StandIn.Later.Run(() =>
             {
-                if (OnDidFailToRegisterForPushNotifications != null)
+                if (StandIn.Push.Allowed)
                 {
-                    OnDidFailToRegisterForPushNotifications("No push notification service available");
+                    DDNA.Instance.AndroidRegistrationID = Guid.NewGuid().ToString("N");
+                    OnDidRegisterForPushNotifications?.Invoke(DDNA.Instance.AndroidRegistrationID);
+                }
+                else
+                {
+                    OnDidFailToRegisterForPushNotifications?.Invoke("Notifications are not allowed");
+                }
+                string launch = StandIn.Push.LaunchPayload;
+                StandIn.Push.LaunchPayload = null;
+                if (launch != null)
+                {
+                    OnDidLaunchWithPushNotification?.Invoke(launch);
                 }
             });
         }

@@ -46,12 +46,18 @@ namespace Ixverix.DeviceConsole
             _shown.gameObject.SetActive(true);
         }
 
+        // The console's data may hold the window (with its buttons) as a child named after it.
         private void AddWindow<T>(UIWindow.Id id) where T : UIWindow
         {
-            GameObject go = new GameObject(id.ToString());
+            Transform child = transform.Find(id.ToString());
+            GameObject go = child != null ? child.gameObject : new GameObject(id.ToString());
             go.SetActive(false);
             go.transform.SetParent(transform, false);
-            T window = go.AddComponent<T>();
+            T window = go.GetComponent<T>();
+            if (window == null)
+            {
+                window = go.AddComponent<T>();
+            }
             window.id = id;
             _windows[id] = window;
         }

@@ -158,10 +158,11 @@ namespace Google.Cast.RemoteDisplay
             _awakeFrame = Time.frameCount;
         }
 
-        // Discovery finds the receiver on the first frame after this manager woke.
+        // Discovery finds the receiver on the first frame after this manager woke; in the editor, only while the
+        // simulator is in the scene.
         protected virtual void Update()
         {
-            if (_devices.Count == 0 && Time.frameCount > _awakeFrame)
+            if (_devices.Count == 0 && Time.frameCount > _awakeFrame && (!Application.isEditor || FindObjectOfType<Internal.CastRemoteDisplaySimulator>() != null))
             {
                 _devices.Add(Receiver);
                 CastDevicesUpdatedEvent.Invoke(this);

@@ -1,4 +1,4 @@
-// Stand-in for Google.Cast.RemoteDisplay.Internal.CastRemoteDisplaySimulator (Google Cast Remote Display plugin): the editor simulator's component; the manager stand-in already plays the receiver, so this adds nothing.
+// Stand-in for Google.Cast.RemoteDisplay.Internal.CastRemoteDisplaySimulator (Google Cast Remote Display plugin): the editor simulator's component; in the editor the manager stand-in finds its receiver only while one is in the scene.
 using UnityEngine;
 
 namespace Google.Cast.RemoteDisplay.Internal

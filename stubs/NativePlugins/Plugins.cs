@@ -7,6 +7,9 @@ namespace StandIn
 {
     public static class Plugins
     {
+        // The button the user presses in a native dialog: yes (true) or no.
+        public static bool DialogYes = true;
+
         // The date the user picks in the native date picker.
         public static DateTime PickedDate = new DateTime(2000, 1, 1);
 

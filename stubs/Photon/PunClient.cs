@@ -149,6 +149,12 @@ namespace Photon.Pun
             });
             string host = settings.Server;
             int port = settings.Port;
+            // Without network the connect fails at once.
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                _inbox.Enqueue(new Incoming { Link = link, Cause = DisconnectCause.ExceptionOnConnect });
+                return true;
+            }
             new Thread(() => Run(link, host, port, hello)) { IsBackground = true, Name = "Photon client" }.Start();
             return true;
         }
@@ -194,8 +200,10 @@ namespace Photon.Pun
         // Main thread, once a frame: what arrived before this frame, in order.
         internal void Dispatch()
         {
+            // A device without network loses its link (the relay sees it leave).
             if (_link != null && _state != State.Connecting && _state != State.Disconnecting
-                && _link.Clock.ElapsedMilliseconds - _link.LastReceived > TimeoutMs)
+                && (_link.Clock.ElapsedMilliseconds - _link.LastReceived > TimeoutMs
+                    || Application.internetReachability == NetworkReachability.NotReachable))
                 Finish(DisconnectCause.TimeoutDisconnect);
             Incoming item;
             for (int n = _inbox.Count; n > 0 && _inbox.TryDequeue(out item); n--)

@@ -1,7 +1,8 @@
 // The Weltafen server: JSON-RPC 2.0 at POST /rpc for the challenges-and-prizes SDK (002_Weltafen), state in memory,
-// seeded from weltafen-seed.json (one application, agreements, prizes, campaigns of challenges). Mails it would send
-// are printed as one line each; GET /verify?email=... verifies an account, GET /reset?code=...&password=... sets a
-// reset password, GET /images/NAME serves a generated image, GET /docs/NAME an agreement document.
+// seeded from weltafen-seed.json (one application, agreements, prizes, campaigns of challenges). Mails it would send,
+// session starts (with the player's location) and progress events are printed as one line each; GET /verify?email=...
+// verifies an account, GET /reset?code=...&password=... sets a reset password, GET /images/NAME serves a generated
+// image, GET /docs/NAME an agreement document.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -484,6 +485,8 @@ namespace Servers
                 ?? throw new RpcError(NoPlayer, "player with externalPlayerId not found");
             Session session = new Session { Id = NewToken(), Player = player, CreatedAt = DateTime.UtcNow, UpdatedAt = DateTime.UtcNow };
             _sessions[session.Id] = session;
+            JsonObject at = p["location"] as JsonObject;
+            Print("[session] " + account.Email + " at " + at?["latitude"] + ", " + at?["longitude"]);
             return SessionResult(session);
         }
 
@@ -590,6 +593,7 @@ namespace Servers
             {
                 throw new RpcError(InvalidParams, "eventName is missing");
             }
+            Print("[event] " + player.Account.Email + ": " + name + " " + Int(p, "value"));
             DateTime now = DateTime.UtcNow, started = Time(p, "startedAt") ?? now, ended = Time(p, "endedAt") ?? now;
             JsonArray changed = new JsonArray();
             foreach (Instance i in _instances.Where(i => i.Player == player && i.State == "running" && i.Challenge.EventName == name))

@@ -1,4 +1,4 @@
-// Stand-in for TMPro.TMP_Text, TextMeshProUGUI and their text info (TextMesh Pro): text, size and link tags, without glyphs.
+// Stand-in for TMPro.TMP_Text, TextMeshProUGUI and their text info (TextMesh Pro): text, size and link tags (laid out evenly, without glyphs).
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -65,16 +65,51 @@ namespace TMPro
             }
             m_TextInfo = new TMP_TextInfo { linkInfo = links.ToArray() };
         }
+
+        // The link under a point given as shares of the rect from its left and top edges. Without glyphs the lines
+        // share the height evenly, and a line's characters its width.
+        internal int LinkAt(float fromLeft, float fromTop)
+        {
+            List<List<int>> lines = new List<List<int>> { new List<int>() };
+            string s = m_text ?? "";
+            int link = -1, count = 0;
+            for (int i = 0; i < s.Length; i++)
+            {
+                int end = s[i] == '<' ? s.IndexOf('>', i) : -1;
+                if (end > i)
+                {
+                    string tag = s.Substring(i + 1, end - i - 1);
+                    link = tag.StartsWith("link=") ? count++ : tag == "/link" ? -1 : link;
+                    i = end;
+                }
+                else if (s[i] == '\n')
+                {
+                    lines.Add(new List<int>());
+                }
+                else
+                {
+                    lines[lines.Count - 1].Add(link);
+                }
+            }
+            List<int> line = lines[System.Math.Min((int)(fromTop * lines.Count), lines.Count - 1)];
+            return line.Count == 0 ? -1 : line[System.Math.Min((int)(fromLeft * line.Count), line.Count - 1)];
+        }
     }
 
     public class TextMeshProUGUI : TMP_Text { }
 
     public static class TMP_TextUtilities
     {
-        // No pixels: no link lies under any point.
+        // The link at a screen point (screen-space canvases: screen and world coincide), or -1.
         public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera)
         {
-            return -1;
+            Vector3 p = text.transform.InverseTransformPoint(position);
+            Rect r = text.rectTransform.rect;
+            if (!r.Contains(new Vector2(p.x, p.y)))
+            {
+                return -1;
+            }
+            return text.LinkAt((p.x - r.xMin) / r.width, (r.yMax - p.y) / r.height);
         }
     }
 }

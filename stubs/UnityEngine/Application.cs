@@ -13,7 +13,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
+        // The editor's own platforms (--platform LinuxEditor) play the game as the editor's Play mode does.
+        public static bool isEditor { get { return Engine.Platform == RuntimePlatform.LinuxEditor || Engine.Platform == RuntimePlatform.OSXEditor || Engine.Platform == RuntimePlatform.WindowsEditor; } }
         public static RuntimePlatform platform { get { return Engine.Platform; } }
         public static string persistentDataPath { get { return Engine.SaveDir; } }
         public static string dataPath { get { return Path.Combine(Engine.ProjectRoot, "001_Photon"); } }

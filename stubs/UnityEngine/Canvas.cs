@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Canvas, CanvasGroup, CanvasRenderer, Renderer, TrailRenderer, Animator and ParticleSystem (Unity engine): they hold and report their settings; nothing is drawn.
+// Stand-in for UnityEngine.Canvas, CanvasGroup, CanvasRenderer, Renderer, TrailRenderer and ParticleSystem (Unity engine): they hold and report their settings; nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -36,16 +36,6 @@ namespace UnityEngine
     public sealed class TrailRenderer : Renderer
     {
         public float time = 5f;
-    }
-
-    // Records what it is told: the state last played and the triggers set (in order).
-    public class Animator : Behaviour
-    {
-        internal string stateName;
-        internal readonly List<string> triggers = new List<string>();
-
-        public void Play(string stateName) { this.stateName = stateName; }
-        public void SetTrigger(string name) { triggers.Add(name); }
     }
 
     public sealed class ParticleSystem : Component

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild { get { return false; } }
+        public static bool isDebugBuild { get { return Engine.DevelopmentBuild; } }
 
         public static void Log(object message) { Write(LogType.Log, Text(message), ""); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), ""); }

@@ -17,6 +17,7 @@ namespace StandIn
         static readonly List<Action> s_later = new List<Action>();
         static readonly List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
         static string s_pendingScene;
+        static float s_fixedLag;
         static int s_mainThread;
 
         internal static readonly List<GameObject> Roots = new List<GameObject>();
@@ -32,6 +33,8 @@ namespace StandIn
         public static string Identifier { get; set; } = "com.standin.game";
         public static string Version { get; set; } = "1.0.0";
         public static bool EchoLogs { get; set; } = true;
+        // A development build (Unity's Debug.isDebugBuild); the host sets it for a debug start.
+        public static bool DevelopmentBuild { get; set; }
         public static bool QuitRequested { get; private set; }
         public static List<string> OpenedUrls { get; } = new List<string>();
         public static RuntimePlatform Platform { get; private set; } = RuntimePlatform.Android;
@@ -57,6 +60,7 @@ namespace StandIn
             s_mainThread = Environment.CurrentManagedThreadId;
             s_destroys.Clear();
             s_pendingScene = null;
+            s_fixedLag = 0f;
             Roots.Clear();
             Ticking.Clear();
             Coroutines.Clear();
@@ -75,7 +79,7 @@ namespace StandIn
             PlayerPrefs.Load(s_save);
         }
 
-        // One frame: time, Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines, Destroy, scene load.
+        // One frame: time, Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines, Destroy, scene load.
         public static void Step(float deltaTime)
         {
             s_mainThread = Environment.CurrentManagedThreadId;
@@ -83,6 +87,17 @@ namespace StandIn
             Input.NewFrame();
             RunLater();
             RunStarts();
+            // FixedUpdate as many times as whole fixed steps fit into the scaled time that has passed.
+            for (s_fixedLag += Time.deltaTime; s_fixedLag >= Time.fixedDeltaTime; s_fixedLag -= Time.fixedDeltaTime)
+            {
+                foreach (Component c in Ticking.ToArray())
+                {
+                    if (Runs(c))
+                    {
+                        Msg.Send(c, Msg.For(c.GetType()).FixedUpdate);
+                    }
+                }
+            }
             foreach (Component c in Ticking.ToArray())
             {
                 if (Runs(c))
@@ -612,7 +627,7 @@ namespace StandIn
     internal sealed class Msg
     {
         static readonly Dictionary<Type, Msg> s_cache = new Dictionary<Type, Msg>();
-        internal MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, Pause, Quit, Dims;
+        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Pause, Quit, Dims;
         internal bool Ticks;
 
         internal static Msg For(Type t)
@@ -624,6 +639,7 @@ namespace StandIn
                     Awake = Find(t, "Awake", Type.EmptyTypes),
                     OnEnable = Find(t, "OnEnable", Type.EmptyTypes),
                     Start = Find(t, "Start", Type.EmptyTypes),
+                    FixedUpdate = Find(t, "FixedUpdate", Type.EmptyTypes),
                     Update = Find(t, "Update", Type.EmptyTypes),
                     LateUpdate = Find(t, "LateUpdate", Type.EmptyTypes),
                     OnDisable = Find(t, "OnDisable", Type.EmptyTypes),
@@ -632,7 +648,7 @@ namespace StandIn
                     Quit = Find(t, "OnApplicationQuit", Type.EmptyTypes),
                     Dims = Find(t, "OnRectTransformDimensionsChange", Type.EmptyTypes),
                 };
-                m.Ticks = m.Start != null || m.Update != null || m.LateUpdate != null;
+                m.Ticks = m.Start != null || m.FixedUpdate != null || m.Update != null || m.LateUpdate != null;
                 s_cache[t] = m;
             }
             return m;

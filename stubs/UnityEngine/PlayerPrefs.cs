@@ -24,7 +24,7 @@ namespace UnityEngine
             }
         }
 
-        // Ints are JSON integers, floats JSON numbers with a fraction, strings JSON strings.
+        // Ints are JSON integers, floats JSON numbers with a fraction, strings JSON strings (dates among them stay strings).
         internal static void Load(string saveDir)
         {
             s_file = Path.Combine(saveDir, "PlayerPrefs.json");
@@ -35,7 +35,7 @@ namespace UnityEngine
             }
             try
             {
-                foreach (JProperty p in JObject.Parse(File.ReadAllText(s_file)).Properties())
+                foreach (JProperty p in JsonConvert.DeserializeObject<JObject>(File.ReadAllText(s_file), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }).Properties())
                 {
                     switch (p.Value.Type)
                     {

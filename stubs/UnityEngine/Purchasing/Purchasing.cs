@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Purchasing (Unity IAP): a store that lists the configured products with StandIn.Store prices; purchases go unpaid unless a test sells one.
+// Stand-in for UnityEngine.Purchasing (Unity IAP): a store that lists the configured products with StandIn.Store prices; purchases go unpaid unless a test sells one; Apple's restore gives back what was sold.
 using System;
 using System.Collections.Generic;
 
@@ -44,9 +44,19 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    // The store-specific extensions (restore, deferred purchases...); the game asks for none.
+    // The store-specific extensions; the game asks only for Apple's restore.
     public interface IExtensionProvider
     {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public interface IStoreExtension
+    {
+    }
+
+    public interface IAppleExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
     }
 
     public class StandardPurchasingModule
@@ -160,7 +170,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    internal sealed class StandInStoreController : IStoreController, IExtensionProvider
+    internal sealed class StandInStoreController : IStoreController, IExtensionProvider, IAppleExtensions
     {
         private readonly IStoreListener _listener;
 
@@ -181,6 +191,17 @@ namespace UnityEngine.Purchasing
                 return;
             }
             StandIn.Later.Run(() => StandIn.Store.Answer(_listener, product));
+        }
+
+        public T GetExtension<T>() where T : IStoreExtension
+        {
+            return this is T extension ? extension : default(T);
+        }
+
+        // On a later frame, as StoreKit: each owned non-consumable comes back through ProcessPurchase, then the callback.
+        public void RestoreTransactions(Action<bool> callback)
+        {
+            StandIn.Later.Run(() => StandIn.Store.Restore(_listener, products, callback));
         }
     }
 }

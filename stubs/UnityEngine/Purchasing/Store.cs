@@ -1,4 +1,4 @@
-// Stand-in store (no library) behind the Unity IAP stand-in: prices, the test-only sale switch, and the receipts it signs.
+// Stand-in store (no library) behind the Unity IAP stand-in: prices, the test-only sale switch, the receipts it signs and the account's non-consumables.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -22,6 +22,9 @@ namespace StandIn
         private static bool _sellNext;
         private static DateTime? _saleDateUtc;
 
+        // The store account's non-consumables (product id -> receipt), kept across game starts as the store keeps them.
+        private static readonly Dictionary<string, string> _owned = new Dictionary<string, string>();
+
         // For tests only: the next purchase the game starts is paid, dated purchaseDateUtc (default: the moment of the sale).
         public static void CompleteNextPurchase(DateTime? purchaseDateUtc = null)
         {
@@ -36,6 +39,7 @@ namespace StandIn
             DefaultPrice = "$2.99";
             _sellNext = false;
             _saleDateUtc = null;
+            _owned.Clear();
         }
 
         // Unity IAP waits while offline; an empty catalogue fails.
@@ -73,8 +77,33 @@ namespace StandIn
             string orderId = "SI." + Guid.NewGuid().ToString("N").Substring(0, 20);
             product.receipt = MakeReceipt(product.definition.storeSpecificId, orderId, date);
             product.transactionID = orderId;
+            if (product.definition.type == ProductType.NonConsumable)
+            {
+                _owned[product.definition.id] = product.receipt;
+            }
             PurchaseProcessingResult result = listener.ProcessPurchase(new PurchaseEventArgs(product));
             Console.WriteLine("[store] purchase of " + product.definition.id + ": paid, " + orderId + ", " + result);
+        }
+
+        // Offline the restore fails; otherwise the account's non-consumables are processed again with their first receipts.
+        internal static void Restore(IStoreListener listener, ProductCollection products, Action<bool> callback)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                callback(false);
+                return;
+            }
+            foreach (KeyValuePair<string, string> owned in _owned)
+            {
+                Product product = products.WithID(owned.Key);
+                if (product != null)
+                {
+                    product.receipt = owned.Value;
+                    product.transactionID = (string)JObject.Parse(owned.Value)["TransactionID"];
+                    Console.WriteLine("[store] restored " + owned.Key + ": " + listener.ProcessPurchase(new PurchaseEventArgs(product)));
+                }
+            }
+            callback(true);
         }
 
         // Unity IAP's receipt: {"Store","TransactionID","Payload"}; the payload holds the purchase JSON and its HMAC-SHA256 signature.
