@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class DeviceChromecastPage : ConnectionPage
 {
@@ -37,6 +38,11 @@ public class DeviceChromecastPage : ConnectionPage
         }
 
         SOLBEZOMatchmakingManager.OnDeviceAdded += AddDiscoveredDevice;
+
+        // The picks and the help button go to the connection screen that holds this page.
+        UIConnectionScreen connectionScreen = GetComponentInParent<UIConnectionScreen>();
+        OnDeviceSelected += device => connectionScreen.OnDeviceSelected(device);
+        _dontSeeMyChromecastButton.GetComponent<Button>().onClick.AddListener(() => connectionScreen.OnHelpRequested());
     }
 
     protected void AddDiscoveredDevice(SOLBEZODiscoveredDevice deviceToAdd)
@@ -95,6 +101,7 @@ public class DeviceChromecastPage : ConnectionPage
     {
         if (device.productType == SOLBEZOProductType.Airplay)
         {
+            OnDeviceSelected(device);
         }
         else
         {

@@ -29,7 +29,6 @@ public class GiphyJson
 	/// <summary>
 	/// Uses the translate endpoint, which returns one clip for a phrase.
 	/// </summary>
-	private const string URL_PART_1 = "https://api.giphy.com/v1/gifs/translate?api_key=";
 	private const string URL_PART_2 = "&fmt=json&s=";
 	private const string URL_PART_3 = "&rating=";
 
@@ -38,9 +37,9 @@ public class GiphyJson
 	{
 		// The phrase is URL-escaped; a null phrase is passed through as is.
 		string escapedKey = key != null ? UnityWebRequest.EscapeURL(key) : key;
-		string request = URL_PART_1 + GiphyManager.Singleton.GiphyApiKey + URL_PART_2 + escapedKey + URL_PART_3 + rating;
+		string request = GiphyManager.Singleton.TranslateUrl + GiphyManager.Singleton.GiphyApiKey + URL_PART_2 + escapedKey + URL_PART_3 + rating;
 		// The key is left out of the log so it never ends up in logs.
-		Debug.Log("[Giphy] Retrieving URL: " + URL_PART_1 + "<hidden>" + URL_PART_2 + escapedKey + URL_PART_3 + rating);
+		Debug.Log("[Giphy] Retrieving URL: " + GiphyManager.Singleton.TranslateUrl + "<hidden>" + URL_PART_2 + escapedKey + URL_PART_3 + rating);
 
 		var www_request = UnityWebRequest.Get(request);
 		return www_request;

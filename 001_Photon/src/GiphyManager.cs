@@ -30,6 +30,7 @@ public class GiphyManager : MonoBehaviour
 	private static GiphyManager _singleton;
 	[SerializeField] protected string GIPHY_KEY_API = "YOUR_GIPHY_API_KEY";
 	[SerializeField] protected GiphyRating _giphyRating = GiphyRating.G;
+	[SerializeField] protected string _translateUrl = "https://api.giphy.com/v1/gifs/translate?api_key=";
 
 	protected UnityWebRequest _lastWebRequest;
 	protected string _lastWebRequestKey;
@@ -38,6 +39,11 @@ public class GiphyManager : MonoBehaviour
 	public static GiphyManager Singleton
 	{
 		get { return _singleton; }
+	}
+
+	public string TranslateUrl
+	{
+		get { return _translateUrl; }
 	}
 
 	public string GiphyApiKey

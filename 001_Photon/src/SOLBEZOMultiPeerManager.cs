@@ -206,6 +206,7 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
     {
         if (_multiPeerActive)
         {
+            MultiPeerBinding.stopAdvertising();
         }
         else
         {
@@ -217,6 +218,7 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
     {
         if (_multiPeerActive)
         {
+            MultiPeerBinding.invitePeer(deviceOption.deviceID);
         }
         else
         {
@@ -230,10 +232,38 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
 
     protected void StartMultiPeerInternal()
     {
+        MultiPeerManager.foundPeerEvent += HandleFoundPeerEvent;
+        MultiPeerManager.lostPeerEvent += HandleLostPeerEvent;
+        MultiPeerManager.receivedInvitationEvent += HandleReceivedInvitationEvent;
+        MultiPeerManager.peerDidChangeStateToConnectedEvent += HandlePeerDidChangeStateToConnectedEvent;
+        MultiPeerManager.peerDidChangeStateToNotConnectedEvent += HandlePeerDidChangeStateToNotConnectedEvent;
+        MultiPeerManager.receivedRawDataEvent += HandleReceivedRawDataEvent;
+
+        Dictionary<string, string> discoveryInfo = new Dictionary<string, string>();
+        discoveryInfo.Add(DISCOVERY_KEY_DEVICE_NAME, GetSafeDeviceName());
+        discoveryInfo.Add(DISCOVERY_KEY_PRODUCT_TYPE, SOLBEZO.GetIntendedProductType().ToString());
+        discoveryInfo.Add(DISCOVERY_KEY_RECONNECTING, _reconnecting.ToString());
+        MultiPeerBinding.start(StringHelper.ShortenToUTF8ByteSize(SystemInfo.deviceUniqueIdentifier, MAX_PEER_ID_BYTE_SIZE), _serviceType, discoveryInfo);
+
+        _multiPeerActive = true;
+        OnStartedMultiPeer.fire();
     }
    
     protected void StopMultiPeerInternal()
     {
+        MultiPeerBinding.stop();
+
+        MultiPeerManager.foundPeerEvent -= HandleFoundPeerEvent;
+        MultiPeerManager.lostPeerEvent -= HandleLostPeerEvent;
+        MultiPeerManager.receivedInvitationEvent -= HandleReceivedInvitationEvent;
+        MultiPeerManager.peerDidChangeStateToConnectedEvent -= HandlePeerDidChangeStateToConnectedEvent;
+        MultiPeerManager.peerDidChangeStateToNotConnectedEvent -= HandlePeerDidChangeStateToNotConnectedEvent;
+        MultiPeerManager.receivedRawDataEvent -= HandleReceivedRawDataEvent;
+
+        _discoveredDeviceOptions.Clear();
+        _multiPeerActive = false;
+        _coolingDownMultiPeer = true;
+        _multiPeerCooldownStartTime = Time.timeSinceLevelLoad;
     }
 
     protected bool HandleReceivedInvitationEvent(string peerId)
@@ -248,6 +278,13 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
 
     protected void HandleFoundPeerEvent(MultiPeerDiscoveryInfo discoveryInfo)
     {
+        // A peer advertising that it is reconnecting is one to reconnect to by itself.
+        SOLBEZOWifiBroadcastCmd broadcastCommand = bool.Parse(discoveryInfo.info[DISCOVERY_KEY_RECONNECTING]) ? SOLBEZOWifiBroadcastCmd.AutoReconnectDiscovery : SOLBEZOWifiBroadcastCmd.None;
+        SOLBEZOProductType productType = (SOLBEZOProductType)Enum.Parse(typeof(SOLBEZOProductType), discoveryInfo.info[DISCOVERY_KEY_PRODUCT_TYPE]);
+        SOLBEZODiscoveredDeviceOption deviceOption = new SOLBEZODiscoveredDeviceOption(discoveryInfo.peerId, discoveryInfo.info[DISCOVERY_KEY_DEVICE_NAME], string.Empty, -1,
+                                                        SOLBEZOConnectionType.MultiPeer, productType, broadcastCommand);
+        _discoveredDeviceOptions[discoveryInfo.peerId] = deviceOption;
+        OnPeerFound.fire(deviceOption);
     }
 
     protected void HandleLostPeerEvent(string peerId)
@@ -270,7 +307,7 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
 
     public bool SendRawDataCall(string peerId, NetworkWriter writer, bool reliable)
     {
-        return false;
+        return MultiPeerBinding.sendRawData(peerId, writer.AsArray(), reliable);
     }
 
     protected void HandlePeerDidChangeStateToConnectedEvent(string peerId)
@@ -280,6 +317,7 @@ public partial class SOLBEZOMultiPeerManager : MonoBehaviour
 
     protected void HandlePeerDidChangeStateToNotConnectedEvent(string peerId)
     {
+        OnPeerDisconnectedEvent.fire(peerId);
     }
 
     protected void HandleReceivedRawDataEvent(string peerId, byte[] data)

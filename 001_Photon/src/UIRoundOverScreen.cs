@@ -76,7 +76,8 @@ public class UIRoundOverScreen : UIScreen
 				UnityEngine.Debug.LogError("Confirmed match winner should never be null in this case! Defaulting to Team A.");
 				_confirmedMatchWinner = CompetitiveModeManager.Singleton().teamA;
 			}
-			
+
+			_endOfSequenceMatchScores = CompetitiveModeManager.Singleton().GetMatchScores();
 			ShowPlayAgainScreen();
 		}
 	}

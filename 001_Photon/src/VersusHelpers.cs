@@ -55,7 +55,8 @@ public static class VersusHelpers
 
     public static bool DetermineShouldShowWeltafenBanner(SOLBEZOProductType otherDeviceProductType)
     {
-        bool regionSupported = VersusManager.Singleton.ValidRegionConfirmed;
+        // A device without the Weltafen UI (a TV, a computer) never starts VersusManager: no region is confirmed there.
+        bool regionSupported = VersusManager.Singleton != null && VersusManager.Singleton.ValidRegionConfirmed;
         // Every connected device type except X1 is treated as able to show the full-screen banner.
         bool deviceSupportsFullScreenUI = (otherDeviceProductType != SOLBEZOProductType.X1) ? true : false;
 

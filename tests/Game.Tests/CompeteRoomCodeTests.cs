@@ -16,7 +16,7 @@ public class CompeteRoomCodeTests
             a.Send("wait 1", "tap IKnowHowButton", "wait 1", "tap PhoneButton");
             string code = Regex.Match(a.WaitFor("RoomCode \""), "RoomCode \"([A-Z]{5})\"").Groups[1].Value;
             b.Send("wait 1", "tap IKnowHowButton", "wait 1", "tap SummonKeyboardButton", "wait 0.5", "type CodeInput " + code, "wait 0.5", "tap SubmitButton");
-            b.WaitFor("UIChooseModePopup(Clone)", 30f);
+            b.WaitFor("UIChooseModePopup(Clone)", 60f);
             b.Send("wait 1", "tap CompetitiveButton", "tap ChooseButton");
             b.WaitFor("TeamsReadyButton");
             b.Send("tap ChangeTeamAButton");

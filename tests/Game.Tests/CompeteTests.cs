@@ -235,6 +235,26 @@ public class CompeteTests : IDisposable
         Assert.Equal((0, 0), (match.GetMatchScores().scoreTeamA, match.currentRoundIndex));
     }
 
+    // D1 (continue): a match saved once it was won goes straight back to playing again.
+    [Fact]
+    public void AMatchSavedAtItsEndContinuesOnThePlayAgainScreen()
+    {
+        StartOnDeviceHome(_save);
+        CompetitiveModeManager match = CompetitiveModeManager.Singleton();
+        match.SetTeams(TeamId.Poop, TeamId.Banana);
+        match.SetMatchScores(new CompetitiveModeScoreData { scoreTeamA = 3, scoreTeamB = 1 });
+        match.SetCachedCompetitiveModeScreen(CompetitiveModeScreen.GameOver);
+        Tap("ChromecastButton");
+        Run(1f);
+        Tap("Living Room TV");
+        Run(3f);
+        Tap("ContinueButton");
+        Run(2f);
+        Assert.IsType<ScreenFlowStatePlayAgain>(Phone());
+        Assert.IsType<ScreenFlowStateRoundOver>(Tv());
+        Assert.Equal((3, 1), (match.GetMatchScores().scoreTeamA, match.GetMatchScores().scoreTeamB));
+    }
+
     // D1 (the banner, switching)
     [Fact]
     public void TheModeBannerSwitchesToCasualOnlyAfterLeavingIsConfirmed()

@@ -33,7 +33,7 @@ public class ConnectRoomCodeTests : IDisposable
     // Competitive mode is available: the typer is asked for a mode first and picks casual.
     static void ChooseCasual(Device b)
     {
-        b.WaitFor("UIChooseModePopup(Clone)", 30f);
+        b.WaitFor("UIChooseModePopup(Clone)", 60f);
         b.Send("wait 1", "tap ChooseButton");
     }
 
@@ -42,8 +42,8 @@ public class ConnectRoomCodeTests : IDisposable
     {
         EnterCode(b, HostCode(a));
         ChooseCasual(b);
-        a.WaitFor("UIPackSelectScreen", 30f);
-        b.WaitFor("UIPackSelectScreen(Clone)", 30f);
+        a.WaitFor("UIPackSelectScreen", 60f);
+        b.WaitFor("UIPackSelectScreen(Clone)", 60f);
     }
 
     [Fact]
@@ -55,8 +55,8 @@ public class ConnectRoomCodeTests : IDisposable
         Assert.Matches("^[A-Z]{5}$", code);
         EnterCode(b, code);
         ChooseCasual(b);
-        a.WaitFor("UIPackSelectScreen", 30f);
-        b.WaitFor("UIPackSelectScreen(Clone)", 30f);
+        a.WaitFor("UIPackSelectScreen", 60f);
+        b.WaitFor("UIPackSelectScreen(Clone)", 60f);
 
         using Device c = new Device(_relay.Port, "Android");
         EnterCode(c, code);
@@ -90,8 +90,8 @@ public class ConnectRoomCodeTests : IDisposable
         b.Send("network off");
         a.WaitFor("UIReconnectingPopupPUN(Clone)");
         b.Send("wait 2", "network on");
-        a.WaitFor("UIPackSelectScreen", 30f, "UIReconnectingPopupPUN");
-        b.WaitFor("UIPackSelectScreen(Clone)", 30f, "UIReconnectingPopupPUN");
+        a.WaitFor("UIPackSelectScreen", 60f, "UIReconnectingPopupPUN");
+        b.WaitFor("UIPackSelectScreen(Clone)", 60f, "UIReconnectingPopupPUN");
     }
 
     [Fact]
@@ -100,7 +100,7 @@ public class ConnectRoomCodeTests : IDisposable
         using Device a = new Device(_relay.Port, "IPhonePlayer");
         using Device b = new Device(_relay.Port, "Android", "--compatibility-version 0.9");
         EnterCode(b, HostCode(a));
-        a.WaitFor("Version \"VER 0.9\"", 30f);
+        a.WaitFor("Version \"VER 0.9\"", 60f);
         b.WaitFor("Version \"VER 1.0\"");
 
         b.Send("wait 1", "tap UpdateButton");

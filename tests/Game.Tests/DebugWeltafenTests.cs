@@ -39,6 +39,16 @@ public class DebugWeltafenTests : IDisposable
         }
     }
 
+    // Until the server's answer has arrived (at most 20 s of real time).
+    static void Until(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
+        {
+            Run(0.1f);
+        }
+    }
+
     static void Tap(string name)
     {
         Assert.True(Pointer.Tap(GameObject.Find(name)), name);
@@ -82,6 +92,7 @@ public class DebugWeltafenTests : IDisposable
     {
         GameScene.Start(_save, RuntimePlatform.Android, true, "HostGameExample");
         Run(3f);
+        Until(() => VersusManager.Singleton.ValidRegionConfirmed);
         Assert.True(VersusManager.Singleton.IsInitialized);
         Assert.True(VersusManager.Singleton.ValidRegionConfirmed);
         Assert.Equal("Local", GameObject.Find("Dropdown_ServerEnvironment/Label").GetComponent<Text>().text);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using StandIn;
@@ -8,6 +9,14 @@ using Xunit;
 public class PauseCastTests : PauseTest
 {
     static State Tv() { return ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Secondary).GetState(); }
+
+    static void ClearAnalytics()
+    {
+        lock (AnalyticsLog.Entries)
+        {
+            AnalyticsLog.Entries.Clear();
+        }
+    }
 
     void StartOnCast(string opening)
     {
@@ -29,10 +38,7 @@ public class PauseCastTests : PauseTest
     [Fact]
     public void ThePackSelectSlideoutAsksForPushesWhileTheTvWaits()
     {
-        lock (AnalyticsLog.Entries)
-        {
-            AnalyticsLog.Entries.Clear();
-        }
+        ClearAnalytics();
         // Two rounds finished in this game open the slideout when the game goes on after a new start.
         StartOnCast("IKnowHowButton");
         PlayerCohortManager.Singleton().RoundFinished(out bool changed);
@@ -62,7 +68,7 @@ public class PauseCastTests : PauseTest
     }
 
     [Fact]
-    public void ThePhonesMenuShowsOnTheTvAndItsSettingsReachIt()
+    public void ThePhonesMenuShowsOnTheTvItsSettingsReachItAndItLeadsBothToPlayerSelect()
     {
         StartOnCast("IKnowHowButton");
         Tap("UIPackSelectScreen(Clone)/MenuButton");
@@ -75,5 +81,71 @@ public class PauseCastTests : PauseTest
         Tap("MusicToggle");
         AudioManager.Singleton().masterMixer.GetFloat("musicVol", out float music);
         Assert.True(music < -40f);
+
+        // Online and casual: the players button; a fresh group, so the phone asks for the camera first.
+        Tap("PlayerSelectButton");
+        Assert.IsType<ScreenFlowStateCameraPermission>(Screen());
+        Assert.True(ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).ScreenIsInStack<ScreenFlowStateTyperPlayerSelect>());
+        Assert.IsType<ScreenFlowStateGuesserPlayerSelect>(Tv());
+    }
+
+    // The phone asks for feedback (its answer closes both), the TV tells the players the phone is asking.
+    static void AssertFeedbackRequestOnBoth()
+    {
+        Assert.IsType<ScreenFlowStateFeedbackRequestPopup>(Screen());
+        Assert.IsType<ScreenFlowStateFeedbackRequestPopup>(Tv());
+        Assert.True(Play.Shown("PortraitCanvas (Primary)/UIFeedbackRequestPopup(Clone)/Window/TyperOnly"));
+        Assert.False(Play.Shown("LandscapeCanvas (Secondary)/UIFeedbackRequestPopup(Clone)/Window/TyperOnly"));
+        Assert.Equal("The other player is telling us how the game went.", Play.Text("LandscapeCanvas (Secondary)/UIFeedbackRequestPopup(Clone)/Window/GuesserOnly/Text"));
+    }
+
+    [Fact]
+    public void ARoundReachesAnalyticsAndEnoughRoundsAskForFeedbackOverTheResults()
+    {
+        ClearAnalytics();
+        Play.FirstRound(_save);
+        JsonUtility.FromJsonOverwrite("{\"_gameRoundsBeforeShowingFeedbackRequestPopup\":1}", MainController.Singleton().customerSupportConfig);
+        Play.Type(Play.Phrase().emojiPhrase[0]);
+        Play.Press("ScoredButton");
+        Play.Fast(GameplayTypingState.Doubleton(SOLBEZODisplayType.Primary).gameplayTimer + 10f);
+        Assert.True(ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).ScreenIsInStack<ScreenFlowStateResults>());
+        AssertFeedbackRequestOnBoth();
+        Tap("RemindMeButton");
+        Run(2f);
+        Assert.IsType<ScreenFlowStateResults>(Screen());
+        Assert.IsType<ScreenFlowStateResults>(Tv());
+        Assert.False(FeedbackRequestChecker.NeedsFeedbackRequestPopup(SOLBEZODisplayType.Primary));
+        lock (AnalyticsLog.Entries)
+        {
+            // Only the TV's end of the round counts for the cohort (the gate of Weltafen's "Complete Round" too).
+            Assert.Equal(new[] { "roundStarted", "roundFinished Input 0", "roundFinished Display 1" }, AnalyticsLog.Entries.Where(e => e.Name.StartsWith("round"))
+                .Select(e => (e.Name + " " + e.Params.GetValueOrDefault("deviceRole") + " " + e.Params.GetValueOrDefault("totalRoundsFinished")).Trim()));
+            Assert.Equal("FeedbackRequest True", AnalyticsLog.Entries.Where(e => e.Name == "resolvedNotificationRequestPopup").Select(e => e.Params["notificationOrigin"] + " " + e.Params["notificationsAccepted"]).Single());
+        }
+    }
+
+    [Fact]
+    public void ThePlayAgainScreenAsksForFeedbackAfterAWhileAndNoThanksIsFinal()
+    {
+        Connect.StartOnDeviceHome(_save);
+        // A match saved as its deciding round ended.
+        CompetitiveModeManager match = CompetitiveModeManager.Singleton();
+        match.SetTeams(TeamId.Poop, TeamId.Banana);
+        match.SetMatchScores(new CompetitiveModeScoreData { scoreTeamA = 2 });
+        match.SetTeamRoundScore(3, TeamIndex.TeamA);
+        match.SetCachedCompetitiveModeScreen(CompetitiveModeScreen.RoundOver);
+        Tap("ChromecastButton");
+        Tap("Living Room TV");
+        Run(2f);
+        Tap("ContinueButton");
+        Run(6f);
+        Assert.IsType<ScreenFlowStatePlayAgain>(Screen());
+        Run(5f);
+        AssertFeedbackRequestOnBoth();
+        Tap("NoThanksButton");
+        Run(2f);
+        Assert.IsType<ScreenFlowStatePlayAgain>(Screen());
+        Assert.IsType<ScreenFlowStateRoundOver>(Tv());
+        Assert.False(FeedbackRequestChecker.NeedsFeedbackRequestPopupCompetitiveMode());
     }
 }

@@ -80,6 +80,7 @@ public class PauseMenuTests : PauseTest
         Assert.Null(GameObject.Find("DisconnectButton"));
         Assert.Null(GameObject.Find("EndRoundButton"));
         Assert.Null(GameObject.Find("QuitButton"));
+        Assert.Null(GameObject.Find("PlayerSelectButton"));
 
         Tap("DataButton");
         Assert.IsType<ScreenFlowStatePauseMenuDataPopup>(Screen());

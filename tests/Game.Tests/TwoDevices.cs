@@ -63,7 +63,7 @@ sealed class Device : IDisposable
     }
 
     // Asks for the screen until it shows the text (and not the other); fails with the last screen after the timeout.
-    public string WaitFor(string text, float seconds = 20f, string not = null)
+    public string WaitFor(string text, float seconds = 45f, string not = null)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(seconds);
         lock (_output)

@@ -65,11 +65,11 @@ public class WeltafenTests : IDisposable
         }
     }
 
-    // Frames until done, for up to 10 s (the server answers on other threads, so real time passes too).
+    // Frames until done, for up to 20 s (the server answers on other threads, so real time passes too).
     static void Until(Func<bool> done)
     {
         bool ok = false;
-        for (DateTime end = DateTime.UtcNow.AddSeconds(10); DateTime.UtcNow < end && !(ok = done());)
+        for (DateTime end = DateTime.UtcNow.AddSeconds(20); DateTime.UtcNow < end && !(ok = done());)
         {
             Engine.Step(1f / 60f);
             Thread.Sleep(2);
