@@ -13,6 +13,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace Servers
 {
@@ -90,6 +91,8 @@ namespace Servers
 
         // A session unused for this long has expired.
         public TimeSpan SessionIdleLimit { get; set; } = TimeSpan.FromHours(2);
+        // A slow server: each request waits this long before it is answered, or until Delay is set shorter.
+        public TimeSpan Delay { get; set; }
         public string ApplicationId { get { return _seed.Application.Id; } }
 
         // seedPath null: the seed built into this program.
@@ -132,6 +135,7 @@ namespace Servers
 
         protected override HttpReply Handle(HttpRequest request)
         {
+            for (DateTime start = DateTime.UtcNow; DateTime.UtcNow - start < Delay;) Thread.Sleep(50);
             lock (_gate)
             {
                 _base = request.BaseUrl;

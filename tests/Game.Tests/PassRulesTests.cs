@@ -41,7 +41,7 @@ public class PassRulesTests
     {
         PassManager passes = Shop();
         new ModeManager().Init();
-        ModeManager.Singleton().SetCurrentMode(GameMode.Casual);
+        RulesWorld.Set(ModeManager.Singleton(), "_currentMode", GameMode.Casual);
         new CasualModeReconstructionManager().Init();
         new GameObject("VersusManager").AddComponent<VersusManager>();
         WeltafenCallbackManager weltafen = new WeltafenCallbackManager();

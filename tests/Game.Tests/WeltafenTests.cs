@@ -119,7 +119,7 @@ public class WeltafenTests : IDisposable
 
     static void OpenWeltafen()
     {
-        Until(() => VersusManager.Singleton.ValidSDKVersionConfirmed);
+        Until(() => VersusManager.Singleton.ValidRegionConfirmed && VersusManager.Singleton.ValidSDKVersionConfirmed);
         VsUI.Singleton.OpenWeltafen();
     }
 
@@ -563,6 +563,25 @@ public class WeltafenTests : IDisposable
         Tap("NewTOSPopup", "Button_Accept");
         At((VsUIPage)(-1));
         Assert.False(VersusManager.Singleton.IsFullySignedIn);
+    }
+
+    [Fact]
+    public void ALogInTheServerLeavesUnansweredTimesOutAfter30sAndCanBeTriedAgain()
+    {
+        Start();
+        SignUp();
+        At(VsUIPage.AlmostThere);
+        Verify();
+        Tap("AlmostThere", "Button_Done");
+        _server.Delay = TimeSpan.FromMinutes(1);
+        LogIn();
+        Run(29f);
+        Assert.Equal(VsUIPage.Login, VsUI.Singleton.CurrentPage);
+        At(VsUIPage.TimeOut);
+        _server.Delay = TimeSpan.Zero;
+        Tap("TimeOut", "Button_Continue");
+        LogIn();
+        At(VsUIPage.ChallengesAndPrizes);
     }
 
     // Rules the jobs rest on.

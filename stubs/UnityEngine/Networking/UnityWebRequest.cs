@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers (Unity engine): HTTP over HttpClient, finished on a later frame.
+// Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers (Unity engine): HTTP over HttpClient, finished on a later frame,
+// timed out on the engine's clock.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -85,6 +86,7 @@ namespace UnityEngine.Networking
 
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly Task task;
+        readonly float deadline;
         bool aborted;
         internal int status;
         internal byte[] body;
@@ -94,7 +96,8 @@ namespace UnityEngine.Networking
 
         internal WebTransfer(string url, string method, byte[] upload, Dictionary<string, string> headers, int timeoutSeconds)
         {
-            if (timeoutSeconds > 0) cancel.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            // Real time in the host, stepped frames in tests.
+            deadline = timeoutSeconds > 0 ? Time.realtimeSinceStartup + timeoutSeconds : float.PositiveInfinity;
             task = Task.Run(() => Run(url, method, upload, new Dictionary<string, string>(headers)));
             Engine.Later(Poll);
         }
@@ -103,7 +106,12 @@ namespace UnityEngine.Networking
 
         void Poll()
         {
-            if (!task.IsCompleted) { Engine.Later(Poll); return; }
+            if (!task.IsCompleted)
+            {
+                if (Time.realtimeSinceStartup >= deadline) cancel.Cancel();
+                Engine.Later(Poll);
+                return;
+            }
             Seen = true;
             if (seen != null) seen();
         }
