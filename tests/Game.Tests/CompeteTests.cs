@@ -235,7 +235,7 @@ public class CompeteTests : IDisposable
         Assert.Equal((0, 0), (match.GetMatchScores().scoreTeamA, match.currentRoundIndex));
     }
 
-    // D1 (continue): a match saved once it was won goes straight back to playing again.
+    // D1 (continue): a match saved once it was won goes straight back to playing again; D6: back to casual.
     [Fact]
     public void AMatchSavedAtItsEndContinuesOnThePlayAgainScreen()
     {
@@ -253,6 +253,11 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStatePlayAgain>(Phone());
         Assert.IsType<ScreenFlowStateRoundOver>(Tv());
         Assert.Equal((3, 1), (match.GetMatchScores().scoreTeamA, match.GetMatchScores().scoreTeamB));
+
+        Tap("BackToCasualButton");
+        Run(4f);
+        Assert.True(ModeManager.Singleton().IsCasualMode());
+        Assert.IsType<ScreenFlowStatePackSelect>(Phone());
     }
 
     // D1 (the banner, switching)
