@@ -119,20 +119,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invokes.Add(new Invocation(this, methodName, time, repeatRate)); }
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking(string methodName)
-        {
-            foreach (Invocation inv in Engine.Invokes)
-            {
-                if (!inv.Dead && ReferenceEquals(inv.Owner, this) && inv.Method == methodName)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

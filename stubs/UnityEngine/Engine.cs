@@ -143,12 +143,6 @@ namespace StandIn
         // Input.GetKeyDown(key) is true during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
-        // OnApplicationPause(paused) to the active objects.
-        public static void SetPaused(bool paused)
-        {
-            Broadcast(m => m.Pause, new object[] { paused });
-        }
-
         // Builds scene objects from GameObject-tree JSON files: all objects and fields first, then Awake/OnEnable in file order.
         public static GameObject[] BuildScene(params string[] jsonFiles)
         {
@@ -627,7 +621,7 @@ namespace StandIn
     internal sealed class Msg
     {
         static readonly Dictionary<Type, Msg> s_cache = new Dictionary<Type, Msg>();
-        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Pause, Quit, Dims;
+        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Quit, Dims;
         internal bool Ticks;
 
         internal static Msg For(Type t)
@@ -644,7 +638,6 @@ namespace StandIn
                     LateUpdate = Find(t, "LateUpdate", Type.EmptyTypes),
                     OnDisable = Find(t, "OnDisable", Type.EmptyTypes),
                     OnDestroy = Find(t, "OnDestroy", Type.EmptyTypes),
-                    Pause = Find(t, "OnApplicationPause", new[] { typeof(bool) }),
                     Quit = Find(t, "OnApplicationQuit", Type.EmptyTypes),
                     Dims = Find(t, "OnRectTransformDimensionsChange", Type.EmptyTypes),
                 };
