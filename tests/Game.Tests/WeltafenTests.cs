@@ -637,7 +637,7 @@ public class WeltafenTests : IDisposable
     public void AnSdkOlderThanTheServersMinimumMustBeUpdated()
     {
         string seed = Path.Combine(Path.GetTempPath(), "weltafen-seed-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(seed, File.ReadAllText(Path.Combine(Engine.ProjectRoot, "stubs/Servers/weltafen-seed.json")).Replace("\"2.0.0\"", "\"2.0.1\""));
+        File.WriteAllText(seed, new StreamReader(typeof(Servers.WeltafenServer).Assembly.GetManifestResourceStream("weltafen-seed.json")).ReadToEnd().Replace("\"2.0.0\"", "\"2.0.1\""));
         Serve(seed);
         File.Delete(seed);
         Start();
