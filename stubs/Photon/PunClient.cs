@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Threading;
 using ExitGames.Client.Photon;
 using Photon.Realtime;
+using static Servers.RelayFrames;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
@@ -566,31 +567,6 @@ namespace Photon.Pun
                     // the reader thread reports the lost link
                 }
             }
-        }
-
-        static byte[] Frame(byte type, Action<BinaryWriter> body)
-        {
-            var ms = new MemoryStream();
-            var w = new BinaryWriter(ms);
-            w.Write(0);
-            w.Write(type);
-            body?.Invoke(w);
-            w.Flush();
-            byte[] bytes = ms.ToArray();
-            BinaryPrimitives.WriteInt32LittleEndian(bytes, bytes.Length - 4);
-            return bytes;
-        }
-
-        static byte[] ReadFrame(Stream s)
-        {
-            var head = new byte[4];
-            if (s.ReadAtLeast(head, 4, false) < 4)
-                return null;
-            int length = BinaryPrimitives.ReadInt32LittleEndian(head);
-            if (length < 1 || length > 16 << 20)
-                throw new IOException("bad frame length " + length);
-            var body = new byte[length];
-            return s.ReadAtLeast(body, length, false) < length ? null : body;
         }
 
         // The values Photon carries: primitives, strings, byte arrays, enums (by type name, so the peer gets the

@@ -1,11 +1,11 @@
 // The Photon relay: named rooms of at most two players over a small TCP protocol on 127.0.0.1; state in memory.
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using static Servers.RelayFrames;
 
 namespace Servers
 {
@@ -303,31 +303,6 @@ namespace Servers
         static byte[] Forward(byte type, Peer sender, byte[] frame)
         {
             return Frame(type, w => { w.Write(sender.Actor); w.Write(frame, 1, frame.Length - 1); });
-        }
-
-        static byte[] Frame(byte type, Action<BinaryWriter> body)
-        {
-            var ms = new MemoryStream();
-            var w = new BinaryWriter(ms);
-            w.Write(0);
-            w.Write(type);
-            body?.Invoke(w);
-            w.Flush();
-            byte[] bytes = ms.ToArray();
-            BinaryPrimitives.WriteInt32LittleEndian(bytes, bytes.Length - 4);
-            return bytes;
-        }
-
-        static byte[] ReadFrame(Stream s)
-        {
-            var head = new byte[4];
-            if (s.ReadAtLeast(head, 4, false) < 4)
-                return null;
-            int length = BinaryPrimitives.ReadInt32LittleEndian(head);
-            if (length < 1 || length > 16 << 20)
-                throw new IOException("bad frame length " + length);
-            var body = new byte[length];
-            return s.ReadAtLeast(body, length, false) < length ? null : body;
         }
     }
 }
