@@ -1,5 +1,4 @@
 // Stand-in for the player's finger (Unity's touch input module), for the host and tests: taps, drags, typing and picking options.
-using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -62,12 +61,7 @@ namespace StandIn
             {
                 return false;
             }
-            TMP_InputField tmp = go.GetComponent<TMP_InputField>();
-            if (tmp != null)
-            {
-                return tmp.Fill(text);
-            }
-            InputField field = go.GetComponent<InputField>();
+            TextEntry field = go.GetComponent<TextEntry>();
             return field != null && field.Fill(text);
         }
 
@@ -78,12 +72,7 @@ namespace StandIn
             {
                 return false;
             }
-            TMP_Dropdown tmp = go.GetComponent<TMP_Dropdown>();
-            if (tmp != null)
-            {
-                return tmp.Choose(option);
-            }
-            Dropdown dropdown = go.GetComponent<Dropdown>();
+            OptionList dropdown = go.GetComponent<OptionList>();
             return dropdown != null && dropdown.Choose(option);
         }
 
