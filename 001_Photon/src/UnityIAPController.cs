@@ -464,7 +464,7 @@ public class UnityIAPController : IIAPController, IStoreListener
 
         for ( int i = 0; i < _productList.Count; i++ )
         {
-            _builder.AddProduct( _productList[i].GetId(), _productList[i].productKind == IAPProductKind.Consumable ? ProductType.Consumable : _productList[i].productKind == IAPProductKind.Subscription ? ProductType.Subscription : ProductType.NonConsumable );
+            _builder.AddProduct( _productList[i].GetId(), (ProductType)_productList[i].productKind );
         }
 
         UnityPurchasing.Initialize(this, _builder);
