@@ -178,7 +178,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         StartButtonBounceSequence();
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, false);
+        SendStateToGuesser(State.Open, false);
     }
     public override void SnapToClosed()
     {
@@ -190,7 +190,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, false);
+        SendStateToGuesser(State.Closed, false);
     }
 
     public override void SnapToDisabled()
@@ -203,7 +203,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, false);
+        SendStateToGuesser(State.Disabled, false);
     }
 
     protected override void SetDisabledAndClosedSharedSnapValues()
@@ -220,7 +220,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         _animation.Insert(0, _openButton.transform.DOScale(BUTTON_HIDDEN_SCALE, _buttonHideAnimValues));
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Open, true);
+        SendStateToGuesser(State.Open, true);
     }
     public override void AnimateToClosed()
     {
@@ -234,7 +234,7 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Closed, true);
+        SendStateToGuesser(State.Closed, true);
     }
 
     public override void AnimateToDisabled()
@@ -244,7 +244,17 @@ public class PackSelectPushNotificationSlideout_Typer : PackSelectPushNotificati
         KillButtonBounceSequence();
 
         //Network call
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(State.Disabled, true);
+        SendStateToGuesser(State.Disabled, true);
+    }
+
+    // Unconnected (the store's pack select) there is no guesser to tell.
+    protected void SendStateToGuesser(State state, bool animated)
+    {
+        SOLBEZONetworkLayer networkLayer = SOLBEZONetworkLayer.Doubleton(_displayType);
+        if (networkLayer != null)
+        {
+            networkLayer.SOLBEZOCallChangeGuesserPackSelectPushNotificationSlideoutState(state, animated);
+        }
     }
 
     protected override void HandleOpenAnimationFinished()
