@@ -4,13 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace Servers
@@ -45,50 +43,13 @@ namespace Servers
         public static HttpReply Text(int status, string text) { return new HttpReply(status, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(text + "\n")); }
     }
 
-    public abstract class HttpService
+    public abstract class HttpService : LoopbackServer
     {
-        TcpListener _listener;
-
-        public int Port { get; private set; }
-        public TextWriter Log { get; set; }
-
-        // Port 0 picks a free port; Port then tells which.
-        public void Start(int port)
-        {
-            _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Start();
-            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            new Thread(Accept) { IsBackground = true, Name = GetType().Name }.Start();
-        }
-
-        public void Stop() { _listener?.Stop(); }
-
         protected abstract HttpReply Handle(HttpRequest request);
 
-        protected void Print(string line)
+        protected override void Accepted(TcpClient client)
         {
-            TextWriter log = Log;
-            if (log != null)
-            {
-                lock (log)
-                {
-                    log.WriteLine(line);
-                    log.Flush();
-                }
-            }
-        }
-
-        void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = _listener.AcceptTcpClient();
-                    Task.Run(() => Serve(client));
-                }
-            }
-            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { }
+            Task.Run(() => Serve(client));
         }
 
         void Serve(TcpClient client)

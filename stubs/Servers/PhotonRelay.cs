@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using static Servers.RelayFrames;
@@ -11,7 +10,7 @@ namespace Servers
 {
     // Frame: Int32 length (little endian), then a type byte and its payload (BinaryWriter encoding).
     // The client side is stubs/Photon/PunClient.cs; both keep these numbers.
-    public sealed class PhotonRelay
+    public sealed class PhotonRelay : LoopbackServer
     {
         // client -> relay
         const byte Hello = 1, CreateRoom = 2, JoinRoom = 3, JoinOrCreateRoom = 4, LeaveRoom = 5, RaiseEvent = 6,
@@ -47,23 +46,9 @@ namespace Servers
         readonly object _gate = new object();
         readonly List<Peer> _peers = new List<Peer>();
         readonly Dictionary<string, Room> _rooms = new Dictionary<string, Room>();
-        TcpListener _listener;
-
-        public int Port { get; private set; }
-        public TextWriter Log { get; set; }
-
-        // Port 0 picks a free port; Port then tells which.
-        public void Start(int port)
+        public override void Stop()
         {
-            _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Start();
-            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
-            new Thread(Accept) { IsBackground = true, Name = "Photon relay" }.Start();
-        }
-
-        public void Stop()
-        {
-            _listener?.Stop();
+            base.Stop();
             lock (_gate)
             {
                 foreach (Peer p in _peers)
@@ -73,22 +58,13 @@ namespace Servers
             }
         }
 
-        void Accept()
+        protected override void Accepted(TcpClient tcp)
         {
-            try
-            {
-                while (true)
-                {
-                    TcpClient tcp = _listener.AcceptTcpClient();
-                    tcp.NoDelay = true;
-                    var peer = new Peer { Tcp = tcp, Stream = tcp.GetStream() };
-                    lock (_gate)
-                        _peers.Add(peer);
-                    new Thread(() => Serve(peer)) { IsBackground = true, Name = "Photon relay peer" }.Start();
-                }
-            }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
+            tcp.NoDelay = true;
+            var peer = new Peer { Tcp = tcp, Stream = tcp.GetStream() };
+            lock (_gate)
+                _peers.Add(peer);
+            new Thread(() => Serve(peer)) { IsBackground = true, Name = "Photon relay peer" }.Start();
         }
 
         void Serve(Peer p)
@@ -218,14 +194,14 @@ namespace Servers
             {
                 room = new Room { Key = p.Key + name, Name = name, MaxPlayers = maxPlayers < 1 || maxPlayers > 2 ? 2 : maxPlayers, EmptyTtl = emptyTtl };
                 _rooms[room.Key] = room;
-                Print("room " + room.Key + " created by " + p.Nick);
+                Print("[photon] room " + room.Key + " created by " + p.Nick);
             }
             p.Room = room;
             p.Actor = room.NextActor++;
             room.Players.Add(p);
             if (room.Players.Count == 1)
                 room.Master = p.Actor;
-            Print(p.Nick + " joined " + room.Key + " as actor " + p.Actor);
+            Print("[photon] " + p.Nick + " joined " + room.Key + " as actor " + p.Actor);
             Send(p, Frame(Joined, w =>
             {
                 w.Write(name);
@@ -251,7 +227,7 @@ namespace Servers
             room.Players.Remove(p);
             room.Instantiations.RemoveAll(i => i.Key == p.Actor);
             p.Room = null;
-            Print(p.Nick + " left " + room.Key);
+            Print("[photon] " + p.Nick + " left " + room.Key);
             if (room.Players.Count == 0)
             {
                 room.EmptySince = DateTime.UtcNow;
@@ -284,11 +260,6 @@ namespace Servers
             {
                 p.Tcp.Close();
             }
-        }
-
-        void Print(string line)
-        {
-            Log?.WriteLine("[photon] " + line);
         }
 
         static void WritePlayer(BinaryWriter w, Peer q)
