@@ -7,6 +7,7 @@ using StandIn;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // The game's debug build from the start (GameScene.Start with debug: LorriNorBuildSettings.isDebugMode and the objects of
 // 001_Photon/Settings/Debug), and the default build, where the same DebugConfig toggles open nothing.
@@ -25,14 +26,6 @@ public class DebugTests : IDisposable
         GameScene.Stop();
         Store.Reset();
         Directory.Delete(_save, true);
-    }
-
-    static void Run(float seconds)
-    {
-        for (int i = 0; i < seconds * 60f; i++)
-        {
-            Engine.Step(1f / 60f);
-        }
     }
 
     static void Tap(string name)

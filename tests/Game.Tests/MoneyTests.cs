@@ -6,6 +6,7 @@ using StandIn;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // Passes and purchases from the start (scene "Game"): the pack select store, the purchase popups, restore and expiry.
 public class MoneyTests : IDisposable
@@ -29,14 +30,6 @@ public class MoneyTests : IDisposable
     static void Fresh(string save, string prefs = "")
     {
         File.WriteAllText(Path.Combine(Directory.CreateDirectory(save).FullName, "PlayerPrefs.json"), "{\"TutorialVideoWatched\":1" + prefs + "}");
-    }
-
-    static void Run(float seconds)
-    {
-        for (int i = 0; i < seconds * 60f; i++)
-        {
-            Engine.Step(1f / 60f);
-        }
     }
 
     static void Tap(string name)

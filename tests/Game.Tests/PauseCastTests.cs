@@ -4,6 +4,7 @@ using Host;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // A phone typing with the TV as its second display (Chromecast), the TV in the same process.
 public class PauseCastTests : PauseTest
@@ -25,7 +26,7 @@ public class PauseCastTests : PauseTest
         Tap("ChromecastButton");
         Tap("Living Room TV");
         Run(2f);
-        Connect.ChooseCasual();
+        ChooseCasual();
         Assert.IsType<ScreenFlowStatePackSelect>(Screen());
     }
 

@@ -6,6 +6,7 @@ using StandIn;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // The game as the host starts it on a phone that has seen the video, frames stepped by hand.
 public abstract class PauseTest : IDisposable
@@ -30,14 +31,6 @@ public abstract class PauseTest : IDisposable
     {
         GameScene.Start(_save, platform);
         Run(1f);
-    }
-
-    protected static void Run(float seconds)
-    {
-        for (int i = 0; i < seconds * 60f; i++)
-        {
-            Engine.Step(1f / 60f);
-        }
     }
 
     // Frames until the condition holds, for answers that come from another thread (at most 10 seconds).

@@ -6,6 +6,7 @@ using Servers;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // The services around the menu: push launches and prompts, the mailing list, analytics.
 public class PauseServicesTests : PauseTest

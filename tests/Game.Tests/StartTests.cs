@@ -4,6 +4,7 @@ using Host;
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static Connect;
 
 // The start as the host runs it: scene "Game" from 001_Photon/Settings, frames stepped by hand.
 public class StartTests : IDisposable
@@ -20,17 +21,7 @@ public class StartTests : IDisposable
         }
     }
 
-    static void Run(float seconds)
-    {
-        for (int i = 0; i < seconds * 60f; i++)
-        {
-            Engine.Step(1f / 60f);
-        }
-    }
-
     static State Screen() { return ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Primary).GetState(); }
-
-    static void Tap(string name) { Assert.True(Pointer.Tap(GameObject.Find(name)), name); }
 
     [Fact]
     public void FirstStartShowsTheVideoThenTheConnectionScreen()
