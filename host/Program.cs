@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using AndroidRuntimePermissionsNamespace;
 using Photon.Pun;
 using StandIn;
 using TMPro;
@@ -13,9 +14,12 @@ using UnityEngine.UI;
 namespace Host
 {
     // dotnet run --project host -- [--save DIR] [--platform NAME] [--photon-port N] [--compatibility-version V] [--debug]
-    // [--debug-tool NAME]... [--scene NAME]: runs scene "Game" (--debug: the game's debug build; a debug tool or another
-    // scene implies it, see GameScene) at 60 frames a second and reads the player's commands on stdin: tap NAME[#N],
-    // type NAME TEXT, key KEYCODE, wait SECONDS, screen, airplay on|off (the phone's screen mirroring), network on|off, quit.
+    // [--debug-tool NAME]... [--scene NAME] [--launch-push PAYLOAD]: runs scene "Game" (--debug: the game's debug build; a
+    // debug tool or another scene implies it, see GameScene; --launch-push: opened from that notification) at 60 frames a
+    // second and reads the player's commands on stdin: tap NAME[#N], type NAME TEXT, choose NAME OPTION, key KEYCODE,
+    // wait SECONDS, screen, airplay on|off (the phone's screen mirroring), network on|off, background on|off, and the
+    // answers to the OS's prompts: notifications allow|deny, permission NAME allow|deny|ask, dialog yes|no,
+    // date YYYY-MM-DD; quit.
     public static class Program
     {
         const float FrameTime = 1f / 60f;
@@ -56,11 +60,15 @@ namespace Host
                     scene = value;
                     debug = true;
                 }
+                else if (args[i] == "--launch-push" && value != "")
+                {
+                    Push.LaunchPayload = value;
+                }
                 else if (!(args[i] == "--platform" && Enum.TryParse(value, true, out platform))
                     && !(args[i] == "--photon-port" && int.TryParse(value, out photonPort)))
                 {
                     Console.Error.WriteLine("usage: Host [--save DIR] [--platform NAME] [--photon-port N] [--compatibility-version V] [--debug]"
-                        + " [--debug-tool NAME]... [--scene NAME]");
+                        + " [--debug-tool NAME]... [--scene NAME] [--launch-push PAYLOAD]");
                     return 2;
                 }
             }
@@ -80,7 +88,7 @@ namespace Host
             }
             if (version != null)
             {
-                JsonUtility.FromJsonOverwrite("{\"_compatibilityVersion\":\"" + version + "\"}", LorriNorBuildSettings.Singleton());
+                JsonUtility.FromJsonOverwrite("{\"_compatibilityVersion\":" + Newtonsoft.Json.JsonConvert.ToString(version) + "}", LorriNorBuildSettings.Singleton());
             }
 
             // A device keeps running when its input ends; only quit (or the game's own Application.Quit) ends it.
@@ -151,6 +159,14 @@ namespace Host
                             Console.WriteLine("> " + field[0] + " takes no text");
                         }
                         break;
+                    case "choose":
+                        string[] option = arg.Split(' ', 2);
+                        GameObject dropdown = Find(option[0]);
+                        if (dropdown != null && !Pointer.Choose(dropdown, option.Length > 1 ? option[1] : ""))
+                        {
+                            Console.WriteLine("> " + option[0] + " has no option " + (option.Length > 1 ? option[1] : ""));
+                        }
+                        break;
                     case "key":
                         Engine.PressKey(Enum.Parse<KeyCode>(arg, true));
                         break;
@@ -165,6 +181,23 @@ namespace Host
                         break;
                     case "network":
                         Engine.InternetReachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+                        break;
+                    case "background":
+                        Engine.Pause(arg == "on");
+                        break;
+                    case "notifications":
+                        Push.Allowed = arg == "allow";
+                        break;
+                    case "permission":
+                        string[] answer = arg.Split(' ', 2);
+                        Plugins.Permissions[answer[0]] = answer.Length > 1 && answer[1] == "allow" ? AndroidRuntimePermissions.Permission.Granted
+                            : answer.Length > 1 && answer[1] == "ask" ? AndroidRuntimePermissions.Permission.ShouldAsk : AndroidRuntimePermissions.Permission.Denied;
+                        break;
+                    case "dialog":
+                        Plugins.DialogYes = arg == "yes";
+                        break;
+                    case "date":
+                        Plugins.PickedDate = DateTime.ParseExact(arg, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "quit":
                         Application.Quit();

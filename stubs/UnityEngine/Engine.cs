@@ -140,6 +140,9 @@ namespace StandIn
             }
         }
 
+        // The app goes to the background (true) or comes back (false), as the device's OS sends it: OnApplicationPause.
+        public static void Pause(bool paused) { Broadcast(m => m.Pause, new object[] { paused }); }
+
         // Input.GetKeyDown(key) is true during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
@@ -621,7 +624,7 @@ namespace StandIn
     internal sealed class Msg
     {
         static readonly Dictionary<Type, Msg> s_cache = new Dictionary<Type, Msg>();
-        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Quit, Dims;
+        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Quit, Pause, Dims;
         internal bool Ticks;
 
         internal static Msg For(Type t)
@@ -639,6 +642,7 @@ namespace StandIn
                     OnDisable = Find(t, "OnDisable", Type.EmptyTypes),
                     OnDestroy = Find(t, "OnDestroy", Type.EmptyTypes),
                     Quit = Find(t, "OnApplicationQuit", Type.EmptyTypes),
+                    Pause = Find(t, "OnApplicationPause", new[] { typeof(bool) }),
                     Dims = Find(t, "OnRectTransformDimensionsChange", Type.EmptyTypes),
                 };
                 m.Ticks = m.Start != null || m.FixedUpdate != null || m.Update != null || m.LateUpdate != null;

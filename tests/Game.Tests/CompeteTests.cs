@@ -109,6 +109,20 @@ public class CompeteTests : IDisposable
         Assert.Equal(CompetitiveModeScreen.PassThePhone, match.GetCachedCompetitiveModeScreen());
     }
 
+    // A3: the app sent to the background saves the match at once, and comes back to it.
+    [Fact]
+    public void TheBackgroundSavesTheMatch()
+    {
+        StartTeamSetup();
+        string saved = Application.persistentDataPath + CompetitiveModeDataSaveUtility.COMPETITIVE_MODE_SAVE_FILE_NAME;
+        File.Delete(saved);
+        Engine.Pause(true);
+        Assert.True(File.Exists(saved));
+        Engine.Pause(false);
+        Run(1f);
+        Assert.IsType<ScreenFlowStateTyperTeamSetup>(Phone());
+    }
+
     // D7: leaving the mode, deleting its data
     [Fact]
     public void LeavingTheModeKeepsTheMatchToContinueUntilItsDataIsDeleted()
