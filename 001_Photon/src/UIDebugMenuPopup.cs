@@ -262,7 +262,8 @@ public class UIDebugMenuPopup : UIPopup
 
     protected void HandleDeleteActivePassButtonPressed()
     {
-
+        ReceiptSaver.Clear(PassManager.Singleton().GetLocalPassType());
+        PackAvailabilityManager.Singleton().RefreshFreeAndVIPPacks();
     }
 
     protected void HandleIAPDebugMenuButtonPressed()

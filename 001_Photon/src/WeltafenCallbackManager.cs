@@ -17,12 +17,14 @@ public class WeltafenCallbackManager
 
     public void HandleFullySignedIn()
     {
+        AnalyticsManager.Singleton().WeltafenUserFullySignedIn();
         RefreshWeltafenUIElement();
     }
 
     // The player started the challenge: the guesser shows it as accepted.
     public void HandleActivatedChallenge(VsChallenge challenge)
     {
+        AnalyticsManager.Singleton().WeltafenActivatedChallenge(challenge.challengeStructureId, challenge.challengeInstanceId, challenge.displayName);
         SOLBEZONetworkLayer networkLayer = GetNetworkLayerToGuesser();
         if (networkLayer != null)
         {
@@ -43,6 +45,7 @@ public class WeltafenCallbackManager
 
     public void HandleChallengeCompleted(VsChallenge challenge)
     {
+        AnalyticsManager.Singleton().WeltafenChallengeCompleted(challenge.challengeStructureId, challenge.challengeInstanceId, challenge.displayName, challenge.state, challenge.expiresAt);
         RefreshWeltafenUIElement();
     }
 
@@ -94,6 +97,7 @@ public class WeltafenCallbackManager
         }
 
         ReceiptSaver.Save(PRIZE_PASS_TYPE, Cheating.DateAntiCheatTimer.GetLastVerifiedDateTimeUTC(), prize.prizeId);
+        AnalyticsManager.Singleton().WeltafenFulfillPrize(prize.challengeInstanceId, prize.prizeId, prize.displayName);
         PassManager.Singleton().PrepareGameForPassRewardSequence(SOLBEZODisplayType.Primary);
 
         // As after a purchase: the typer plays the pass animation for itself only.

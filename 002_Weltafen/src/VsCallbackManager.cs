@@ -125,6 +125,10 @@ namespace Weltafen
 
     public void WonChallenges(List<VsChallenge> _challenges)
     {
+      foreach (VsChallenge challenge in _challenges)
+      {
+        Call(VsChallengeCallbacks.OnWonChallenges, challenge);
+      }
       if (m_wonChallengesCallback == null)
       {
         return;

@@ -74,13 +74,18 @@ namespace Ixverix.DeviceConsole
         public Id id;
     }
 
+    // Lists the kept log entries, oldest first, one text row each under its child "Logs".
     public class WindowConsole : UIWindow
     {
         public static bool isVisible { get; private set; }
 
+        private Transform _rows;
+        private int _shownVersion = -1;
+
         private void OnEnable()
         {
             isVisible = true;
+            ShowLogs();
         }
 
         private void OnDisable()
@@ -94,6 +99,37 @@ namespace Ixverix.DeviceConsole
             if (Input.GetKeyDown(KeyCode.Escape) && UIWindowMgr.Instance != null)
             {
                 UIWindowMgr.Instance.PopUpWindow(Id.Detector);
+            }
+            ShowLogs();
+        }
+
+        private void ShowLogs()
+        {
+            LogEntry[] logs;
+            lock (LogHandler.LogBuffer.Logs)
+            {
+                if (_shownVersion == LogHandler.LogBuffer.version)
+                {
+                    return;
+                }
+                _shownVersion = LogHandler.LogBuffer.version;
+                logs = new LogEntry[LogHandler.LogBuffer.Logs.Count];
+                LogHandler.LogBuffer.Logs.CopyTo(logs, 0);
+            }
+            if (_rows == null)
+            {
+                _rows = new GameObject("Logs", typeof(RectTransform)).transform;
+                _rows.SetParent(transform, false);
+            }
+            for (int i = 0; i < logs.Length; i++)
+            {
+                Transform row = i < _rows.childCount ? _rows.GetChild(i) : new GameObject("LogEntry", typeof(RectTransform), typeof(UnityEngine.UI.Text)).transform;
+                row.SetParent(_rows, false);
+                row.GetComponent<UnityEngine.UI.Text>().text = (logs[i].logType == LogType.Log ? "" : logs[i].logType + ": ") + logs[i].message;
+            }
+            for (int i = _rows.childCount - 1; i >= logs.Length; i--)
+            {
+                DestroyImmediate(_rows.GetChild(i).gameObject);
             }
         }
     }
@@ -144,6 +180,8 @@ namespace Ixverix.DeviceConsole
     public class LogBuffer
     {
         internal int maxCount = 1000;
+        // Counts the changes, so a window redraws only after one.
+        internal int version;
 
         public LinkedList<LogEntry> Logs { get; } = new LinkedList<LogEntry>();
 
@@ -152,6 +190,7 @@ namespace Ixverix.DeviceConsole
             lock (Logs)
             {
                 Logs.AddLast(entry);
+                version++;
                 while (Logs.Count > maxCount)
                 {
                     Logs.RemoveFirst();

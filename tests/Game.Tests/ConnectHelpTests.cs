@@ -20,7 +20,7 @@ public class ConnectHelpTests : IDisposable
     }
 
     [Fact]
-    public void TheHelpButtonOpensTheHelpAndItsChromecastPage()
+    public void TheHelpButtonOpensTheHelpAndItsAppleTvAndChromecastPages()
     {
         StartOnDeviceHome(_save);
         Tap("ChromecastButton");
@@ -29,6 +29,12 @@ public class ConnectHelpTests : IDisposable
         Run(1f);
         Assert.IsType<ScreenFlowStateConnectionHelpPopup>(Screen(SOLBEZODisplayType.Primary));
 
+        Tap("AppleTV4HelpButton");
+        Run(1f);
+        Assert.IsType<ScreenFlowStateAppleTV4ConnectingHelpPopup>(Screen(SOLBEZODisplayType.Primary));
+        Tap("UIAppleTV4ConnectingHelpPopup(Clone)/ScrollRect/Content/Window/CloseButton");
+        Run(1f);
+        Assert.IsType<ScreenFlowStateConnectionHelpPopup>(Screen(SOLBEZODisplayType.Primary));
         Tap("ChromecastHelpButton");
         Run(1f);
         Assert.IsType<ScreenFlowStateChromecastConnectingHelpPopup>(Screen(SOLBEZODisplayType.Primary));

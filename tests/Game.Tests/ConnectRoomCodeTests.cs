@@ -116,6 +116,8 @@ public class ConnectRoomCodeTests : IDisposable
 
         b.Send("tap MenuButton", "wait 1", "tap DisconnectButton", "wait 1", "tap YesButton");
         b.WaitFor("UIConnectionScreenMobile(Clone)");
-        a.WaitFor("UIConnectionScreen");
+        a.WaitFor("LetsPlayButton");
+        a.Send("wait 1", "tap LetsPlayButton");
+        a.WaitFor("PhoneButton");
     }
 }

@@ -115,6 +115,7 @@ public class DebugTests : IDisposable
         string log = Path.Combine(DifficultyManager.GetDifficultyDataLogDirectory(), "DifficultyData.csv");
         File.WriteAllText(log, "Phrase\n");
         Tap("ClearDifficultyDataButton");
+        Tap("TestPhraseCacheButton");
         Tap("CrashGameButton");
         Tap("UIDebugMenuPopup(Clone)/Window/CloseButton");
 
@@ -126,6 +127,7 @@ public class DebugTests : IDisposable
         Assert.True(DebugConfig.Singleton().GetLogDifficultyDataToFile());
         Assert.False(DebugConfig.Singleton().GetIncludedProcessStep(TriviaContentProcessStep.Review));
         Assert.False(File.Exists(log));
+        Assert.StartsWith("Phrase Cache Test [Phrase Cache Test]", File.ReadAllText(Path.Combine(_save, PhraseCacheTester.DATA_LOG_FILENAME)));
     }
 
     // Content test: after the selfie the typer picks the phrase by its spreadsheet row, then both screens play it.
@@ -154,6 +156,18 @@ public class DebugTests : IDisposable
         Assert.IsType<ScreenFlowStateTyperGameplay>(Phone());
         Assert.IsType<ScreenFlowStateGuesserGameplay>(Tv());
         Assert.Equal("Titanic", TriviaCacheManager.Singleton().activeTriviaPackEntry.wordPhrase);
+    }
+
+    [Fact]
+    public void TheDebugMenuDeletesTheActivePass()
+    {
+        Start(RuntimePlatform.Android);
+        Tap("MenuButton");
+        Tap("StoreButton");
+        Buy("ThirtyDayPassButton");
+        Tap("DebugMenuButton");
+        Tap("DeleteActivePassButton");
+        Assert.Equal(PassType.None, PassManager.Singleton().GetActivePassType());
     }
 
     // On the store of an unconnected phone: the debug menu closes with nobody to tell of its test mode; the IAP debug menu

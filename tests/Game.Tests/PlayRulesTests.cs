@@ -51,7 +51,7 @@ public class PlayRulesTests : IDisposable
     [Fact]
     public void TheFirstPhraseIsEasyThenTheLeastPlayedDifficultiesComeFirst()
     {
-        // Movies has two phrases of each difficulty: easy, then medium and hard, which have the most unseen left.
+        // Movies has three phrases of each difficulty: easy, then medium and hard, which have the most unseen left.
         Assert.Equal(new[] { 1, 2, 3 }, Draw(false, false).Select(e => e.difficulty));
     }
 
@@ -64,6 +64,17 @@ public class PlayRulesTests : IDisposable
         TriviaCacheSerializer.DeleteSerializedCacheFile();
         NewRound();
         Assert.Equal(new[] { 1, 1 }, Draw(true).Select(e => e.difficulty));
+    }
+
+    // Past its nine phrases, the pack's seen ones come back round after round.
+    [Fact]
+    public void APackPlayedRoundAfterRoundKeepsGivingPhrases()
+    {
+        for (int round = 0; round < 4; round++)
+        {
+            NewRound();
+            Assert.All(Draw(false, true, false, true), e => Assert.NotNull(e));
+        }
     }
 
     [Fact]

@@ -36,11 +36,21 @@ public class WeltafenTests : IDisposable
         _saves.ForEach(s => Directory.Delete(s, true));
     }
 
-    void Serve(string seed = null)
+    // The server on its own seed, or on the test's: that seed with one text replaced.
+    void Serve(string from = null, string to = null)
     {
         _server?.Stop();
+        string seed = from == null ? null : Path.Combine(Path.GetTempPath(), "weltafen-seed-" + Guid.NewGuid().ToString("N") + ".json");
+        if (seed != null)
+        {
+            File.WriteAllText(seed, new StreamReader(typeof(Servers.WeltafenServer).Assembly.GetManifestResourceStream("weltafen-seed.json")).ReadToEnd().Replace(from, to));
+        }
         _server = new Servers.WeltafenServer(seed) { Log = _log };
         _server.Start(4000);
+        if (seed != null)
+        {
+            File.Delete(seed);
+        }
     }
 
     // A phone (Android) that has seen the intro video; a new device unless the save of the last start is kept.
@@ -194,7 +204,7 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.ChallengesAndPrizes);
     }
 
-    // Joins every challenge and wins three: a one-day pass, a sweepstake entry and a shirt.
+    // Joins every challenge and wins three: stickers, a sweepstake entry and a shirt.
     void WinThree()
     {
         SignedIn();
@@ -491,15 +501,20 @@ public class WeltafenTests : IDisposable
         Assert.False(VersusManager.Singleton.HaveAnyPrizesNotBeenViewed(VsMeansOfViewingPrize.PopUp));
     }
 
-    // K13
+    // K13: an in-game prize (the test's seed: the server's own holds none) grants the pass; the game reports each step.
     [Fact]
     public void RedeemingPrizesGrantsThePassAndMailsTheOthers()
     {
+        Serve("\"Physical Good\" },\n      \"fulfillmentMethod\": \"email\", \"value\": 5", "\"Digital Good\" },\n      \"fulfillmentMethod\": \"in-game\", \"value\": 5");
+        lock (AnalyticsLog.Entries)
+        {
+            AnalyticsLog.Entries.Clear();
+        }
         WinThree();
         Tap("ChallengesAndPrizes", "Button_MyPrizes");
         Open<VsUIPrizeItem>("Prizes_Won", 1);
         At(VsUIPage.PrizeDetailsAction);
-        Assert.Equal("One-Day Pass", Text("PrizeDetailsAction", "Text_Title"));
+        Assert.Equal("Emoji Party Stickers", Text("PrizeDetailsAction", "Text_Title"));
         Assert.False(PassManager.Singleton().HasActivePass());
         Tap("PrizeDetailsAction", "Button_ResendEmail");
         Assert.Equal(PassType.OneDay, PassManager.Singleton().GetActivePassType());
@@ -518,6 +533,11 @@ public class WeltafenTests : IDisposable
         Open<VsUIPrizeItem>("Prizes_MySweepstakes", 0);
         At(VsUIPage.SweepstakeDetails);
         Assert.Equal("Sweepstakes Open", Text("SweepstakeDetails", "Text_RedemptionStatus"));
+        lock (AnalyticsLog.Entries)
+        {
+            Assert.Equal(new[] { "weltafenUserFullySignedIn", "weltafenActivatedChallenge", "weltafenChallengeCompleted", "weltafenFulfillPrize" },
+                AnalyticsLog.Entries.Select(e => e.Name).Where(n => n.StartsWith("weltafen")).Distinct());
+        }
     }
 
     // K14
@@ -636,10 +656,7 @@ public class WeltafenTests : IDisposable
     [Fact]
     public void AnSdkOlderThanTheServersMinimumMustBeUpdated()
     {
-        string seed = Path.Combine(Path.GetTempPath(), "weltafen-seed-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(seed, new StreamReader(typeof(Servers.WeltafenServer).Assembly.GetManifestResourceStream("weltafen-seed.json")).ReadToEnd().Replace("\"2.0.0\"", "\"2.0.1\""));
-        Serve(seed);
-        File.Delete(seed);
+        Serve("\"2.0.0\"", "\"2.0.1\"");
         Start();
         Until(() => VersusManager.Singleton.ValidApplicationIdConfirmed);
         VsUI.Singleton.OpenWeltafen();
