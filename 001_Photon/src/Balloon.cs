@@ -60,7 +60,7 @@ public class Balloon : RectTransformBehaviour
         // Pops locally, then tells the network layer so the tap is mirrored elsewhere; Tap itself
         // does not send, so incoming taps do not echo back.
         Tap();
-        if (SOLBEZONetworkLayer.Doubleton(_displayType) != null) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallTapBalloon(_balloonFillerIndex, _balloonIndex);
+        SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallTapBalloon(_balloonFillerIndex, _balloonIndex);
     }
 
     public void Tap()

@@ -139,7 +139,7 @@ public abstract class ReconstructionState_SyncPlayerData : ReconstructionState
 		
 	protected void DeleteLocalPlayerData()
 	{
-		// Keeps the data list and does not make future players interstitial.
+		// Only this device's players: not a manual reset, and nothing is sent to the other device.
 		PlayerDataManager.Singleton().ClearAllPlayers(_gameMode, manualResetWhileConnected: false, syncOverNetwork: false);
 	}
 	

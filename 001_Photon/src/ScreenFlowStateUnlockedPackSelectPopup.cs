@@ -20,7 +20,7 @@ public class ScreenFlowStateUnlockedPackSelectPopup : ScreenFlowStatePopup
    {
       base.HandlePopupClosed();
 
-      if (SOLBEZO.IsNetworkLayerActive()) SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallPopGameStateUnlockedPackSelect();
+      SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallPopGameStateUnlockedPackSelect();
    }
 
 }

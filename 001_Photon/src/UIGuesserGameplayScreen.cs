@@ -247,8 +247,8 @@ public class UIGuesserGameplayScreen : UIGameplayScreen
 		// Clean Art Pack Setup
 		if (currArt != null)
 		{
-			// Only the UsePackArt mode checks for pack-art layers; any other mode leaves the
-			// background as it is.
+			// Only with no alternate background (None) are the pack-art layers checked; any other
+			// mode leaves the background as it is.
 			if (currArt.altGameplayBGType == AltGameplayBGType.None)
 			{
 				// Use background color

@@ -526,7 +526,7 @@ public class UIPackSelectScreen : UIScreen
 		// A scroll is passed on only while the user is touching the grid, on the Input device, or
 		// while the local sync state is top-level or pack-open. Any other scroll, such as one
 		// applied from a remote value, is not sent back.
-		if( _touchDown == true || _screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Input || _syncingManager.GetLocalPackSelectState()?.GetType() == typeof( PackSelectState_TopLevel ) || _syncingManager.GetLocalPackSelectState()?.GetType() == typeof(PackSelectState_PackOpen) )
+		if( _touchDown == true || _screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Input || _syncingManager.GetLocalPackSelectState().GetType() == typeof( PackSelectState_TopLevel ) || _syncingManager.GetLocalPackSelectState().GetType() == typeof(PackSelectState_PackOpen) )
 		{
 			if( _scrollValueSendCooldown > 0f )
 			{

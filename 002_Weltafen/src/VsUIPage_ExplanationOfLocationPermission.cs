@@ -98,7 +98,7 @@ namespace Weltafen
 
             if (from == VsUIPage.AboutWeltafen)
             {
-                // The slide-in is used only when coming from EnterChallenge. Other entries appear
+                // The slide-in is used only when coming from AboutWeltafen. Other entries appear
                 // in place.
                 m_animator_slide.StartTween(m_v2_right_of_screen_position, m_v2_onscreen_position, 0.15f);
                 m_animator_slide.CustomFixedUpdate();

@@ -121,7 +121,6 @@ namespace Photon.Realtime
 
     public class ErrorCode
     {
-        public const int GameDoesNotExist = 32758;
         public const int GameFull = 32765;
         public const int GameIdAlreadyExists = 32766;
     }

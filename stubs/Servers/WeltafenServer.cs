@@ -109,7 +109,6 @@ namespace Servers
                 {
                     ["name"] = _seed.Application.Name, ["minimumVersion"] = _seed.Application.MinimumVersion, ["dlcChallenges"] = new JsonArray(),
                 },
-                ["mobile.v1.registrationCheck"] = p => "ok",
                 ["weltafen.accounts.v2.create"] = SignUp,
                 ["weltafen.accounts.v1.resendVerification"] = ResendVerification,
                 ["weltafen.passwords.v1.requestReset"] = RequestPasswordReset,
@@ -189,8 +188,8 @@ namespace Servers
             try
             {
                 JsonObject p = call["params"] as JsonObject ?? new JsonObject();
-                // Every call but the registration check names the application.
-                if (method != "mobile.v1.registrationCheck" && Str(p, "applicationId") != _seed.Application.Id)
+                // Every call names the application.
+                if (Str(p, "applicationId") != _seed.Application.Id)
                 {
                     throw new RpcError(NoApplication, "application does not exist");
                 }

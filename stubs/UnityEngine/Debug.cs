@@ -22,15 +22,12 @@ namespace UnityEngine
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
-        // Plain logs to stdout (unless StandIn.Engine.EchoLogs is off), warnings and errors to stderr.
+        // Plain logs to stdout, warnings and errors to stderr.
         static void Write(LogType type, string message, string stackTrace)
         {
             if (type == LogType.Log)
             {
-                if (Engine.EchoLogs)
-                {
-                    Console.WriteLine(message);
-                }
+                Console.WriteLine(message);
             }
             else
             {

@@ -32,7 +32,6 @@ namespace StandIn
         public static string ProductName { get; set; } = "Game";
         public static string Identifier { get; set; } = "com.standin.game";
         public static string Version { get; set; } = "1.0.0";
-        public static bool EchoLogs { get; set; } = true;
         // A development build (Unity's Debug.isDebugBuild); the host sets it for a debug start.
         public static bool DevelopmentBuild { get; set; }
         public static bool QuitRequested { get; private set; }

@@ -15,9 +15,8 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
 
-        // A pressed key is down (GetKeyDown, GetKey) for one frame and released (button up) in the next.
+        // A pressed key is down (GetKeyDown) for one frame and released (button up) in the next.
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
         public static bool GetButtonDown(string buttonName) { return AnyOf(buttonName, s_down); }
         public static bool GetButtonUp(string buttonName) { return AnyOf(buttonName, s_up); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_click; }

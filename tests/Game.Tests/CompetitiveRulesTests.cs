@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The competitive match record (CompetitiveModeManager), two rounds to win.
+// The competitive match record (CompetitiveModeManager) on the game's competitive settings: three rounds to win.
 public class CompetitiveRulesTests
 {
     [Fact]
@@ -15,16 +14,16 @@ public class CompetitiveRulesTests
         match.SetCurrentTeamRoundScore(3);
         Assert.Same(match.teamA, match.GetWinningTeamCurrentRound());
 
-        // Round 2 of a 1-0 match is tied: B scores, A, a point from winning, doesn't.
-        match.SetMatchScores(new CompetitiveModeScoreData { scoreTeamA = 1 });
+        // The next round of a 2-0 match is tied: B scores, A, a point from winning, doesn't.
+        match.SetMatchScores(new CompetitiveModeScoreData { scoreTeamA = 2 });
         match.IncrementCurrentRound();
         match.SetTeamRoundScore(4, TeamIndex.TeamA);
         match.SetTeamRoundScore(4, TeamIndex.TeamB);
         Assert.Null(match.GetWinningTeamCurrentRound());
         CompetitiveModeScoreData tied = match.GetMatchScoresUpdatedForTie();
-        Assert.Equal((1, 1), (tied.scoreTeamA, tied.scoreTeamB));
+        Assert.Equal((2, 1), (tied.scoreTeamA, tied.scoreTeamB));
         Assert.Null(match.GetMatchWinnerFromScores(tied));
-        Assert.Same(match.teamB, match.GetMatchWinnerFromScores(new CompetitiveModeScoreData { scoreTeamA = 1, scoreTeamB = 2 }));
+        Assert.Same(match.teamB, match.GetMatchWinnerFromScores(new CompetitiveModeScoreData { scoreTeamA = 2, scoreTeamB = 3 }));
     }
 
     [Fact]
@@ -54,19 +53,10 @@ public class CompetitiveRulesTests
     // The manager as MainController.Initialize creates it, in a build of that compatibility version.
     static CompetitiveModeManager Match(string version, bool restart = false)
     {
-        CompetitiveModeConfig config = RulesWorld.Boot(restart).competitiveModeConfig;
+        RulesWorld.Boot(restart);
         RulesWorld.Set(LorriNorBuildSettings.Singleton(), "_compatibilityVersion", version);
-        config.roundsToWin = 2;
-        config.teamDefinitions = new List<TeamDefinition> { Team(TeamId.Poop), Team(TeamId.BadBoi) };
         CompetitiveModeManager match = new CompetitiveModeManager();
         match.Init();
         return match;
-    }
-
-    static TeamDefinition Team(TeamId id)
-    {
-        TeamDefinition team = ScriptableObject.CreateInstance<TeamDefinition>();
-        RulesWorld.Set(team, "_teamId", id);
-        return team;
     }
 }

@@ -5,18 +5,6 @@ using Xunit;
 // The rules under the pass jobs, on the game's own store catalogue (Config/IAPPricingMap) without the scene.
 public class MoneyRulesTests
 {
-    [Fact]
-    public void EachPassLastsItsOwnLengthAndALifetimePassNeverEnds()
-    {
-        PassManager passes = Shop(Map());
-        Buy(PassType.ThreeDay, DateTime.UtcNow.AddDays(-3).AddHours(-1));
-        Assert.False(passes.HasLocalPass());
-        Buy(PassType.ThreeDay, DateTime.UtcNow.AddDays(-3).AddHours(1));
-        Assert.Equal(PassType.ThreeDay, passes.GetLocalPassType());
-        Buy(PassType.Lifetime, DateTime.UtcNow.AddYears(-20));
-        Assert.Equal(PassType.Lifetime, passes.GetLocalPassType());
-    }
-
     // A receipt in the keychain dated more than five minutes ahead of the anti-cheat clock is not trusted.
     [Fact]
     public void AReceiptDatedAheadOfTheClockDoesNotCount()

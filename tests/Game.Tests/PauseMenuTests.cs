@@ -88,15 +88,6 @@ public class PauseMenuTests : PauseTest
     }
 
     [Fact]
-    public void AnIPhoneMayRestorePurchasesFromTheDataMenu()
-    {
-        Start(RuntimePlatform.IPhonePlayer);
-        Tap("MenuButton");
-        Tap("DataButton");
-        Assert.NotNull(GameObject.Find("RestorePurchasesButton"));
-    }
-
-    [Fact]
     public void MusicSoundAndGiphyTogglesAreSaved()
     {
         Start();

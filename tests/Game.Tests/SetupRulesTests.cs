@@ -32,9 +32,9 @@ static class RulesWorld
         holder.SetActive(false);
         MainController main = holder.AddComponent<MainController>();
         Set(main, "_singleton", main);
-        Set(main, "_casualModeConfig", ScriptableObject.CreateInstance<CasualModeConfig>());
-        Set(main, "_competitiveModeConfig", ScriptableObject.CreateInstance<CompetitiveModeConfig>());
-        Set(main, "_passConfig", ScriptableObject.CreateInstance<PassConfig>());
+        Set(main, "_casualModeConfig", Resources.Load<CasualModeConfig>("Config/CasualModeConfig"));
+        Set(main, "_competitiveModeConfig", Resources.Load<CompetitiveModeConfig>("Config/CompetitiveModeConfig"));
+        Set(main, "_passConfig", Resources.Load<PassConfig>("Config/PassConfig"));
         return main;
     }
 
