@@ -161,10 +161,11 @@ namespace Host
                         break;
                     case "choose":
                         string[] option = arg.Split(' ', 2);
+                        string choice = option.Length > 1 ? option[1] : "";
                         GameObject dropdown = Find(option[0]);
-                        if (dropdown != null && !Pointer.Choose(dropdown, option.Length > 1 ? option[1] : ""))
+                        if (dropdown != null && !Pointer.Choose(dropdown, choice))
                         {
-                            Console.WriteLine("> " + option[0] + " has no option " + (option.Length > 1 ? option[1] : ""));
+                            Console.WriteLine("> " + option[0] + " has no option " + choice);
                         }
                         break;
                     case "key":
@@ -190,8 +191,9 @@ namespace Host
                         break;
                     case "permission":
                         string[] answer = arg.Split(' ', 2);
-                        Plugins.Permissions[answer[0]] = answer.Length > 1 && answer[1] == "allow" ? AndroidRuntimePermissions.Permission.Granted
-                            : answer.Length > 1 && answer[1] == "ask" ? AndroidRuntimePermissions.Permission.ShouldAsk : AndroidRuntimePermissions.Permission.Denied;
+                        string given = answer.Length > 1 ? answer[1] : "";
+                        Plugins.Permissions[answer[0]] = given == "allow" ? AndroidRuntimePermissions.Permission.Granted
+                            : given == "ask" ? AndroidRuntimePermissions.Permission.ShouldAsk : AndroidRuntimePermissions.Permission.Denied;
                         break;
                     case "dialog":
                         Plugins.DialogYes = arg == "yes";
