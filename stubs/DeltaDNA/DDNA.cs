@@ -122,12 +122,12 @@ namespace DeltaDNA
         public event Action<string> OnDidRegisterForPushNotifications;
         public event Action<string> OnDidFailToRegisterForPushNotifications;
 
-        // Only Android registers, answered on a later frame: if the user allows notifications (StandIn.Push.Allowed)
-        // the device gets a registration id, else it fails.
+        // The game registers through this call on every phone (Android and iPhone), answered on a later frame: if the
+        // user allows notifications (StandIn.Push.Allowed) the device gets a registration id, else it fails.
         // A launch from a notification (StandIn.Push.LaunchPayload) is heard once, after the first registration.
         public void RegisterForPushNotifications()
         {
-            if (Application.platform != RuntimePlatform.Android)
+            if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
             {
                 return;
             }

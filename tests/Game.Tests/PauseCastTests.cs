@@ -33,6 +33,7 @@ public class PauseCastTests : PauseTest
     public override void Dispose()
     {
         Plugins.DialogYes = true;
+        Push.Allowed = false;
         base.Dispose();
     }
 
@@ -54,6 +55,7 @@ public class PauseCastTests : PauseTest
         Assert.Equal(PackSelectPushNotificationSlideout.State.Open, PackSelectPushNotificationSlideout.Doubleton(SOLBEZODisplayType.Primary).state);
 
         Plugins.DialogYes = true;
+        Push.Allowed = true;
         Assert.True(Pointer.Tap(GameObject.Find("OptInButton")));
         Engine.Step(1f / 60f);
         Assert.IsType<ScreenFlowStateNativeMobilePushRequestStepOnePopup>(Screen());
@@ -62,6 +64,7 @@ public class PauseCastTests : PauseTest
         Assert.IsType<ScreenFlowStatePackSelect>(Screen());
         Assert.IsType<ScreenFlowStatePackSelect>(Tv());
         Assert.Equal(PackSelectPushNotificationSlideout.State.Disabled, PackSelectPushNotificationSlideout.Doubleton(SOLBEZODisplayType.Primary).state);
+        Assert.True(PushNotificationHelper.GetPushNotificationsEnabled());
         lock (AnalyticsLog.Entries)
         {
             Assert.Equal(new object[] { false, true }, AnalyticsLog.Entries.Where(e => e.Name == "resolvedNotificationRequestPopup").Select(e => e.Params["notificationsAccepted"]));
