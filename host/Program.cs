@@ -140,6 +140,9 @@ namespace Host
             }
             string[] parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            // type, choose and permission take an object's or permission's name, then the rest of the line.
+            string[] named = arg.Split(' ', 2);
+            string rest = named.Length > 1 ? named[1] : "";
             try
             {
                 switch (parts[0])
@@ -152,20 +155,17 @@ namespace Host
                         }
                         break;
                     case "type":
-                        string[] field = arg.Split(' ', 2);
-                        GameObject input = Find(field[0]);
-                        if (input != null && !Pointer.Type(input, field.Length > 1 ? field[1] : ""))
+                        GameObject input = Find(named[0]);
+                        if (input != null && !Pointer.Type(input, rest))
                         {
-                            Console.WriteLine("> " + field[0] + " takes no text");
+                            Console.WriteLine("> " + named[0] + " takes no text");
                         }
                         break;
                     case "choose":
-                        string[] option = arg.Split(' ', 2);
-                        string choice = option.Length > 1 ? option[1] : "";
-                        GameObject dropdown = Find(option[0]);
-                        if (dropdown != null && !Pointer.Choose(dropdown, choice))
+                        GameObject dropdown = Find(named[0]);
+                        if (dropdown != null && !Pointer.Choose(dropdown, rest))
                         {
-                            Console.WriteLine("> " + option[0] + " has no option " + choice);
+                            Console.WriteLine("> " + named[0] + " has no option " + rest);
                         }
                         break;
                     case "key":
@@ -190,10 +190,8 @@ namespace Host
                         Push.Allowed = arg == "allow";
                         break;
                     case "permission":
-                        string[] answer = arg.Split(' ', 2);
-                        string given = answer.Length > 1 ? answer[1] : "";
-                        Plugins.Permissions[answer[0]] = given == "allow" ? AndroidRuntimePermissions.Permission.Granted
-                            : given == "ask" ? AndroidRuntimePermissions.Permission.ShouldAsk : AndroidRuntimePermissions.Permission.Denied;
+                        Plugins.Permissions[named[0]] = rest == "allow" ? AndroidRuntimePermissions.Permission.Granted
+                            : rest == "ask" ? AndroidRuntimePermissions.Permission.ShouldAsk : AndroidRuntimePermissions.Permission.Denied;
                         break;
                     case "dialog":
                         Plugins.DialogYes = arg == "yes";
