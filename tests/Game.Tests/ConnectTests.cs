@@ -21,6 +21,15 @@ public static class Connect
 
     public static State Screen(SOLBEZODisplayType display) { return ScreenFlowStateMachine.Doubleton(display).GetState(); }
 
+    // Forgets what the analytics services were sent so far.
+    public static void ClearAnalytics()
+    {
+        lock (AnalyticsLog.Entries)
+        {
+            AnalyticsLog.Entries.Clear();
+        }
+    }
+
     // An iPhone past the video on the device picker.
     public static void StartOnDeviceHome(string save, RuntimePlatform platform = RuntimePlatform.IPhonePlayer)
     {

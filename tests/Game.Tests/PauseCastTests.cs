@@ -11,14 +11,6 @@ public class PauseCastTests : PauseTest
 {
     static State Tv() { return ScreenFlowStateMachine.Doubleton(SOLBEZODisplayType.Secondary).GetState(); }
 
-    static void ClearAnalytics()
-    {
-        lock (AnalyticsLog.Entries)
-        {
-            AnalyticsLog.Entries.Clear();
-        }
-    }
-
     void StartOnCast(string opening)
     {
         Start(RuntimePlatform.IPhonePlayer);

@@ -67,10 +67,7 @@ public class PauseServicesTests : PauseTest
     [Fact]
     public void EachScreenReachesTheAnalyticsServices()
     {
-        lock (AnalyticsLog.Entries)
-        {
-            AnalyticsLog.Entries.Clear();
-        }
+        ClearAnalytics();
         Start();
         // Crashlytics hears nothing before Firebase's check answers on another thread.
         System.Threading.Thread.Sleep(200);
@@ -94,10 +91,7 @@ public class PauseServicesTests : PauseTest
     public void AfterAGameThePhoneAsksForPushesOnceWhenItStarts()
     {
         File.WriteAllText(Path.Combine(_save, "PlayerPrefs.json"), "{\"TutorialVideoWatched\":1,\"TotalGameIDCount\":1}");
-        lock (AnalyticsLog.Entries)
-        {
-            AnalyticsLog.Entries.Clear();
-        }
+        ClearAnalytics();
         Start();
         Run(1f);
         Assert.IsType<ScreenFlowStateConnection>(Screen());

@@ -506,10 +506,7 @@ public class WeltafenTests : IDisposable
     public void RedeemingPrizesGrantsThePassAndMailsTheOthers()
     {
         Serve("\"Physical Good\" },\n      \"fulfillmentMethod\": \"email\", \"value\": 5", "\"Digital Good\" },\n      \"fulfillmentMethod\": \"in-game\", \"value\": 5");
-        lock (AnalyticsLog.Entries)
-        {
-            AnalyticsLog.Entries.Clear();
-        }
+        Connect.ClearAnalytics();
         WinThree();
         Tap("ChallengesAndPrizes", "Button_MyPrizes");
         Open<VsUIPrizeItem>("Prizes_Won", 1);
