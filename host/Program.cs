@@ -16,7 +16,8 @@ namespace Host
     // dotnet run --project host -- [--save DIR] [--platform NAME] [--photon-port N] [--compatibility-version V] [--debug]
     // [--debug-tool NAME]... [--scene NAME] [--launch-push PAYLOAD]: runs scene "Game" (--debug: the game's debug build; a
     // debug tool or another scene implies it, see GameScene; --launch-push: opened from that notification) at 60 frames a
-    // second and reads the player's commands on stdin: tap NAME[#N], type NAME TEXT, choose NAME OPTION, key KEYCODE,
+    // second and reads the player's commands on stdin: tap NAME[#N], hold NAME (a finger goes down and stays), move NAME
+    // (the held finger moves onto it), lift, drag NAME DX DY, type NAME TEXT, choose NAME OPTION, key KEYCODE,
     // wait SECONDS, screen, airplay on|off (the phone's screen mirroring), network on|off, background on|off, and the
     // answers to the OS's prompts: notifications allow|deny, permission NAME allow|deny|ask, dialog yes|no,
     // date YYYY-MM-DD; quit.
@@ -154,6 +155,34 @@ namespace Host
                             Console.WriteLine("> " + arg + " can't be touched");
                         }
                         break;
+                    case "hold":
+                        GameObject held = Find(arg);
+                        if (held != null && !Pointer.Hold(held))
+                        {
+                            Console.WriteLine("> " + arg + " can't be touched");
+                        }
+                        break;
+                    case "move":
+                        GameObject onto = Find(arg);
+                        if (onto != null && !Pointer.MoveTo(onto))
+                        {
+                            Console.WriteLine("> no finger is down");
+                        }
+                        break;
+                    case "lift":
+                        Pointer.Lift();
+                        break;
+                    case "drag":
+                        // The name may hold spaces; the distance is the last two words.
+                        string[] words = arg.Split(' ');
+                        string name = string.Join(" ", words, 0, Math.Max(words.Length - 2, 0));
+                        GameObject dragged = Find(name);
+                        if (dragged != null && !Pointer.Drag(dragged, new Vector2(float.Parse(words[words.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+                            float.Parse(words[words.Length - 1], System.Globalization.CultureInfo.InvariantCulture))))
+                        {
+                            Console.WriteLine("> " + name + " can't be touched");
+                        }
+                        break;
                     case "type":
                         GameObject input = Find(named[0]);
                         if (input != null && !Pointer.Type(input, rest))
@@ -286,7 +315,8 @@ namespace Host
             }
         }
 
-        // One line per active object: name, "text", [on]/[off] for toggles, <sprite>; objects faded out by a CanvasGroup
+        // One line per active object: name, "text", [on]/[off] for toggles, <sprite>, a scroll view's [scrolled X, Y] (0 to 1
+        // from the left and bottom); objects faded out by a CanvasGroup
         // show as (faded); objects with nothing to show (no text, toggle, sprite or button, none below) are left out.
         static bool Print(Transform t, int depth, List<string> lines)
         {
@@ -310,6 +340,11 @@ namespace Host
             {
                 line += " <" + image.sprite.name + ">";
                 content = true;
+            }
+            ScrollRect scroll = t.GetComponent<ScrollRect>();
+            if (scroll != null)
+            {
+                line += " [scrolled " + scroll.horizontalNormalizedPosition.ToString("0.00") + ", " + scroll.verticalNormalizedPosition.ToString("0.00") + "]";
             }
             CanvasGroup group = t.GetComponent<CanvasGroup>();
             if (group != null && group.alpha <= 0f)

@@ -139,8 +139,20 @@ namespace StandIn
             }
         }
 
-        // The app goes to the background (true) or comes back (false), as the device's OS sends it: OnApplicationPause.
-        public static void Pause(bool paused) { Broadcast(m => m.Pause, new object[] { paused }); }
+        // The app goes to the background (true) or comes back (false), as a phone's OS sends it: leaving, OnApplicationFocus(false)
+        // then OnApplicationPause(true); back, OnApplicationPause(false) then OnApplicationFocus(true).
+        public static void Pause(bool paused)
+        {
+            if (paused)
+            {
+                Broadcast(m => m.Focus, new object[] { false });
+            }
+            Broadcast(m => m.Pause, new object[] { paused });
+            if (!paused)
+            {
+                Broadcast(m => m.Focus, new object[] { true });
+            }
+        }
 
         // Input.GetKeyDown(key) is true during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
@@ -623,7 +635,7 @@ namespace StandIn
     internal sealed class Msg
     {
         static readonly Dictionary<Type, Msg> s_cache = new Dictionary<Type, Msg>();
-        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Quit, Pause, Dims;
+        internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, Quit, Pause, Focus, Dims;
         internal bool Ticks;
 
         internal static Msg For(Type t)
@@ -642,6 +654,7 @@ namespace StandIn
                     OnDestroy = Find(t, "OnDestroy", Type.EmptyTypes),
                     Quit = Find(t, "OnApplicationQuit", Type.EmptyTypes),
                     Pause = Find(t, "OnApplicationPause", new[] { typeof(bool) }),
+                    Focus = Find(t, "OnApplicationFocus", new[] { typeof(bool) }),
                     Dims = Find(t, "OnRectTransformDimensionsChange", Type.EmptyTypes),
                 };
                 m.Ticks = m.Start != null || m.FixedUpdate != null || m.Update != null || m.LateUpdate != null;

@@ -239,6 +239,22 @@ public class PlayTests : IDisposable
         Play.Press("BackspaceButton");
         Assert.Empty(Play.Emojis("UIGuesserGameplayScreen"));
 
+        // A long press on the skinnable key opens its tones; the finger moved onto one and lifted sends that tone.
+        Assert.True(Pointer.Hold(GameObject.Find("KeyboardButtonSkinnable(Clone)")));
+        Run(1f);
+        Assert.True(Pointer.MoveTo(UnityEngine.Object.FindObjectsOfType<EmojiSkinSelectorButton>().First(b => b.GetComponentInChildren<EmojiDisplay>().emojiImage.sprite.name == "ThumbsUpMedium").gameObject));
+        Pointer.Lift();
+        Run(1f);
+        Assert.Equal(new[] { "ThumbsUpMedium" }, Play.Emojis("UIGuesserGameplayScreen"));
+        // The backspace held down deletes one emoji after another.
+        Play.Type(phrase.emojiPhrase[0]);
+        Play.Type(phrase.emojiPhrase[0]);
+        Assert.True(Pointer.Hold(GameObject.Find("BackspaceButton")));
+        Run(0.75f);
+        Pointer.Lift();
+        Run(1f);
+        Assert.Empty(Play.Emojis("UIGuesserGameplayScreen"));
+
         Play.Type(phrase.emojiPhrase[0]);
         Play.Press("ScoredButton");
         Assert.Equal("1", Play.Text("UIGuesserGameplayScreen(Clone)/TopBar/Score/Text"));
@@ -368,6 +384,9 @@ public class PlayTests : IDisposable
     {
         StartOnDeviceHome(_save);
         Play.Press("SummonKeyboardButton");
+        // B6: the "?" explanation opens and closes before the code is typed.
+        Play.Press("QuestionButton");
+        Play.Press("Explanation");
         Pointer.Type(GameObject.Find("CodeInput"), "zoozo");
         Play.Press("SubmitButton");
         Assert.IsType<ScreenFlowStatePackCodeUnlockPopup>(Play.Phone());

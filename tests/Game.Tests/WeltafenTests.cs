@@ -405,7 +405,7 @@ public class WeltafenTests : IDisposable
     }
 
     [Fact]
-    public void ADeniedLocationIsExplainedOnceThenSignUpGoesOnWithout()
+    public void ADeniedLocationIsExplainedOnceThenSignUpGoesOnWithoutUntilTheSettingsAllowIt()
     {
         Plugins.Permissions["android.permission.ACCESS_FINE_LOCATION"] = AndroidRuntimePermissionsNamespace.AndroidRuntimePermissions.Permission.ShouldAsk;
         Start();
@@ -427,8 +427,14 @@ public class WeltafenTests : IDisposable
         Tap("ExplanationOfLocationPermission", "Button_Allow");
         At(VsUIPage.TurnOnLocationPopUp);
         Tap("TurnOnLocationPopUp", "Button_GoToSettings");
-        Tap("TurnOnLocationPopUp", "Button_ClosePopUp");
-        At(VsUIPage.Login);
+        Engine.Pause(true);
+        Engine.Pause(false);
+        At(VsUIPage.TurnOnLocationPopUp);
+        // Allowed in the settings: back in the app, the popup goes on by itself.
+        Engine.Pause(true);
+        Plugins.Permissions["android.permission.ACCESS_FINE_LOCATION"] = AndroidRuntimePermissionsNamespace.AndroidRuntimePermissions.Permission.Granted;
+        Engine.Pause(false);
+        At(VsUIPage.ChallengesAndPrizes);
     }
 
     // K9
@@ -515,6 +521,11 @@ public class WeltafenTests : IDisposable
         Assert.False(PassManager.Singleton().HasActivePass());
         Tap("PrizeDetailsAction", "Button_ResendEmail");
         Assert.Equal(PassType.OneDay, PassManager.Singleton().GetActivePassType());
+        // Offered again an hour later, before the server marks it fulfilled, the prize does not renew the pass.
+        string granted = ReceiptSaver.LoadReceipt(PassType.OneDay).purchaseDate;
+        Cheating.DateAntiCheatTimer.SaveLastVerifiedDateTime(DateTime.UtcNow.AddHours(1).GetTimestamp());
+        VersusManager.Singleton.FulfillAnyUnfulfilledPrizes();
+        Assert.Equal(granted, ReceiptSaver.LoadReceipt(PassType.OneDay).purchaseDate);
         OpenWeltafen();
         At(VsUIPage.ChallengesAndPrizes);
         Until(() => VersusManager.Singleton.Prizes.NumPages == 1 && VersusManager.Singleton.Prizes[0].Any(p => p.state == "fulfilled"));

@@ -1,4 +1,7 @@
-// Stand-in for the player's finger (Unity's touch input module), for the host and tests: taps, drags, typing and picking options.
+// Stand-in for the player's finger (Unity's touch input module), for the host and tests: taps, drags, a finger held down
+// that moves and lifts, typing and picking options.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -30,28 +33,68 @@ namespace StandIn
             }
             PointerEventData data = Press(go);
             float length = Mathf.Sqrt(delta.x * delta.x + delta.y * delta.y);
-            if (data.pointerDrag != null && length >= Threshold)
+            float k = length > Threshold ? Threshold / length : 1f;
+            Move(data, delta.x * k, delta.y * k);
+            Dragged(data);
+            if (k < 1f)
             {
-                float k = Threshold / length;
-                Move(data, delta.x * k, delta.y * k);
-                ExecuteEvents.Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
-                data.dragging = true;
-                if (data.pointerPress != data.pointerDrag)
-                {
-                    ExecuteEvents.Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
-                    data.eligibleForClick = false;
-                    data.pointerPress = null;
-                    data.rawPointerPress = null;
-                }
-                ExecuteEvents.Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
-                if (k < 1f)
-                {
-                    Move(data, delta.x * (1f - k), delta.y * (1f - k));
-                    ExecuteEvents.Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
-                }
+                Move(data, delta.x * (1f - k), delta.y * (1f - k));
+                Dragged(data);
             }
             Release(go, data);
             return true;
+        }
+
+        // The finger that stays down (Hold), moves (MoveTo) and lifts (Lift), and the object under it.
+        private static PointerEventData s_held;
+        private static GameObject s_over;
+
+        // The finger goes down on go and stays there; a finger already down lifts first.
+        public static bool Hold(GameObject go)
+        {
+            if (!Reachable(go))
+            {
+                return false;
+            }
+            Lift();
+            s_held = Press(go);
+            s_over = go;
+            return true;
+        }
+
+        // The held finger moves onto go, as Unity's touch input sends it: pointer exit to the objects it leaves and enter to
+        // those it comes over (up to their common parent), then the drag events of the move. False with no finger down.
+        public static bool MoveTo(GameObject go)
+        {
+            if (s_held == null || go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+            Vector2 p = Spot(go);
+            Move(s_held, p.x - s_held.position.x, p.y - s_held.position.y);
+            List<Transform> left = Chain(s_over), over = Chain(go);
+            foreach (Transform t in left.Where(t => !over.Contains(t)))
+            {
+                ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(s_held));
+            }
+            foreach (Transform t in over.Where(t => !left.Contains(t)))
+            {
+                ExecuteEvents.Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(s_held));
+            }
+            s_over = go;
+            Dragged(s_held);
+            return true;
+        }
+
+        // The held finger lifts where it is: pointer up, a click if it is still on what it pressed, end drag, exit.
+        public static void Lift()
+        {
+            if (s_held != null)
+            {
+                PointerEventData data = s_held;
+                s_held = null;
+                Release(s_over, data);
+            }
         }
 
         // Taps the input field go, enters text as the keyboard would (text, onValueChanged), then presses done (onSubmit, onEndEdit).
@@ -104,11 +147,11 @@ namespace StandIn
         private static PointerEventData Press(GameObject go)
         {
             EventSystem es = EventSystem.current;
-            Vector3 p = go.transform.position;
+            Vector2 p = Spot(go);
             PointerEventData data = new PointerEventData(es)
             {
-                position = new Vector2(p.x, p.y),
-                pressPosition = new Vector2(p.x, p.y),
+                position = p,
+                pressPosition = p,
                 rawPointerPress = go,
                 eligibleForClick = true
             };
@@ -124,6 +167,50 @@ namespace StandIn
                 ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             return data;
+        }
+
+        // Unity's drag step: the drag begins once the finger is 10 units from where it went down (the press then ends
+        // without a click if another object handles the drag), and each move after that is a drag.
+        private static void Dragged(PointerEventData data)
+        {
+            if (data.pointerDrag == null)
+            {
+                return;
+            }
+            float dx = data.position.x - data.pressPosition.x, dy = data.position.y - data.pressPosition.y;
+            if (!data.dragging && dx * dx + dy * dy >= Threshold * Threshold)
+            {
+                ExecuteEvents.Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
+                data.dragging = true;
+            }
+            if (data.dragging)
+            {
+                if (data.pointerPress != data.pointerDrag)
+                {
+                    ExecuteEvents.Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
+                    data.eligibleForClick = false;
+                    data.pointerPress = null;
+                    data.rawPointerPress = null;
+                }
+                ExecuteEvents.Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+            }
+        }
+
+        // Where go is on the screen, in its root canvas's units (the screen's pixels at the canvas's own resolution).
+        private static Vector2 Spot(GameObject go)
+        {
+            Vector3 p = go.transform.root.InverseTransformPoint(go.transform.position);
+            return new Vector2(p.x, p.y);
+        }
+
+        private static List<Transform> Chain(GameObject go)
+        {
+            List<Transform> chain = new List<Transform>();
+            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+            {
+                chain.Add(t);
+            }
+            return chain;
         }
 
         private static void Move(PointerEventData data, float dx, float dy)
@@ -146,7 +233,7 @@ namespace StandIn
             }
             data.pointerPress = null;
             data.rawPointerPress = null;
-            for (Transform t = go.transform; t != null; t = t.parent)
+            foreach (Transform t in Chain(go))
             {
                 ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(data));
             }
