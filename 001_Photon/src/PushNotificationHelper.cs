@@ -1,5 +1,7 @@
 using System;
 using DeltaDNA;
+using Unity.Notifications.Android;
+using Unity.Notifications.iOS;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -87,7 +89,8 @@ public class PushNotificationHelper
     }
 
     // Back from the system dialog the wait starts again. Back from elsewhere (e.g. the settings
-    // app) a refused permission is registered again quietly, to pick up a fix made there.
+    // app) a refused permission takes the device's own setting at once, so a fix made there holds
+    // when the app comes back, and is registered again quietly.
     public void AppResumed()
     {
         if (_registering)
@@ -96,9 +99,22 @@ public class PushNotificationHelper
         }
         else if (GetPushNotificationsDeclined())
         {
+            if (DeviceAllowsNotifications())
+            {
+                SetNotificationPermissionState(AnalyticsManager.NotificationPermission.Enabled);
+            }
             _userHadAlreadySetThis = true;
             StartRegistration();
         }
+    }
+
+    protected static bool DeviceAllowsNotifications()
+    {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            return iOSNotificationCenter.GetNotificationSettings().AuthorizationStatus == AuthorizationStatus.Authorized;
+        }
+        return Application.platform == RuntimePlatform.Android && AndroidNotificationCenter.UserPermissionToPost == PermissionStatus.Allowed;
     }
 
     protected void StartRegistration()

@@ -182,9 +182,14 @@ public class PauseMenuTests : PauseTest
         Assert.True(PushNotificationHelper.GetPushNotificationsDeclined());
         Assert.False(PushNotificationHelper.WillReceiveNewPackNotifications());
 
-        Push.Allowed = true;
+        // Refused again, then allowed in the device's settings: back in the app, the failure popup closes and opts in.
         Tap("NotificationsToggle");
         Tap("AcceptButton");
+        Tap("UIPushNotificationFailurePopup_NewPacks(Clone)/Window/SettingsButton");
+        Engine.Pause(true);
+        Push.Allowed = true;
+        Engine.Pause(false);
+        Run(1f);
         Assert.True(PushNotificationHelper.WillReceiveNewPackNotifications());
         Assert.IsType<ScreenFlowStatePauseMenuPopup>(Screen());
         Assert.Equal(1f, GameObject.Find("NotificationsSwitch").GetComponent<UnityEngine.UI.Slider>().value);
