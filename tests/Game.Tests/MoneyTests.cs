@@ -181,6 +181,8 @@ public class MoneyTests : IDisposable
 
         // Two days pass, as the timer MainController schedules saves them.
         Cheating.DateAntiCheatTimer.SaveLastVerifiedDateTime(DateTime.UtcNow.AddDays(2).GetTimestamp());
+        // The device's clock is behind that when the timer next ticks: the clock does not go back with it.
+        new Cheating.DateAntiCheatTimer().Tick().MoveNext();
         Tap("UIUnlockedPackSelectPopup(Clone)/ScrollRect/Content/Window/CloseButton");
         Tap("MenuButton");
         Tap("MainMenuButton");
