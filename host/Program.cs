@@ -149,15 +149,9 @@ namespace Host
                 switch (parts[0])
                 {
                     case "tap":
-                        GameObject target = Find(arg);
-                        if (target != null && !Pointer.Tap(target))
-                        {
-                            Console.WriteLine("> " + arg + " can't be touched");
-                        }
-                        break;
                     case "hold":
-                        GameObject held = Find(arg);
-                        if (held != null && !Pointer.Hold(held))
+                        GameObject target = Find(arg);
+                        if (target != null && !(parts[0] == "tap" ? Pointer.Tap(target) : Pointer.Hold(target)))
                         {
                             Console.WriteLine("> " + arg + " can't be touched");
                         }

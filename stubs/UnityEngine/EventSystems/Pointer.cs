@@ -159,7 +159,7 @@ namespace StandIn
             {
                 es.SetSelectedGameObject(null, data);
             }
-            for (Transform t = go.transform; t != null; t = t.parent)
+            foreach (Transform t in Chain(go))
             {
                 ExecuteEvents.Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
             }
