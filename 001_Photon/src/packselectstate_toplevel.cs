@@ -74,8 +74,9 @@ public class PackSelectState_TopLevel : PackSelectState
 	protected override void LocalPackSelectScrolled(PackSelectTrackedValues trackedValues)
 	{
 		base.LocalPackSelectScrolled(trackedValues);
-		// Records the scroll and, through the base, moves to the out-of-sync top-level state.
+		// Records the scroll, and the display that follows this state scrolls with it.
 		_trackedValues.scrollValue = trackedValues.scrollValue;
+		PackSelectSyncEvents.Singleton().OnScrollValueSet.Invoke(_trackedValues.scrollValue);
 	}
 
 	protected override void LocalPackOpened(PackSelectTrackedValues trackedValues)

@@ -123,6 +123,12 @@ public class PlayTests : IDisposable
     public void APackOpensItsInfoAndItsPlayTakesBothScreensToANewPlayer()
     {
         Play.Casual(_save);
+        // The phone's grid dragged, the TV's grid scrolls with it.
+        DisplayDeviceMenuScrollRect phone = UIPackSelectScreen.Doubleton(SOLBEZODisplayType.Primary).gridScrollRect, tv = UIPackSelectScreen.Doubleton(SOLBEZODisplayType.Secondary).gridScrollRect;
+        Assert.True(Pointer.Drag(phone.gameObject, new Vector2(0f, 400f)));
+        Run(0.5f);
+        Assert.InRange(phone.verticalNormalizedPosition, 0.1f, 0.9f);
+        Assert.Equal(phone.verticalNormalizedPosition, tv.horizontalNormalizedPosition, 3);
         Play.Press("LockedPackButton(Clone)");
         Assert.IsType<ScreenFlowStatePackSelect>(Play.Phone());
 
