@@ -1,6 +1,7 @@
 using DeltaDNA;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -140,7 +141,7 @@ public class AppsFlyerToDDNAConverter
                     else if (ddnaKey == "acquisitionCost" || ddnaKey == "afAttrCostValue")
                     {
                         float floatValue = 0;
-                        if (float.TryParse(currentSplitKeyAndValue[1], out floatValue))
+                        if (float.TryParse(currentSplitKeyAndValue[1], NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue))
                         {
                             appsFlyerAttributionAnalytic.AddParam(ddnaKey, floatValue);
                         }
