@@ -211,7 +211,7 @@ public class CameraImage : UnityEngine.UI.RawImage
                     {
                         //Rotate 90
                         case 1:
-                            outputPixels[(height - y - 1) * width + x] = pixels[x * height + y];
+                            outputPixels[(width - x - 1) * height + y] = pixels[y * width + x];
                             break;
                         //Rotate 180
                         case 2:
