@@ -50,7 +50,8 @@ public class CameraMover
     public float GetSimulatedCameraZ()
     {
         // Reverses SimulateCameraZ, so getter and setter can back a tween with matching values.
-        float offsetFromCameraZ = GetCurrentScreen().transform.position.z - _originalScreenWorldPos.z;
+        Initialize();
+        float offsetFromCameraZ = _originalScreenWorldPos.z - GetCurrentScreen().transform.position.z;
         return _cameraWorldPos.z + offsetFromCameraZ;
     }
 
