@@ -78,7 +78,7 @@ public class CameraShaker
     {
         _settings = settings;
 
-        if (takeCurrentPosAsCenter)
+        if (takeCurrentPosAsCenter && !_shaking)
         {
             // The centre is taken in screens world space, keeping the camera's own z so the offset
             // moves it only in x and y.
