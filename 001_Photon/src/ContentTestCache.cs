@@ -98,6 +98,7 @@ public class ContentTestCache
 		if (_allEntryIDs.Count == 0)
 		{
 			Debug.LogError("There are no entries in the active content test cache. Are the correct process steps being included?");
+			return null;
 		}
 
 		int id = 0;
@@ -120,6 +121,10 @@ public class ContentTestCache
 	public int PullNextEntryIDInRowOrder()
 	{
 		int entryID = 0;
+		if (_allEntryIDs.Count == 0)
+		{
+			return -1;
+		}
 		// Wraps around, so repeated pulls cycle through the pack endlessly.
 		if (_nextEntryIndex >= _allEntryIDs.Count)
 		{
