@@ -16,6 +16,7 @@ public class DeviceIcon : RectTransformBehaviour
     protected bool _useDeviceConnectedIcon = false;
 
     protected bool _setup = false;
+    protected bool _allowIconRotation = true;
 
     // Use this for initialization
     private void Start ()
@@ -25,7 +26,7 @@ public class DeviceIcon : RectTransformBehaviour
 
     protected void SetupDeviceIcon()
     {
-        SetupDeviceIcon(_showConnectedDevice, _useDeviceConnectedIcon);
+        SetupDeviceIcon(_showConnectedDevice, _useDeviceConnectedIcon, _allowIconRotation);
     }
 
     /// <summary>
@@ -36,10 +37,13 @@ public class DeviceIcon : RectTransformBehaviour
     {
         if (!_setup)
         {
-            // Checks the serialized field rather than the parameter, so callers that pass
-            // showConnectedDevice=true on a component set to false never wait here.
-            if(_showConnectedDevice && SOLBEZO.GetConnectedDeviceOption() == null)
+            // Checks the parameter and keeps the settings, so the retry after OnConnected
+            // uses what the caller asked for.
+            if(showConnectedDevice && SOLBEZO.GetConnectedDeviceOption() == null)
             {
+                _showConnectedDevice = showConnectedDevice;
+                _useDeviceConnectedIcon = useDeviceConnectedIcon;
+                _allowIconRotation = allowIconRotation;
                 SOLBEZO.OnConnected += HandleConnectedToDevice;
                 return;
             }
