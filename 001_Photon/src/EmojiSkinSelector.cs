@@ -161,6 +161,7 @@ public class EmojiSkinSelector : RectTransformBehaviour, IPointerExitHandler
             Init();
         
         // Animate overlay
+        _screenOverlay.DOKill();
         _screenOverlay.DOFade(_screenOverlayOpacity, _fadeInTime);
 
         // Animate Skin Grid
