@@ -10,6 +10,8 @@ public class GameIDDebuggingWidget : RectTransformBehaviour
     [SerializeField]
     protected TextMeshProUGUI _gameIDText;
 
+    private string _lastGameID;
+
     private void Update()
     {
         if(GameIDManager.Singleton() != null)
@@ -24,8 +26,9 @@ public class GameIDDebuggingWidget : RectTransformBehaviour
     /// </summary>
     public void UpdateGameIDText(string gameID)
     {
-        if(_gameIDText.text != gameID)
+        if(_lastGameID != gameID)
         {
+            _lastGameID = gameID;
             Random.InitState(gameID.GetHashCode());
             _backgroundImage.color = Random.ColorHSV();
         }
