@@ -8,13 +8,22 @@ public static class GiphyCacheManager
 {
 	public static Action<GifData, TriviaPackEntry, bool> OnGifDownloaded = (GifData a, TriviaPackEntry b, bool c) => { };
 	private static TriviaPackEntry _entryBeingDownloaded;
+	private static int _downloadRequestId;
 
 	public static void DownloadPhraseGif(TriviaPackEntry triviaEntry)
 	{
 		// Only the current entry matches, so this always cancels any earlier fetch still running.
 		CancelDownload(_entryBeingDownloaded);
 		_entryBeingDownloaded = triviaEntry;
-		GiphyManager.Singleton.FetchGif(_entryBeingDownloaded.wordPhrase, HandleGifDownloaded);
+		int requestId = ++_downloadRequestId;
+		GiphyManager.Singleton.FetchGif(_entryBeingDownloaded.wordPhrase, (GifData gifData) =>
+		{
+			// A result from a fetch that a newer request replaced belongs to no current entry.
+			if (requestId == _downloadRequestId)
+			{
+				HandleGifDownloaded(gifData);
+			}
+		});
 	}
 
 	public static void HandleGifDownloaded(GifData gifData)
