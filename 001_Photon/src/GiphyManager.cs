@@ -142,6 +142,8 @@ public class GiphyManager : MonoBehaviour
 			}
 			else
 			{
+				try
+				{
 				JSONGif json = response.data.images.fixed_height;
 				// Drops the fifth character of the URL, turning "https" into "http".
 				string urlMp4 = json.mp4.Remove(4, 1);
@@ -154,6 +156,12 @@ public class GiphyManager : MonoBehaviour
 				gif.height = int.Parse(height);
 				gif.size = int.Parse(size);
 				Debug.Log("[FetchGif] " + gif);
+				}
+				catch (System.Exception e)
+				{
+					Debug.Log("[FetchGif] " + e.Message);
+					gif = new GifData();
+				}
 			}
 		}
 		// The callback always runs once per fetch, on success or failure.
