@@ -35,6 +35,7 @@ public class GuesserSubcategoryDisplay : RectTransformBehaviour
     protected RectTransform _activeSoftMaskRef;
 
     protected bool _hidden;
+    protected Sequence _animateToHiddenSequence;
 
     [Header("Show Animation")]
     [SerializeField] protected float _ribbonShowPreDelay = 0.75f;
@@ -99,6 +100,7 @@ public class GuesserSubcategoryDisplay : RectTransformBehaviour
         SnapToShown(); // Layers must currently be shown in order for our animation to work correctly.
 
         Sequence animateToHiddenSequence = DOTween.Sequence();
+        _animateToHiddenSequence = animateToHiddenSequence;
 
         for (int i = 0; i < _ribbonLayers.Count; i ++)
         {
@@ -134,6 +136,11 @@ public class GuesserSubcategoryDisplay : RectTransformBehaviour
     public void Show(bool animated)
     {
         _hidden = false;
+        if (_animateToHiddenSequence != null && _animateToHiddenSequence.IsActive())
+        {
+            _animateToHiddenSequence.Kill();
+        }
+        _animateToHiddenSequence = null;
         // Layers have to be active before showing, since Hide may have turned them off.
         SetLayersActive(true);
 

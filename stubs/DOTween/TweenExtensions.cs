@@ -36,6 +36,8 @@ namespace DG.Tweening
             t.active = false;
         }
 
+        public static bool IsActive(this Tween t) { return t != null && t.active; }
+
         public static T Pause<T>(this T t) where T : Tween { if (t != null && t.parent == null) t.playing = false; return t; }
         public static T Play<T>(this T t) where T : Tween { if (t != null && t.parent == null) t.playing = true; return t; }
 
