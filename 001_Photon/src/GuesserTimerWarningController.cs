@@ -53,13 +53,15 @@ public class GuesserTimerWarningController : MonoBehaviour
 
 	protected void PlayTimerWarning(GuesserTimerWarning warning, bool reconstructing = false)
 	{
-		// Subscribes only when idle; a warning replacing an unfinished one keeps the earlier
-		// subscriptions, which the completion handler then removes from the new current warning.
-		if (_currentTimerWarning == null)
+		// A warning replacing an unfinished one first detaches from the earlier warning, then the
+		// new warning is subscribed.
+		if (_currentTimerWarning != null)
 		{
-			warning.OnTriggerTimerFadeToVisible += HandleTriggerTimerFadeToVisible;
-			warning.OnWarningComplete += HandleCurrentTimerWarningComplete;
+			_currentTimerWarning.OnTriggerTimerFadeToVisible -= HandleTriggerTimerFadeToVisible;
+			_currentTimerWarning.OnWarningComplete -= HandleCurrentTimerWarningComplete;
 		}
+		warning.OnTriggerTimerFadeToVisible += HandleTriggerTimerFadeToVisible;
+		warning.OnWarningComplete += HandleCurrentTimerWarningComplete;
 
 		_currentTimerWarning = warning;
 		warning.Play(reconstructing);
