@@ -73,9 +73,11 @@ public class IntegerSelector : MonoBehaviour
 
     public void Decrement()
     {
-        // No lower bound here. From 0, -1 gives each digit -1 % 10, which is -1 in C#, and those
-        // digits go to SetDigit.
-        SetInteger(GetInteger() - 1);
+        // The lower bound is zero; the value stops at 0, so no digit goes below 0.
+        if (GetInteger() > 0)
+        {
+            SetInteger(GetInteger() - 1);
+        }
     }
 
     private void HandleChangedDigit(int changedDigit)
