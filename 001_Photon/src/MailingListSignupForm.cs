@@ -83,9 +83,9 @@ public class MailingListSignupForm : RectTransformBehaviour
 
     public bool IsValidEmail(string email)
     {
-        // A new Regex object is built on each call. Matching is case-sensitive, so uppercase
-        // letters fail the local-part and domain checks.
-        Regex regex = new Regex(@"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-0-9a-z]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$");
+        // A new Regex object is built on each call. Matching ignores case, so uppercase
+        // letters pass the local-part and domain checks.
+        Regex regex = new Regex(@"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-0-9a-z]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$", RegexOptions.IgnoreCase);
 
         return regex.IsMatch(email);
     }

@@ -40,7 +40,7 @@ public class PauseServicesTests : PauseTest
         Assert.IsType<ScreenFlowStateMailingListSignupPopup>(Screen());
 
         // Refused as the form refuses it: nothing is sent, the thanks stay hidden.
-        foreach (string refused in new[] { "", "player.example.com", "Player@Example.com" })
+        foreach (string refused in new[] { "", "player.example.com" })
         {
             Assert.True(Pointer.Type(GameObject.Find("EmailInput"), refused));
             Tap("SignUpButton");
@@ -54,10 +54,10 @@ public class PauseServicesTests : PauseTest
         Assert.Equal(new[] { "MailChimp — Subscribe success" }, logs);
         Assert.Equal("[mailing list] emoji-party-news: player@example.com subscribed", web.Log.ToString().Trim());
 
-        // The same address again: the list answers "Member Exists".
+        // The same address again, with the capitals a phone keyboard gives: the list answers "Member Exists".
         Close("UIMailingListSignupPopup");
         Tap("MailingListButton");
-        Assert.True(Pointer.Type(GameObject.Find("EmailInput"), "player@example.com"));
+        Assert.True(Pointer.Type(GameObject.Find("EmailInput"), "Player@Example.com"));
         Tap("SignUpButton");
         RunUntil(() => logs.Count > 1);
         Assert.Equal("MailChimp — Subscribe error: 400 Bad Request", logs[1]);
