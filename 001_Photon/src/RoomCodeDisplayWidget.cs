@@ -235,6 +235,7 @@ public class RoomCodeDisplayWidget : RectTransformBehaviour
             // Only a manual deinitialize closes the lobby and clears _roomActive, so the next Init
             // asks for a new code.
             _roomActive = false;
+            KillRetryCodeGeneration();
             SOLBEZO.CancelLobbySession();
         }
 
