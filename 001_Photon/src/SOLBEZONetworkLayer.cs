@@ -352,11 +352,11 @@ public abstract class SOLBEZONetworkLayer : MonoBehaviour
   [SOLBEZOCall]
   public virtual void SOLBEZOCallPlayerSelectOtherScreenTransitionComplete()
   {
-    // A null screen is only logged. The call on the next line still runs and will fail on a null
-    // screen.
+    // A null screen is logged and the call is then ignored.
     if (UIPlayerSelectScreen.Doubleton(_displayType) == null)
     {
       Debug.Log("SOLBEZOCallPlayerSelectOtherScreenTransitionComplete() UIPlayerSelectScreen.Doubleton() is null");
+      return;
     }
     UIPlayerSelectScreen.Doubleton(_displayType).OtherScreenTransitionComplete();
   }
