@@ -71,13 +71,16 @@ public class SOLBEZONetworkLayerMultiPeer : SOLBEZONetworkLayer {
 
 		// A handler run here can queue new messages, because it may call back into this layer.
 		// Those go into _queuedMessages and run next frame, not in this loop.
-		for( int i = 0; i < _messagesToExecuteThisFrame.Count; ++i ) {
-			_messagesToExecuteThisFrame[i].Invoke();
+		int i = 0;
+		try {
+			for( ; i < _messagesToExecuteThisFrame.Count; ++i ) {
+				_messagesToExecuteThisFrame[i].Invoke();
+			}
+		} finally {
+			// Messages that ran, and the one that threw, are removed so they never run twice. If a
+			// handler throws, the messages after it stay in the list and run on the next Update.
+			_messagesToExecuteThisFrame.RemoveRange( 0, Math.Min( i + 1, _messagesToExecuteThisFrame.Count ) );
 		}
-
-		// Clearing after the loop leaves the list empty for the next frame's swap. Without it,
-		// every message would run again every frame.
-		_messagesToExecuteThisFrame.Clear();
 	}
 
 	/// <summary>
