@@ -28,7 +28,8 @@ public class SOLBEZONetworkLayerPUN : SOLBEZONetworkLayer
 	/// </summary>
 	protected List<Action> _queuedMessages = new List<Action>();
 	/// <summary>
-	/// Scratch list for the batch running this frame. It is empty outside Update's loop.
+	/// Scratch list for the batch running this frame. It is empty outside Update's loop, unless a
+	/// handler threw, in which case it holds the calls that had not yet run.
 	/// </summary>
 	protected List<Action> _messagesToExecuteThisFrame = new List<Action>();
 
@@ -117,12 +118,18 @@ public class SOLBEZONetworkLayerPUN : SOLBEZONetworkLayer
 
 		// Count is read on every pass, but only the snapshot list is walked, and nothing adds to
 		// it during the loop.
-		for (int i = 0; i < _messagesToExecuteThisFrame.Count; ++i)
-			_messagesToExecuteThisFrame[i]();
-
-		// Cleared after the loop so the next frame starts empty. If a handler throws, the rest of
-		// this batch stays in the list and runs again on the next Update.
-		_messagesToExecuteThisFrame.Clear();
+		int i = 0;
+		try
+		{
+			for (; i < _messagesToExecuteThisFrame.Count; ++i)
+				_messagesToExecuteThisFrame[i]();
+		}
+		finally
+		{
+			// Calls that ran, and the one that threw, are removed so they never run twice. If a
+			// handler throws, the calls after it stay in the list and run on the next Update.
+			_messagesToExecuteThisFrame.RemoveRange(0, Math.Min(i + 1, _messagesToExecuteThisFrame.Count));
+		}
 	}
 
 	/// <summary>
