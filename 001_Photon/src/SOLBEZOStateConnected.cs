@@ -85,11 +85,14 @@ public abstract class SOLBEZOStateConnected : SOLBEZOState
     {
     	CrashlyticsManager.SetConnectionType(SOLBEZOConnectionType.None);
     	
-    	// Assumes Enter created the detector; if Enter ran without a selected device option this
-    	// dereferences null.
-    	_disconnectionDetector.OnDisconnected -= FailOut;
-    	_disconnectionDetector.Cleanup();
-    	_disconnectionDetector = null;
+    	// Enter only creates the detector when a selected device option was set, so it may be
+    	// missing here.
+    	if (_disconnectionDetector != null)
+    	{
+    		_disconnectionDetector.OnDisconnected -= FailOut;
+    		_disconnectionDetector.Cleanup();
+    		_disconnectionDetector = null;
+    	}
 		
 		base.Exit();
 	}
