@@ -100,6 +100,12 @@ public abstract class SOLBEZOStateConnecting : SOLBEZOState
     {
 		_connectionInProgress = false;
 		
+		if (_disconnectionDetector != null)
+		{
+			_disconnectionDetector.OnDisconnected -= HandleDisconnected;
+		}
+		SOLBEZONetworkLayer.OnNetworkLayerSpawned -= HandleNetworkLayerSpawned;
+		
 		base.Exit();
     }
     
