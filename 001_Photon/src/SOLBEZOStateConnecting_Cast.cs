@@ -77,6 +77,10 @@ public class SOLBEZOStateConnecting_Cast : SOLBEZOStateConnecting
 	
 	protected override void ConnectionFailed(SOLBEZONetworkError failureType)
 	{
+		// Every failure (Cast error, lost wifi, time-out) ends this attempt, so its listeners are
+		// removed here and cannot stack on the next Connect.
+		UnsubscribeFromCastEvents();
+
 		// Stops any half-started remote display session before the base failure handling runs.
 		CastRemoteDisplayManager.GetInstance().StopRemoteDisplaySession();
 		
