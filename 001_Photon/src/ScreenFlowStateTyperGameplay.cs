@@ -84,6 +84,7 @@ public class ScreenFlowStateTyperGameplay : ScreenFlowState
    protected void CompetitiveModeGameplayFinished()
    {
       _typerGameplayScreen.SaveRoundEndData();
+      _savedRoundEndData = true;
 
       // A local secondary display shares this device's data, so the save is only sent over the
       // network when there is none.
