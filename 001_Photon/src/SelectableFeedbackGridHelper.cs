@@ -83,7 +83,7 @@ public class SelectableFeedbackGridHelper : MonoBehaviour
                 // Buttons whose grid-level child already has a tracker are skipped. This keeps
                 // repeat calls from popping the same child twice.
                 _popoutTrackerInProcessing = _popoutTrackers.Find(popoutTracker => popoutTracker.navigationButtonParentRect == _rectTransformInProcessing);
-                if (_popoutTrackerInProcessing == null)
+                if (_popoutTrackerInProcessing == null && !_navigationButtonsToPopout.Exists(data => data.parentRect == _rectTransformInProcessing))
                 {
                     NavigationButtonPopoutData navigationButtonPopoutData = new NavigationButtonPopoutData();
                     navigationButtonPopoutData.navigationButton = _newlyDetectedNavigationButtons[i];
@@ -109,12 +109,12 @@ public class SelectableFeedbackGridHelper : MonoBehaviour
 
             for (int i = _unusedTrackers.Count - 1; i >= 0; i--)
             {
-                // Trackers whose tracking object is already gone stay in the list.
+                // Trackers whose tracking object is already gone are only dropped from the list.
                 if (_unusedTrackers[i].trackingRect != null)
                 {
                     Destroy(_unusedTrackers[i].trackingRect.gameObject);
-                    _popoutTrackers.Remove(_unusedTrackers[i]);
                 }
+                _popoutTrackers.Remove(_unusedTrackers[i]);
             }
 
             for (int i = 0; i < _navigationButtonsToPopout.Count; i++)
