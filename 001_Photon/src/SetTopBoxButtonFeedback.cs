@@ -348,6 +348,7 @@ public class SetTopBoxButtonFeedback : SelectableFeedback, ISelectHandler, IDese
             // Only one sequence runs at a time, and killing it also discards the callbacks
             // inserted into it.
             _activeAnimationSequence.Kill();
+            _scalingUpToSelected = false;
         }
 
         _activeAnimationSequence = DOTween.Sequence();
