@@ -34,9 +34,10 @@ public class SixtySecondsGuesserTimerWarning : GuesserTimerWarning
 	/// </summary>
 	protected void HandleWarningComplete()
 	{
-		// Unsubscribes without resetting the flag, so a later play of this instance adds no
+		// Unsubscribes and resets the flag, so a later play of this instance adds the
 		// handler again.
 		_sixtySecondsLeftWidget.OnAnimationComplete -= HandleWarningComplete;
+		_listeningToWarning = false;
 
 		OnTriggerTimerFadeToVisible();
 		OnWarningComplete();
