@@ -142,10 +142,11 @@ public class StickerPlacementScrollRect : ScrollRect {
 
 	protected PlayerPhotoStickerPlacementTyper GetPlayerPhotoNearestCenter () {
 		PlayerPhotoStickerPlacementTyper nearestPhoto = null;
+		float centerX = viewRect.TransformPoint (viewRect.rect.center).x;
 		for (int i = 0; i < _playerPhotos.Count; i++) {
 			if (nearestPhoto == null) {
 				nearestPhoto = _playerPhotos [i];
-			} else if (Mathf.Abs (nearestPhoto.rectTransform.position.x) > Mathf.Abs (_playerPhotos [i].rectTransform.position.x)) {
+			} else if (Mathf.Abs (nearestPhoto.rectTransform.position.x - centerX) > Mathf.Abs (_playerPhotos [i].rectTransform.position.x - centerX)) {
 				nearestPhoto = _playerPhotos [i];
 			}
 		}

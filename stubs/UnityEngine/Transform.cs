@@ -205,6 +205,8 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { m_localRotation = Geo.Norm(m_localRotation * Quaternion.Euler(xAngle, yAngle, zAngle)); }
 
+        public Vector3 TransformPoint(Vector3 position) { return ToWorld(position); }
+
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
         public Vector3 InverseTransformPoint(Vector3 position)

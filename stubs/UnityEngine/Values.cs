@@ -13,6 +13,7 @@ namespace UnityEngine
         public float xMax { get { return x + width; } }
         public float yMin { get { return y; } }
         public float yMax { get { return y + height; } }
+        public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
 
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
     }

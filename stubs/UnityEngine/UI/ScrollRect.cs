@@ -134,15 +134,15 @@ namespace UnityEngine.UI
             SetNormalized(1, value);
         }
 
-        private RectTransform View()
+        protected RectTransform viewRect
         {
-            return m_Viewport != null ? m_Viewport : (RectTransform)transform;
+            get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; }
         }
 
         // How much longer than the view the content is along an axis.
         private float Hidden(int axis)
         {
-            Rect v = View().rect, c = m_Content.rect;
+            Rect v = viewRect.rect, c = m_Content.rect;
             return axis == 0 ? c.width - v.width : c.height - v.height;
         }
 
@@ -190,7 +190,7 @@ namespace UnityEngine.UI
             {
                 return pos + off;
             }
-            Rect v = View().rect;
+            Rect v = viewRect.rect;
             float view = axis == 0 ? v.width : v.height;
             return pos + off - Math.Sign(off) * (1f - 1f / (Math.Abs(off) * 0.55f / view + 1f)) * view;
         }
