@@ -96,13 +96,15 @@ public static class StringHelper
 		int nameCharUTF8ByteCount = 0;
 		for ( int i = 0; i < charsOfPlayerName.Length; ++i )
 		{
-			nameCharUTF8ByteCount += System.Text.Encoding.UTF8.GetByteCount( new char[] { charsOfPlayerName[ i ] } );
+			int charCount = ( char.IsHighSurrogate( charsOfPlayerName[ i ] ) && i + 1 < charsOfPlayerName.Length && char.IsLowSurrogate( charsOfPlayerName[ i + 1 ] ) ) ? 2 : 1;
+			nameCharUTF8ByteCount += System.Text.Encoding.UTF8.GetByteCount( charsOfPlayerName, i, charCount );
 			if ( nameCharUTF8ByteCount > maxByteSize )
 			{
 				// Go back one since the last char pushed it over the max byte size.
 				shortenedLength = i;
 				break;
 			}
+			i += charCount - 1;
 		}
 		shortened = true;
 		return textToShorten.Substring( 0, shortenedLength );

@@ -19,6 +19,14 @@ public class NetworkIdsRulesTests
         Assert.Equal(multiPeer.OrderBy(p => p.Key), pun.OrderBy(p => p.Key));
     }
 
+    // A MultiPeer device name is cut to the bytes its broadcast holds, a character that doesn't fit being left out whole.
+    [Fact]
+    public void ADeviceNameCutToTheBroadcastsSizeKeepsWholeCharacters()
+    {
+        string name = new string('a', 60) + "\U0001F600";
+        Assert.Equal(new string('a', 60), name.ShortenToUTF8ByteSize(SOLBEZOMultiPeerManager.MAX_DEVICE_NAME_BYTE_SIZE));
+    }
+
     // The layer's id table, built in Awake (which stops after it here, no device being connected).
     static Dictionary<short, string> Handlers<T>() where T : SOLBEZONetworkLayer
     {
