@@ -32,6 +32,7 @@ public class ThirtySecondsGuesserTimerWarning : GuesserTimerWarning
 	protected void HandleWarningComplete()
 	{
 		_thirtySecondsLeftWidget.OnAnimationComplete -= HandleWarningComplete;
+		_listeningToWarning = false;
 
 		OnTriggerTimerFadeToVisible();
 		OnWarningComplete();
