@@ -24,7 +24,9 @@ public class TopBarElement : RectTransformBehaviour {
 	
 	//Implementation
 	public void Hide(float yDistanceToHide) {
-		_visibleAnchoredPos = rectTransform.anchoredPosition;
+		if (!_visibleAnchoredPosSet) {
+			SetVisibleAnchoredPos();
+		}
 		rectTransform.anchoredPosition = new Vector2(_visibleAnchoredPos.x, _visibleAnchoredPos.y + yDistanceToHide);
 		_hiddenAnchoredPos = rectTransform.anchoredPosition;
 	}
