@@ -89,7 +89,7 @@ public class TouchableStickerDisplay : DynamicStickerDisplay, IPointerDownHandle
     }
 
     public void OnDrag (PointerEventData eventData) {
-        if ( !_finger2Down || (_finger2Down && eventData.pointerId != _finger2TouchData.fingerId) ) {
+        if ( (!_finger2Down || (_finger2Down && eventData.pointerId != _finger2TouchData.fingerId)) && (_finger1TouchData == null || eventData.pointerId == _finger1TouchData.pointerId) ) {
 
             UpdateFinger1TouchData(eventData);
 
@@ -98,7 +98,7 @@ public class TouchableStickerDisplay : DynamicStickerDisplay, IPointerDownHandle
     }
 
     public void OnPointerUp (PointerEventData eventData) {
-        if ( !_finger2Down || (_finger2Down && eventData.pointerId != _finger2TouchData.fingerId) ) {
+        if ( (!_finger2Down || (_finger2Down && eventData.pointerId != _finger2TouchData.fingerId)) && (_finger1TouchData == null || eventData.pointerId == _finger1TouchData.pointerId) ) {
 
             UpdateFinger1TouchData(eventData);
 
