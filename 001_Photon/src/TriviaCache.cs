@@ -442,6 +442,7 @@ public class TriviaCache
         else
         {
             // No unseen entry is left; refill every difficulty from its seen pool and try again
+            bool requestedDifficultyRefilled = false;
             for (int tryDifficulty = DifficultyConfig.Singleton().minDifficulty; tryDifficulty < (DifficultyConfig.Singleton().maxDifficulty + 1); tryDifficulty++)
             {
                 bool refillSuccessful = RefillDifficulty(tryDifficulty);
@@ -449,8 +450,15 @@ public class TriviaCache
                 {
                     Debug.LogErrorFormat("Refill unsuccessful for difficulty {0}", tryDifficulty);
                 }
+                else if(tryDifficulty == difficulty)
+                {
+                    requestedDifficultyRefilled = true;
+                }
             }
-            nextID = GetNextID(difficulty);
+            if(requestedDifficultyRefilled)
+            {
+                nextID = GetNextID(difficulty);
+            }
 
         }
         return nextID;
@@ -479,6 +487,19 @@ public class TriviaCache
             }
 
             nextTriviaEntry = _triviaPack.entries.Find((TriviaPackEntry a) => {return a.entryID == nextID;});
+            for(int i = 0; nextTriviaEntry == null && i < _triviaPack.workingEntries.Count; ++i)
+            {
+                if(_triviaPack.workingEntries[i].entryID == nextID)
+                {
+                    nextTriviaEntry = _triviaPack.workingEntries[i];
+                }
+            }
+
+            // Once the unseen entries ran out without a favorite, every favorite at this difficulty has been seen
+            if(_refreshedCacheForCurrentEntry && EntryPassesCriteria(nextTriviaEntry, difficulty) == false)
+            {
+                _hasSeenAllFavoriteContent[difficulty - 1] = true;
+            }
         } while (EntryPassesCriteria(nextTriviaEntry, difficulty) == false);
 
         return nextID;

@@ -77,6 +77,20 @@ public class PlayRulesTests : IDisposable
         }
     }
 
+    // The debug build's favorite-content mode (a debug menu choice), on a pack with no favorites: once the unseen phrases are used up, any phrase does.
+    [Fact]
+    public void FavoriteContentModeOnAPackWithoutFavoritesStillGivesPhrases()
+    {
+        GameScene.Stop();
+        GameScene.Start(_save, RuntimePlatform.Android, true);
+        Run(1f);
+        DebugConfig.Singleton().SetGameplayTestMode(GameplayTestMode.FavoriteContent);
+        NewRound();
+        TriviaPackEntry[] drawn = null;
+        Assert.True(System.Threading.Tasks.Task.Run(() => drawn = Draw(false, false, false)).Wait(TimeSpan.FromSeconds(20)));
+        Assert.All(drawn, e => Assert.NotNull(e));
+    }
+
     [Fact]
     public void SeenPhrasesStayAwayAcrossStartsUntilTheHistoryIsCleared()
     {
