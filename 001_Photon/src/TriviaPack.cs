@@ -101,9 +101,8 @@ public class TriviaPack : MonoBehaviour
         // extra slots stay after subcategories are removed; newly added slots hold default values.
         if (subCategoryColors.Length < subCategories.Count)
         {
-            // Allocating a fresh array drops every previously stored colour, not just the missing
-            // ones.
-            subCategoryColors = new EmojiCharadesColor[subCategories.Count];
+            // Resizing copies the previously stored colours into the larger array.
+            System.Array.Resize(ref subCategoryColors, subCategories.Count);
         }
 
         return subCategoryColors;
