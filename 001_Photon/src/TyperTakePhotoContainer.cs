@@ -111,8 +111,7 @@ public class TyperTakePhotoContainer : RectTransformBehaviour
         _selfieInstructionsContainer.SetActive(true);
         _takeSelfieButton.gameObject.SetActive(true);
 
-        // Exit does not remove the close listener, so repeated Enter calls stack the close
-        // handler.
+        // Exit removes these listeners; repeated Enter calls without an Exit stack them.
         _takeSelfieButton.onClick.AddListener(HandleTakeSelfieButtonPressed);
         _closeButton.onClick.AddListener(HandleCloseButtonPressed);
 
@@ -148,6 +147,8 @@ public class TyperTakePhotoContainer : RectTransformBehaviour
         StopAllCoroutines();
 
         _takeSelfieButton.onClick.RemoveListener(HandleTakeSelfieButtonPressed);
+
+        _closeButton.onClick.RemoveListener(HandleCloseButtonPressed);
 
         _fixCameraPermissionsButton.onClick.RemoveListener(HandleFixCameraPermissionsButtonPressed);
 
