@@ -100,10 +100,9 @@ public class UIPackInfoPopup : UISlidingPopup
             //don't remove the dbl if another is already there (...trying to fix duplicate pack select bug #3): 
             _doubletonPrimary = null;
         }
-        else
+        else if (_displayType != SOLBEZODisplayType.Primary)
         {
-            // Any exit that is not a primary exit, including a primary popup that has already been
-            // replaced, clears the secondary slot.
+            // A secondary exit clears the secondary slot.
             _doubletonSecondary = null;
         }
 
@@ -113,9 +112,8 @@ public class UIPackInfoPopup : UISlidingPopup
 
             if (_screenFlowState.screenFlowStateMachine.deviceRole == SOLBEZODeviceRole.Display)
             {
-                // This removes every OnPackClosed listener, including ones added by other objects,
-                // and not only this popup's handler.
-                PackSelectSyncEvents.Singleton().OnPackClosed.RemoveAllListeners();
+                // This removes only this popup's OnPackClosed handler.
+                PackSelectSyncEvents.Singleton().OnPackClosed.RemoveListener(HandleSyncStateClosePack);
             }
         }
         
@@ -128,8 +126,8 @@ public class UIPackInfoPopup : UISlidingPopup
 		_triviaPack = triviaPack;
 		_screenFlowStatePopup = state;
 
-        // FinalPopupSetup adds the same listener again, so one tap can call
-        // HandlePlayButtonPressed more than once.
+        // FinalPopupSetup re-adds the same listener after removing it, so one tap calls
+        // HandlePlayButtonPressed once.
         _playButton.onClick.AddListener(HandlePlayButtonPressed);
 
 		InitialPopupSetup();
@@ -288,6 +286,7 @@ public class UIPackInfoPopup : UISlidingPopup
 	{
 		//ART + ANIM - Primary
 		_myPackArtAtlas = loadedAtlas;
+		_playButton.onClick.RemoveListener(HandlePlayButtonPressed);
 		_playButton.onClick.AddListener(HandlePlayButtonPressed);
 		// Authored art replaces the template image, which is then destroyed. A second call would
 		// reach a destroyed reference.
