@@ -110,12 +110,12 @@ public class UIReconnectingPopup : UIScalingPopup
 
     private void HandleNetworkingAvailabilityChanged()
     {
-        // Any running transition is killed first so two tweens never drive the same bodies; the
-        // next tween then starts from wherever the bodies stopped.
-        if (_activeAnimationSequence != null)
-            _activeAnimationSequence.Kill();
-
         bool wifiAvailable = SOLBEZO.IsNetworkAvailable(_reliantNetworkingType);
+
+        // On a state change any running transition is killed first so two tweens never drive the
+        // same bodies; the next tween then starts from wherever the bodies stopped.
+        if (_activeAnimationSequence != null && wifiAvailable == _networkingTypeDisabled)
+            _activeAnimationSequence.Kill();
         if (wifiAvailable == true)
         {
             // Acts only on a real state change, so repeated events with the same availability do
