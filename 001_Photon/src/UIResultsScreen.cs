@@ -54,9 +54,9 @@ public class UIResultsScreen : UIScreen
         _stickerRewardProgressBar.OnFillAnimationComplete -= HandleFillAnimationComplete;
         _stickerRewardProgressBar.OnRewardAnimationComplete -= HandleRewardAnimationComplete;
 
-        // Throws if no reward cluster was spawned, which happens when the tier or its prefab was
-        // missing.
-        _currentRewardCluster.OnRewardButtonPressed -= HandleRewardSelected;
+        // No reward cluster is spawned when the tier or its prefab was missing.
+        if (_currentRewardCluster != null)
+            _currentRewardCluster.OnRewardButtonPressed -= HandleRewardSelected;
 
         if (_displayType == SOLBEZODisplayType.Primary)
             _doubletonPrimary = null;
@@ -106,7 +106,7 @@ public class UIResultsScreen : UIScreen
 
     protected void SetRewardPromptText()
     {
-        if (_rewardMomentPromptText != null)
+        if (_rewardMomentPromptText != null && _currentRewardTier != null)
             _rewardMomentPromptText.text = _currentRewardTier.rewardCallToAction;
     }
 
