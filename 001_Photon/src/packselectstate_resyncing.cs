@@ -50,9 +50,12 @@ public class PackSelectState_ReSyncing : PackSelectState_Interruptable
 		if(_goalValues == _trackedValues && !AnimatingPackInfoPopup())
 		{
 			OnChangeLocalPackSelectState.Invoke(new PackSelectState_Synced(_displayType, _trackedValues));
-			// Tells the partner that no pack is open, at the synced position, once the views
+			// When no pack is open, tells the partner so, at the synced position, once the views
 			// match.
-			SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSendPackSelectAction(PackSelectAction.PackClosed, new PackSelectTrackedValues(-1, _trackedValues.scrollValue));
+			if(_trackedValues.triviaPackID == -1)
+			{
+				SOLBEZONetworkLayer.Doubleton(_displayType).SOLBEZOCallSendPackSelectAction(PackSelectAction.PackClosed, new PackSelectTrackedValues(-1, _trackedValues.scrollValue));
+			}
 			return;
 		}
 		//PackInfoPopup currently closing or opening, we're waiting.
