@@ -1380,14 +1380,15 @@ namespace Weltafen
                 return;
 
             // Every started entry with a matching name is closed and posted, so duplicate
-            // StartEvent calls post duplicates. Entries are not removed, so a later
-            // EndEventAndPost with the same name posts them again with the new end time.
+            // StartEvent calls post duplicates. Posted entries are removed from the list.
             for (int i = 0; i < PlaysessionStartEvents.Count; i++)
             {
                 if (PlaysessionStartEvents[i].eventName == _str_eventName)
                 {
                     PlaysessionStartEvents[i].UpdateEndedAt(_dt_end.Value);
                     PostProgressEvent(PlaysessionStartEvents[i], _callback);
+                    PlaysessionStartEvents.RemoveAt(i);
+                    i--;
                 }
             }
         }
