@@ -90,8 +90,9 @@ namespace Weltafen
 					// texture not downloaded, and not already being downloaded
 					else
 					{
-						// A previous failed download is retried, but this caller's callback is not
-						// added and will not be told of the result.
+						// A previous failed download is retried, and this caller's callback is
+						// added so it is told of the result.
+						tex_data.AddCallback(callback);
 						tex_data.coroutine = StartCoroutine(GetWebTextureCR(url, tex_data.texture, new CallbackWebTexture(tex_data.OnTextureDownloaded)));
 					}
 				}
