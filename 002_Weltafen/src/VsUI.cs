@@ -278,10 +278,8 @@ namespace Weltafen
 
                         VsServerErrorCode errorCode = VsLogger.GetServerErrorCodeEnum(netStatus.error.code);
 
-                        // Only this error returns early. The not-verified and invalid-password
-                        // cases fall through, so AboutWeltafen is queued after them too; with
-                        // AlmostThere queued without hiding other pages, both transitions run in
-                        // the same tick.
+                        // This error and the not-verified case return early. The invalid-password
+                        // case falls through, so AboutWeltafen is queued after it too.
                         if (errorCode == VsServerErrorCode.INVALID_APPLICATION_ID)
                         {
                             Singleton.GenericMessage.Setup(errorCode);
@@ -291,7 +289,10 @@ namespace Weltafen
                         else if (errorCode == VsServerErrorCode.AUTHENTICATION_ACCOUNT_IS_NOT_VERIFIED)
                         {
                             VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ERROR_LOGIN_EMAIL_NOT_CONFIRMED);
+                            // AlmostThere shows, and resends to, the sign-up address, which only the sign-up form sets.
+                            VersusManager.Singleton.SetEmail(VersusManager.Singleton.Email);
                             Singleton.QueuePage(VsUIPage.AlmostThere, false);
+                            return;
                         }
                         else if (errorCode == VsServerErrorCode.AUTHENTICATION_FAILED)
                         {

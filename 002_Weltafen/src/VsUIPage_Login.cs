@@ -171,6 +171,7 @@ namespace Weltafen
                     if (_errorCode == VsServerErrorCode.AUTHENTICATION_ACCOUNT_IS_NOT_VERIFIED)
                     {
                         VsAnalyticsManager.Singleton.TrackSDKEventAndFlush(VsAnalyticsEvent.ERROR_LOGIN_EMAIL_NOT_CONFIRMED);
+                        VersusManager.Singleton.SetEmail(VersusManager.Singleton.Email);
                         VsUI.Singleton.QueuePage(VsUIPage.AlmostThere, false);
                     }
                     if (_errorCode == VsServerErrorCode.AUTHENTICATION_FAILED)

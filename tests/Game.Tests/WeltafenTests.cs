@@ -290,6 +290,25 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.ChallengesAndPrizes);
     }
 
+    // Signed up on one phone and logged into on another before the mail is verified: the address to verify is shown there too.
+    [Fact]
+    public void AnUnverifiedAccountLoggingInOnAnotherPhoneIsAskedToVerifyIt()
+    {
+        Start();
+        SignUp();
+        At(VsUIPage.AlmostThere);
+        GameScene.Stop();
+        Start();
+        OpenWeltafen();
+        At(VsUIPage.AboutWeltafen);
+        Tap("AboutWeltafen", "Button_SignIn");
+        LogIn();
+        At(VsUIPage.ExplanationOfLocationPermission);
+        Tap("ExplanationOfLocationPermission", "Button_Allow");
+        At(VsUIPage.AlmostThere);
+        Assert.Contains(Email, Text("AlmostThere", "Text_Explanation"));
+    }
+
     // K4
     [Fact]
     public void LogInWithAWrongPasswordShowsWhyThenTheRightOneOpensTheChallenges()
