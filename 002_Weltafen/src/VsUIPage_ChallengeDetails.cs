@@ -70,13 +70,14 @@ namespace Weltafen
 
 		public void Button_AcceptChallenge()
 		{
-			// Disabled so repeated taps cannot send several join requests; it is re-enabled only
-			// in OnJoinedChallenge.
+			// Disabled so repeated taps cannot send several join requests; it is re-enabled when
+			// the request ends without joining, or in OnJoinedChallenge.
 			m_button_acceptChallenge.enabled = false;
 			VersusManager.Singleton.GetAgreements(delegate (NetRequestStatus netStatus)
 			{
 				if (netStatus.HasError)
 				{
+					m_button_acceptChallenge.enabled = true;
 					if (VsUI.Singleton.HandleCriticalAPIErrors(netStatus)) return;
 				}
 				else
@@ -86,6 +87,7 @@ namespace Weltafen
 					// joining; the challenge is joined only when the list is empty.
 					if (VersusManager.Singleton.Agreements.Length > 0)
 					{
+						m_button_acceptChallenge.enabled = true;
 						VsUI.Singleton.QueuePage(VsUIPage.NewTOSPopup, false);
 					}
 					else

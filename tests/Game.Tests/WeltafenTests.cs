@@ -631,6 +631,25 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.ChallengesAndPrizes);
     }
 
+    [Fact]
+    public void AChallengeWhoseAcceptTimedOutCanBeAcceptedAgain()
+    {
+        SignedIn();
+        Open<VsUIChallengeItem>("Challenges_New", 0);
+        At(VsUIPage.ChallengeDetails);
+        _server.Delay = TimeSpan.FromMinutes(1);
+        Tap("ChallengeDetails", "Button_AcceptChallenge");
+        Run(31f);
+        At(VsUIPage.GenericMessage);
+        Assert.Equal("Server Has Timed Out", Text("GenericMessage", "Text_Title"));
+        _server.Delay = TimeSpan.Zero;
+        Tap("GenericMessage", "Button_A");
+        At((VsUIPage)(-1));
+        OpenWeltafen();
+        At(VsUIPage.ChallengesAndPrizes);
+        Join(0);
+    }
+
     // Rules the jobs rest on.
     [Fact]
     public void TheSignUpFormSendsNothingUntilEveryFieldIsRight()
