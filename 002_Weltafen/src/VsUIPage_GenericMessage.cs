@@ -17,6 +17,8 @@ namespace Weltafen
         Button m_button_Close;
         Image m_image_Background;
         System.Action m_action_OnResume;
+        Vector3 m_position_ButtonA;
+        Vector3 m_position_ButtonB;
 
         public VsUIPage_GenericMessage() : base() {}
 
@@ -36,6 +38,8 @@ namespace Weltafen
             m_button_b = GetChildComponent<Button>("Button_B");
             m_button_Close = GetChildComponent<Button>("Button_ClosePopup");
             m_image_Background = GetChildComponent<Image>("Image_OverlayBackground");
+            m_position_ButtonA = m_button_a.transform.localPosition;
+            m_position_ButtonB = m_button_b.transform.localPosition;
         }
 
         /// <summary>
@@ -105,6 +109,10 @@ namespace Weltafen
             this.m_button_a.gameObject.SetActive(true);
             this.m_button_b.gameObject.SetActive(true);
             this.m_button_Close.gameObject.SetActive(true);
+            this.m_button_a.onClick.RemoveAllListeners();
+            this.m_button_b.onClick.RemoveAllListeners();
+            this.m_button_a.transform.localPosition = m_position_ButtonA;
+            this.m_button_b.transform.localPosition = m_position_ButtonB;
             m_action_OnResume = null;
         }
 
