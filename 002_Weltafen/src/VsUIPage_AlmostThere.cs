@@ -13,6 +13,7 @@ using UnityEngine;
          private RectTransform m_rectTr_slidingRoot;
          private Button m_button_Done;
          private TextMeshProUGUI m_text_Explanation;
+         private string m_explanationTemplate;
          private TextMeshProUGUI m_text_Title;
          
          private VsUI_Animator_Fade m_animator_page_fade;
@@ -32,6 +33,7 @@ using UnityEngine;
              // SlidingRoot.
              m_button_Done = this.GetChildComponent<Button>("Button_Done");
              m_text_Explanation = this.GetChildComponent<TextMeshProUGUI>("Text_Explanation");
+             m_explanationTemplate = m_text_Explanation.text;
              m_button_Done.onClick.AddListener( Button_Done );
 
              m_text_Title = this.GetChildComponent<TextMeshProUGUI>("Text_Title");
@@ -72,9 +74,9 @@ using UnityEngine;
          public void EnterFrom( VsUIPage from ) {
              VsAnalyticsManager.Singleton.StartSDKEventTimer(VsAnalyticsEvent.DURATION_ALMOST_THERE_POPUP);
  
-             // $EMAIL is replaced only once; later entries keep the first address even if the
-             // sign-up account changes.
-             m_text_Explanation.text = m_text_Explanation.text.Replace("$EMAIL", VersusManager.Singleton.SignUpAccount.Email);
+             // $EMAIL in the label's original text is replaced, so each entry shows the current
+             // sign-up address.
+             m_text_Explanation.text = m_explanationTemplate.Replace("$EMAIL", VersusManager.Singleton.SignUpAccount.Email);
              
              // Only arrival from the sign-up form animates; any other source snaps the contents
              // into place without a fade.

@@ -10,6 +10,7 @@ namespace Weltafen
     public class VsUIPage_PasswordResetEmailSent : VsUIPage_Base, iVsUIPage
     {
         TextMeshProUGUI m_text_Explanation;
+        string m_explanationTemplate;
         Button m_button_close;
 
         public VsUIPage_PasswordResetEmailSent() : base() {}
@@ -17,6 +18,7 @@ namespace Weltafen
         public void InitCustom()
         {
             m_text_Explanation = this.GetChildComponent<TextMeshProUGUI>("Text_Explanation");
+            m_explanationTemplate = m_text_Explanation.text;
             m_button_close = this.GetChildComponent<Button>("Button_Close");
             m_button_close.onClick.AddListener(this.Button_Close);
         }
@@ -32,9 +34,9 @@ namespace Weltafen
 
         public void EnterFrom(VsUIPage _from)
         {
-            // Replaces the $EMAIL_ADDRESS token in the label's current text with the buffered
+            // Replaces the $EMAIL_ADDRESS token in the label's original text with the buffered
             // address.
-            this.m_text_Explanation.text = this.m_text_Explanation.text.Replace("$EMAIL_ADDRESS", VsUI.Singleton.TempEmailBuffer);
+            this.m_text_Explanation.text = this.m_explanationTemplate.Replace("$EMAIL_ADDRESS", VsUI.Singleton.TempEmailBuffer);
             this.Show();
         }
 

@@ -12,6 +12,7 @@ namespace Weltafen
     {
 
         TextMeshProUGUI m_text_emailSent;
+        string m_emailSentTemplate;
 
         public TextMeshProUGUI TitleText
         {
@@ -42,6 +43,7 @@ namespace Weltafen
         public void InitCustom()
         {
             m_text_emailSent   = GetText(m_tr_panel, "Text_EmailSent");
+            m_emailSentTemplate = m_text_emailSent.text;
             GetButtonAndAddListener(m_tr_panel, "Button_Close", Button_Close);
         }
 
@@ -55,9 +57,9 @@ namespace Weltafen
         public void EnterFrom(VsUIPage _from)
         {
 
-            // Substitutes the stored email for the "$EMAIL_ADDRESS" token in the label's current
+            // Substitutes the stored email for the "$EMAIL_ADDRESS" token in the label's original
             // text.
-            m_text_emailSent.text = m_text_emailSent.text.Replace("$EMAIL_ADDRESS",VersusManager.Singleton.Email);
+            m_text_emailSent.text = m_emailSentTemplate.Replace("$EMAIL_ADDRESS",VersusManager.Singleton.Email);
 
             Show();
         }
