@@ -39,6 +39,8 @@ namespace Weltafen
 
 		protected override void OnEnable()
 		{
+			base.OnEnable();
+
 			// Skipped in edit mode, where Awake may not have set the images.
 			if ( Application.isPlaying )
 			{
@@ -59,6 +61,8 @@ namespace Weltafen
 
 		protected override void OnDisable()
 		{
+			base.OnDisable();
+
 			if ( Application.isPlaying )
 			{
 				if ( m_image_Fill.gameObject.activeSelf )
