@@ -84,7 +84,7 @@ namespace Weltafen
 			m_images_Pips[1].color = m_color_DefaultPipColor;
 			m_images_Pips[2].color = m_color_DefaultPipColor;
 
-			m_n_ImageCount = secondaryImageUrls.Length + 1;
+			m_n_ImageCount = Mathf.Min(secondaryImageUrls.Length, 2) + 1;
 			var scroll_transform = GetChildComponent<ScrollRect>("Scroll View", true);
             m_scrollbar_Prizes.value = 0;
             scroll_transform.content.offsetMin = new Vector2(0, scroll_transform.content.offsetMin.y);
