@@ -70,8 +70,8 @@ namespace Weltafen
 				base.options.Add(new OptionData { text = (i < 10 ? "0" + i.ToString() : i.ToString()) });
 			}
 
-			if (base.value > n_days) {
-				base.value = n_days;
+			if (base.value > n_days - 1) {
+				base.value = n_days - 1;
 			} else {
 				base.value = n_day_index;
 			}
