@@ -7,13 +7,16 @@ namespace Weltafen
 	{
 		[SerializeField] float ScaleValue;
 
+		private Vector3? baseScale;
+
 		// OVERRIDES
 
 		protected override void Setup()
 		{
-			// The scale multiplies rather than replaces, so each enable on a matching device
-			// compounds it, for example 0.8 twice gives 0.64.
-			this.transform.localScale *= ScaleValue;
+			// The scale multiplies the original scale, so each enable on a matching device
+			// gives the same result, for example 0.8 twice still gives 0.8.
+			if (baseScale == null) baseScale = this.transform.localScale;
+			this.transform.localScale = baseScale.Value * ScaleValue;
 		}
 	}
 }
