@@ -1,5 +1,5 @@
 using UnityEngine;
-using TORBENIA.iOSKeychain;
+using FSG.iOSKeychain;
 
 public class KeychainKeys
 {

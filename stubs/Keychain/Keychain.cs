@@ -1,4 +1,4 @@
-// Stand-in for the iOS keychain plugin, published under two names (FSG.iOSKeychain.Keychain, TORBENIA.iOSKeychain.Keychain): a key/value file <save>/Keychain.json.
+// Stand-in for the iOS keychain plugin (FSG.iOSKeychain.Keychain): a key/value file <save>/Keychain.json.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -54,17 +54,6 @@ namespace FSG.iOSKeychain
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
-        }
-    }
-}
-
-namespace TORBENIA.iOSKeychain
-{
-    public static class Keychain
-    {
-        public static void DeleteValue(string key)
-        {
-            FSG.iOSKeychain.Keychain.DeleteValue(key);
         }
     }
 }
