@@ -56,7 +56,6 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStateGuesserTeamSetup>(Tv());
     }
 
-    // D1, D2
     [Fact]
     public void CasualChosenAfterConnectingLeadsToPacksAndTheMenuOpensTheChoiceOnBoth()
     {
@@ -83,7 +82,6 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStatePackSelect>(Tv());
     }
 
-    // D3
     [Fact]
     public void TeamChangesReachTheTvAndTheWheelHandsThePhoneToTheTeamThatWon()
     {
@@ -109,7 +107,7 @@ public class CompeteTests : IDisposable
         Assert.Equal(CompetitiveModeScreen.PassThePhone, match.GetCachedCompetitiveModeScreen());
     }
 
-    // A3: the app sent to the background saves the match at once, and comes back to it.
+    // The app sent to the background saves the match at once, and comes back to it.
     [Fact]
     public void TheBackgroundSavesTheMatch()
     {
@@ -123,7 +121,7 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStateTyperTeamSetup>(Phone());
     }
 
-    // D7: leaving the mode, deleting its data
+    // Leaving the mode, deleting its data
     [Fact]
     public void LeavingTheModeKeepsTheMatchToContinueUntilItsDataIsDeleted()
     {
@@ -168,7 +166,7 @@ public class CompeteTests : IDisposable
         Run(3f);
     }
 
-    // D4, D5, D7: forfeiting
+    // Forfeiting
     [Fact]
     public void TeamAForfeitsTeamBScoresAndTheRoundPointGoesToB()
     {
@@ -214,7 +212,6 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStatePackSelect>(Tv());
     }
 
-    // D1 (continue), D5 (victory), D6
     [Fact]
     public void AContinuedMatchIsWonOnTheTvAndPlayingAgainStartsANewOne()
     {
@@ -249,7 +246,7 @@ public class CompeteTests : IDisposable
         Assert.Equal((0, 0), (match.GetMatchScores().scoreTeamA, match.currentRoundIndex));
     }
 
-    // D1 (continue): a match saved once it was won goes straight back to playing again; D6: back to casual.
+    // A match saved once it was won goes straight back to playing again; back to casual.
     [Fact]
     public void AMatchSavedAtItsEndContinuesOnThePlayAgainScreen()
     {
@@ -274,7 +271,6 @@ public class CompeteTests : IDisposable
         Assert.IsType<ScreenFlowStatePackSelect>(Phone());
     }
 
-    // D1 (the banner, switching)
     [Fact]
     public void TheModeBannerSwitchesToCasualOnlyAfterLeavingIsConfirmed()
     {

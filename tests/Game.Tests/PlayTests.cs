@@ -390,7 +390,7 @@ public class PlayTests : IDisposable
     {
         StartOnDeviceHome(_save);
         Play.Press("SummonKeyboardButton");
-        // B6: the "?" explanation opens and closes before the code is typed.
+        // The "?" explanation opens and closes before the code is typed.
         Play.Press("QuestionButton");
         Play.Press("Explanation");
         Pointer.Type(GameObject.Find("CodeInput"), "zoozo");

@@ -221,7 +221,6 @@ public class WeltafenTests : IDisposable
         Until(() => Mails("You won") == 3);
     }
 
-    // K0
     [Fact]
     public void StartConfirmsTheServerAndLogsInAgainWithTheSavedToken()
     {
@@ -247,7 +246,6 @@ public class WeltafenTests : IDisposable
         Until(() => GameObject.Find("WeltafenButton") != null);
     }
 
-    // K1
     [Fact]
     public void ThePackSelectButtonOpensWeltafenAndSkipClosesIt()
     {
@@ -259,7 +257,6 @@ public class WeltafenTests : IDisposable
         At((VsUIPage)(-1));
     }
 
-    // K2
     [Fact]
     public void SignUpCreatesTheAccountAndAsksToVerifyIt()
     {
@@ -270,7 +267,6 @@ public class WeltafenTests : IDisposable
         Assert.Equal(1, Mails("Verify your Weltafen account"));
     }
 
-    // K3
     [Fact]
     public void TheVerifyMailCanBeResentAndOnlyAVerifiedAccountLogsIn()
     {
@@ -309,7 +305,6 @@ public class WeltafenTests : IDisposable
         Assert.Contains(Email, Text("AlmostThere", "Text_Explanation"));
     }
 
-    // K4
     [Fact]
     public void LogInWithAWrongPasswordShowsWhyThenTheRightOneOpensTheChallenges()
     {
@@ -326,7 +321,6 @@ public class WeltafenTests : IDisposable
         Until(() => VersusManager.Singleton.AvailableChallenges.NumPages == 1);
     }
 
-    // K5
     [Fact]
     public void ForgotPasswordMailsALinkThatSetsANewPassword()
     {
@@ -352,7 +346,6 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.ChallengesAndPrizes);
     }
 
-    // K6
     [Fact]
     public void ChangePasswordChecksTheOldOneThenChangesIt()
     {
@@ -391,7 +384,6 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.NewTOSPopup);
     }
 
-    // K7
     [Fact]
     public void AcceptedTermsLetThePlayerJoinChallenges()
     {
@@ -413,7 +405,6 @@ public class WeltafenTests : IDisposable
         Assert.False(VersusManager.Singleton.HasAccountToken);
     }
 
-    // K8
     [Fact]
     public void AllowedLocationIsSentWithTheSession()
     {
@@ -456,7 +447,6 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.ChallengesAndPrizes);
     }
 
-    // K9
     [Fact]
     public void ChallengesAndPrizesAreBrowsedFromTheLists()
     {
@@ -478,7 +468,6 @@ public class WeltafenTests : IDisposable
         Until(() => Find("ChallengesAndPrizes", "Prizes_Won").activeSelf);
     }
 
-    // K10
     [Fact]
     public void AcceptingAChallengeStartsIt()
     {
@@ -493,7 +482,7 @@ public class WeltafenTests : IDisposable
         Assert.Equal("6 Days Remaining", Text("ChallengeInProgressDetails", "Text_Time_Remaining"));
     }
 
-    // K11: the game posts these events from rounds, the mailing list, push opt-in and its play-time clock.
+    // The game posts these events from rounds, the mailing list, push opt-in and its play-time clock.
     [Fact]
     public void ProgressEventsWinTheJoinedChallenges()
     {
@@ -508,7 +497,7 @@ public class WeltafenTests : IDisposable
         Until(() => Rows<VsUIPrizeItem>("Prizes_Won").Length == 2);
     }
 
-    // K12: prizes won on one start pop up, one after another and once, when pack select opens on the next.
+    // Prizes won on one start pop up, one after another and once, when pack select opens on the next.
     [Fact]
     public void PackSelectPopsUpEachNewPrizeOnce()
     {
@@ -526,7 +515,7 @@ public class WeltafenTests : IDisposable
         Assert.False(VersusManager.Singleton.HaveAnyPrizesNotBeenViewed(VsMeansOfViewingPrize.PopUp));
     }
 
-    // K13: an in-game prize (the test's seed: the server's own holds none) grants the pass; the game reports each step.
+    // An in-game prize (the test's seed: the server's own holds none) grants the pass; the game reports each step.
     [Fact]
     public void RedeemingPrizesGrantsThePassAndMailsTheOthers()
     {
@@ -567,7 +556,6 @@ public class WeltafenTests : IDisposable
         }
     }
 
-    // K14
     [Fact]
     public void TheAccountMenuLinksOutAndLogsOut()
     {
@@ -587,7 +575,6 @@ public class WeltafenTests : IDisposable
         At(VsUIPage.AboutWeltafen);
     }
 
-    // K15
     [Fact]
     public void AServerThatIsDownLeavesWeltafenUnavailable()
     {
