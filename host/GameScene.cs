@@ -8,11 +8,11 @@ using UnityEngine;
 
 namespace Host
 {
-    // Scene "Game": one root object per 001_Photon/Settings/*.json. The host and the tests start the game through it.
-    // A debug start is the game's debug build (a development build): of 001_Photon/Settings/Debug, a numbered file is one
+    // Scene "Game": one root object per Game/Settings/*.json. The host and the tests start the game through it.
+    // A debug start is the game's debug build (a development build): of Game/Settings/Debug, a numbered file is one
     // more object of scene "Game" and any other file overwrites the Resources asset of its name; each tool adds the
     // objects of Settings/Debug/Tools/<tool>.json. A debug start may load a sample scene of the Weltafen SDK instead of
-    // "Game": the SDK's VsUI prefab and the objects of 002_Weltafen/Settings/<scene>.
+    // "Game": the SDK's VsUI prefab and the objects of Weltafen/Settings/<scene>.
     public static class GameScene
     {
         static bool s_debug;
@@ -28,7 +28,7 @@ namespace Host
             Engine.DevelopmentBuild = s_debug = debug;
             s_tools = tools;
             s_debugAssets.Clear();
-            foreach (string file in debug ? Files("001_Photon", "Settings", "Debug") : new string[0])
+            foreach (string file in debug ? Files("Game", "Settings", "Debug") : new string[0])
             {
                 if (!Numbered(file))
                 {
@@ -52,7 +52,7 @@ namespace Host
         {
             foreach (AssemblyMetadataAttribute a in typeof(GameScene).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
             {
-                if (a.Key == "ProjectRoot" && Directory.Exists(Path.Combine(a.Value, "001_Photon")))
+                if (a.Key == "ProjectRoot" && Directory.Exists(Path.Combine(a.Value, "Game")))
                 {
                     return a.Value;
                 }
@@ -68,21 +68,21 @@ namespace Host
 
         static void Load(string name)
         {
-            string sample = Path.Combine(Engine.ProjectRoot, "002_Weltafen", "Settings", name);
+            string sample = Path.Combine(Engine.ProjectRoot, "Weltafen", "Settings", name);
             string[] files;
             if (name == "Game")
             {
-                string tools = Path.Combine(Engine.ProjectRoot, "001_Photon", "Settings", "Debug", "Tools");
-                files = Files("001_Photon", "Settings");
+                string tools = Path.Combine(Engine.ProjectRoot, "Game", "Settings", "Debug", "Tools");
+                files = Files("Game", "Settings");
                 if (s_debug)
                 {
-                    files = files.Concat(Files("001_Photon", "Settings", "Debug").Where(Numbered)).Concat(s_tools.Select(t => Path.Combine(tools, t + ".json"))).ToArray();
+                    files = files.Concat(Files("Game", "Settings", "Debug").Where(Numbered)).Concat(s_tools.Select(t => Path.Combine(tools, t + ".json"))).ToArray();
                 }
             }
             else if (s_debug && Directory.Exists(sample))
             {
                 UnityEngine.Object.Instantiate(Resources.Load<GameObject>("VsUI"));
-                files = Files("002_Weltafen", "Settings", name);
+                files = Files("Weltafen", "Settings", name);
             }
             else
             {

@@ -1,4 +1,4 @@
-// The Weltafen server: JSON-RPC 2.0 at POST /rpc for the challenges-and-prizes SDK (002_Weltafen), state in memory,
+// The Weltafen server: JSON-RPC 2.0 at POST /rpc for the challenges-and-prizes SDK (Weltafen/src), state in memory,
 // seeded from weltafen-seed.json (one application, agreements, prizes, campaigns of challenges). Mails it would send,
 // session starts (with the player's location) and progress events are printed as one line each; GET /verify?email=...
 // verifies an account, GET /reset?code=...&password=... sets a reset password, GET /images/NAME serves a generated
@@ -19,7 +19,7 @@ namespace Servers
 {
     public sealed class WeltafenServer : HttpService
     {
-        // The SDK's error codes (002_Weltafen/src/VsLogger.cs); JSON-RPC's own are negative.
+        // The SDK's error codes (Weltafen/src/VsLogger.cs); JSON-RPC's own are negative.
         const int InvalidParams = 10, NotFound = 20, BadPassword = 101, AccountExists = 103, NotVerified = 104,
             NoApplication = 202, NoCampaign = 302, NoChallengeStructure = 404, NoPlayer = 503, NotAgreed = 506,
             PlayerTaken = 507, NoActiveSession = 601, SessionNotFound = 602, SessionExpired = 604;

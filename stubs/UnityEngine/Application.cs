@@ -17,8 +17,8 @@ namespace UnityEngine
         public static bool isEditor { get { return Engine.Platform == RuntimePlatform.LinuxEditor || Engine.Platform == RuntimePlatform.OSXEditor || Engine.Platform == RuntimePlatform.WindowsEditor; } }
         public static RuntimePlatform platform { get { return Engine.Platform; } }
         public static string persistentDataPath { get { return Engine.SaveDir; } }
-        public static string dataPath { get { return Path.Combine(Engine.ProjectRoot, "001_Photon"); } }
-        public static string streamingAssetsPath { get { return Path.Combine(Engine.ProjectRoot, "001_Photon", "StreamingAssets"); } }
+        public static string dataPath { get { return Path.Combine(Engine.ProjectRoot, "Game"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(Engine.ProjectRoot, "Game", "StreamingAssets"); } }
         public static string productName { get { return Engine.ProductName; } }
         public static string identifier { get { return Engine.Identifier; } }
         public static string version { get { return Engine.Version; } }

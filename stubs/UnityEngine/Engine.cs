@@ -224,14 +224,14 @@ namespace StandIn
             return dir;
         }
 
-        // The folder that holds 001_Photon, from the program's folder or the working folder upwards.
+        // The folder that holds Game, from the program's folder or the working folder upwards.
         static string FindRoot()
         {
             foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
             {
                 for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    if (Directory.Exists(Path.Combine(d.FullName, "001_Photon")))
+                    if (Directory.Exists(Path.Combine(d.FullName, "Game")))
                     {
                         return d.FullName;
                     }

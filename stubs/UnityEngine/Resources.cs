@@ -104,7 +104,7 @@ namespace UnityEngine
 
         static string FileFor(string path)
         {
-            foreach (string part in new[] { "001_Photon", "002_Weltafen" })
+            foreach (string part in new[] { "Game", "Weltafen" })
             {
                 string file = Path.Combine(Engine.ProjectRoot, part, "Resources", path + ".json");
                 if (File.Exists(file))

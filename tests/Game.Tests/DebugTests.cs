@@ -10,7 +10,7 @@ using Xunit;
 using static Connect;
 
 // The game's debug build from the start (GameScene.Start with debug: LorriNorBuildSettings.isDebugMode and the objects of
-// 001_Photon/Settings/Debug), and the default build, where the same DebugConfig toggles open nothing.
+// Game/Settings/Debug), and the default build, where the same DebugConfig toggles open nothing.
 public class DebugTests : IDisposable
 {
     readonly string _save = Path.Combine(Path.GetTempPath(), "debug-tests-" + Guid.NewGuid().ToString("N"));

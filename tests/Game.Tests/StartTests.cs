@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Connect;
 
-// The start as the host runs it: scene "Game" from 001_Photon/Settings, frames stepped by hand.
+// The start as the host runs it: scene "Game" from Game/Settings, frames stepped by hand.
 public class StartTests : IDisposable
 {
     readonly string _save = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));

@@ -12,7 +12,7 @@ using UnityEngine;
 using Weltafen;
 using Xunit;
 
-// Weltafen (002_Weltafen) from the start, against the stand-in server on localhost:4000 (VsConfig's Local build).
+// Weltafen (Weltafen) from the start, against the stand-in server on localhost:4000 (VsConfig's Local build).
 public class WeltafenTests : IDisposable
 {
     const string Email = "ann@example.com", Password = "secret1";
