@@ -37,21 +37,19 @@ public class DeviceIcon : RectTransformBehaviour
     {
         if (!_setup)
         {
-            // Checks the parameter and keeps the settings, so the retry after OnConnected
-            // uses what the caller asked for.
+            // The settings are kept before the wait check, so the retry after OnConnected uses
+            // what the caller asked for.
+            _showConnectedDevice = showConnectedDevice;
+            _useDeviceConnectedIcon = useDeviceConnectedIcon;
+            _allowIconRotation = allowIconRotation;
+
             if(showConnectedDevice && SOLBEZO.GetConnectedDeviceOption() == null)
             {
-                _showConnectedDevice = showConnectedDevice;
-                _useDeviceConnectedIcon = useDeviceConnectedIcon;
-                _allowIconRotation = allowIconRotation;
                 SOLBEZO.OnConnected += HandleConnectedToDevice;
                 return;
             }
             // Set only after the wait check, so a deferred call can still run the setup later.
             _setup = true;
-
-            _showConnectedDevice = showConnectedDevice;
-            _useDeviceConnectedIcon = useDeviceConnectedIcon;
 
             SOLBEZOProductType productType = SOLBEZOProductType.Unknown;
             if(_showConnectedDevice)
