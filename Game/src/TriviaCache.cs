@@ -486,14 +486,7 @@ public class TriviaCache
                 break;
             }
 
-            nextTriviaEntry = _triviaPack.entries.Find((TriviaPackEntry a) => {return a.entryID == nextID;});
-            for(int i = 0; nextTriviaEntry == null && i < _triviaPack.workingEntries.Count; ++i)
-            {
-                if(_triviaPack.workingEntries[i].entryID == nextID)
-                {
-                    nextTriviaEntry = _triviaPack.workingEntries[i];
-                }
-            }
+            nextTriviaEntry = TriviaCacheManager.Singleton().FindTriviaPackEntry(nextID, _triviaPack);
 
             // Once the unseen entries ran out without a favorite, every favorite at this difficulty has been seen
             if(_refreshedCacheForCurrentEntry && EntryPassesCriteria(nextTriviaEntry, difficulty) == false)

@@ -267,7 +267,7 @@ public class TriviaCacheManager
     }
 
     // Returns the TriviaPackEntry with the matching id for the given pack, if one exists
-    protected TriviaPackEntry FindTriviaPackEntry(int entryID, TriviaPack triviaPack)
+    public TriviaPackEntry FindTriviaPackEntry(int entryID, TriviaPack triviaPack)
     {
         TriviaPackEntry triviaPackEntry = triviaPack.entries.Find((TriviaPackEntry entry) => {return entry.entryID == entryID;});
         if(triviaPackEntry == null && DebugConfig.Singleton().GetPlayableWorkingContent())
