@@ -476,6 +476,7 @@ public class WeltafenTests : IDisposable
         Until(() => Rows<VsUIChallengeItem>("Challenges_New").Length == 3);
         Tap("ChallengesAndPrizes", "Button_SubTab_Right");
         Until(() => Text("ChallengesAndPrizes", "Button_SubTab_Right").EndsWith("(1)"));
+        Until(() => Rows<VsUIChallengeProgressItem>("Challenges_MyProgress").Length > 0);
         Assert.Single(Rows<VsUIChallengeProgressItem>("Challenges_MyProgress"));
         Open<VsUIChallengeProgressItem>("Challenges_MyProgress", 0);
         At(VsUIPage.ChallengeInProgressDetails);
