@@ -259,7 +259,7 @@ public class CameraImage : UnityEngine.UI.RawImage
                 }
                 else if (mirrorHorizontal && mirrorVertical)
                 {
-                    outputPixels[y * width + x] = pixels[width * (y + 1) - x - 1];
+                    outputPixels[y * width + x] = pixels[(height - y) * width - x - 1];
                 }
             }
         }

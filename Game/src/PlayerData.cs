@@ -107,6 +107,7 @@ public class PlayerData
                 _playerPhoto = new Texture2D(squareDimension, squareDimension, TextureFormat.RGB24, false);
                 _playerPhoto.LoadImage(_playerPhotoByteArray);
             }
+            _fullyLoaded = true;
         }
         else
         {

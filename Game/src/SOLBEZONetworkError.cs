@@ -26,7 +26,7 @@ public enum SOLBEZONetworkError
 	PUN_DisconnectByServerUserLimit = 790,
 	PUN_ExceptionOnConnect = 791,
 	PUN_DisconnectByServer = 792,
-	PUN_TimeoutDisconnect = 69,
+	PUN_TimeoutDisconnect = 793,
 	PUN_Exception = 794,
 	PUN_InvalidAuthentication = 32767,
 	PUN_MaxCcuReached = 32757,

@@ -203,6 +203,28 @@ public class PlayTests : IDisposable
     }
 
     [Fact]
+    public void ASavedPlayersSelfieIsReleasedWhenAnotherModeIsChosen()
+    {
+        Play.SavedPlayer(_save);
+        Assert.NotNull(Play.Player().playerPhoto);
+        Play.Press("MenuButton");
+        Play.Press("ChooseModeButton");
+        Play.Press("CompetitiveButton");
+        Play.Press("ChooseButton");
+        Play.Fast(3f);
+        Assert.True(ModeManager.Singleton().IsCompetitiveMode());
+        Assert.Null(Play.Player().playerPhoto);
+        // Casual chosen again loads it once more.
+        Play.Press("ChooseModeBanner(Clone)");
+        Play.Press("CasualButton");
+        Play.Press("ChooseButton");
+        Play.Press("YesButton");
+        Play.Fast(3f);
+        Assert.True(ModeManager.Singleton().IsCasualMode());
+        Assert.NotNull(Play.Player().playerPhoto);
+    }
+
+    [Fact]
     public void TheCameraIsAskedForOnceAndIOSOpensItWhateverTheAnswer()
     {
         Play.Casual(_save);
